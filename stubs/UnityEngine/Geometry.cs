@@ -1,0 +1,52 @@
+// Stand-in for the Unity engine: Rect and Bounds.
+using System.Globalization;
+
+namespace UnityEngine {
+	public struct Rect {
+		float m_x, m_y, m_width, m_height;
+
+		public Rect(float x, float y, float width, float height) { m_x = x; m_y = y; m_width = width; m_height = height; }
+
+		public float x { get { return m_x; } set { m_x = value; } }
+		public float y { get { return m_y; } set { m_y = value; } }
+		public float width { get { return m_width; } set { m_width = value; } }
+		public float height { get { return m_height; } set { m_height = value; } }
+
+		public float xMin { get { return m_x; } set { float max = xMax; m_x = value; m_width = max - m_x; } }
+		public float yMin { get { return m_y; } set { float max = yMax; m_y = value; m_height = max - m_y; } }
+		public float xMax { get { return m_x + m_width; } set { m_width = value - m_x; } }
+		public float yMax { get { return m_y + m_height; } set { m_height = value - m_y; } }
+
+		public bool Contains(Vector2 point) {
+			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+		}
+
+		public bool Contains(Vector3 point) { return Contains((Vector2)point); }
+
+		public static bool operator ==(Rect a, Rect b) {
+			return a.m_x == b.m_x && a.m_y == b.m_y && a.m_width == b.m_width && a.m_height == b.m_height;
+		}
+		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
+
+		public override bool Equals(object other) { return other is Rect r && this == r; }
+		public override int GetHashCode() {
+			return m_x.GetHashCode() ^ (m_width.GetHashCode() << 2) ^ (m_y.GetHashCode() >> 2) ^ (m_height.GetHashCode() >> 1);
+		}
+		public override string ToString() {
+			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_width, m_height);
+		}
+	}
+
+	public struct Bounds {
+		Vector3 m_center;
+		Vector3 m_extents;
+
+		public Bounds(Vector3 center, Vector3 size) { m_center = center; m_extents = size * 0.5f; }
+
+		public Vector3 center { get { return m_center; } set { m_center = value; } }
+		public Vector3 size { get { return m_extents * 2f; } set { m_extents = value * 0.5f; } }
+		public Vector3 extents { get { return m_extents; } set { m_extents = value; } }
+		public Vector3 min { get { return m_center - m_extents; } }
+		public Vector3 max { get { return m_center + m_extents; } }
+	}
+}
