@@ -25,19 +25,80 @@ public class MissionsPreferences : MonoBehaviour
 
     public void Init()
     {
+        levelPreferences = GetComponent<LevelPreferences>();
+        armorPreferences = GetComponent<ArmorPreferences>();
+        weaponPreferences = GetComponent<WeaponPreferences>();
+
+        allMissions = new List<Mission[]>();
+        foreach (LevelSettings settings in levelPreferences.levelSettings)
+        {
+            Mission[] missions = new Mission[SIZE];
+            for (int i = 0; i < SIZE && i < settings.missionAtts.Count; i++)
+            {
+                missions[i] = new Mission(settings.missionAtts[i]);
+            }
+            allMissions.Add(missions);
+        }
+
+        if (SaveLoad.data.firstStart)
+        {
+            SaveLoad.data.missions = new SL_Mission[allMissions.Count][];
+            for (int i = 0; i < allMissions.Count; i++)
+            {
+                SaveLoad.data.missions[i] = new SL_Mission[SIZE];
+            }
+        }
+        else
+        {
+            LevelsResizeCheck();
+            LoadData();
+        }
     }
 
     public void SaveData()
     {
-        
+        for (int i = 0; i < allMissions.Count; i++)
+        {
+            for (int j = 0; j < SIZE; j++)
+            {
+                if (allMissions[i][j] != null)
+                {
+                    SaveLoad.data.missions[i][j].isComplete = allMissions[i][j].IsCompleted;
+                    SaveLoad.data.missions[i][j].intProgress = allMissions[i][j].Progress;
+                }
+            }
+        }
     }
 
     private void LoadData()
     {
+        for (int i = 0; i < allMissions.Count; i++)
+        {
+            for (int j = 0; j < SIZE; j++)
+            {
+                if (allMissions[i][j] != null)
+                {
+                    allMissions[i][j].IsCompleted = SaveLoad.data.missions[i][j].isComplete;
+                    allMissions[i][j].Progress = SaveLoad.data.missions[i][j].intProgress;
+                }
+            }
+        }
     }
 
+    /// <summary>
+    /// Like LevelPreferences: new levels get empty records, a shorter level list drops the last ones.
+    /// </summary>
     private void LevelsResizeCheck()
     {
+        if (SaveLoad.data.missions.Length != allMissions.Count)
+        {
+            int originalArrayLength = SaveLoad.data.missions.Length;
+            System.Array.Resize(ref SaveLoad.data.missions, allMissions.Count);
+            for (int i = originalArrayLength; i < allMissions.Count; i++)
+            {
+                SaveLoad.data.missions[i] = new SL_Mission[SIZE];
+            }
+        }
     }
 
     /// <summary>
@@ -103,12 +164,28 @@ public class MissionsPreferences : MonoBehaviour
         return starsCount;
     }
 
+    /// <summary>
+    /// Clears the progress of the not completed missions that must be done within one run.
+    /// </summary>
     public void ResetJustOnceMissionsInCurrentLevel()
     {
+        foreach (Mission mission in GetCurrentLevelMissions())
+        {
+            if (mission != null && mission.MissionAttributes.justOnce && !mission.IsCompleted)
+                mission.Progress = 0;
+        }
     }
 
     public void ResetAllJustOnceMissions()
     {
+        foreach (Mission[] missions in allMissions)
+        {
+            foreach (Mission mission in missions)
+            {
+                if (mission != null && mission.MissionAttributes.justOnce && !mission.IsCompleted)
+                    mission.Progress = 0;
+            }
+        }
     }
 
     /// <summary>

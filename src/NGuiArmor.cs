@@ -236,7 +236,7 @@ public class NGuiArmor : MonoBehaviour
                 NGUITools.SetActive(backgroundBottom, true);
                 NGUITools.SetActive(armorInfo, true);
 
-                if (armor.ArmorAttributes.currency == Currency.bucksVal)
+                if (armor.ArmorAttributes.currency == Currency.bucks)
                 {
                     currencyMark.GetComponent<UISprite>().spriteName = "currencyCash";
                     currencyValue.GetComponent<UILabel>().color = nGuiScreenArmory.subPreview.colorCurrencyBucks;
@@ -286,7 +286,7 @@ public class NGuiArmor : MonoBehaviour
                 NGUITools.SetActive(backgroundBottom, false);
                 NGUITools.SetActive(armorInfo, true);
 
-                if (armor.ArmorAttributes.currency == Currency.bucksVal)
+                if (armor.ArmorAttributes.currency == Currency.bucks)
                 {
                     currencyMark.GetComponent<UISprite>().spriteName = "currencyCash";
                     currencyValue.GetComponent<UILabel>().color = nGuiScreenArmory.subPreview.colorCurrencyBucks;

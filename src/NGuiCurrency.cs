@@ -56,7 +56,7 @@ public class NGuiCurrency : MonoBehaviour {
 		this.value = value;
 
 		// Any currency other than BUCKS gets the OM icon and colours.
-		if (currency == Currency.BUCKS) {
+		if (currency == Currency.bucks) {
 			icon.spriteName = "currencyCash";
 			glow.color = colorCurrencyBucksGlow;
 			label.color = colorCurrencyBucks;

@@ -207,6 +207,7 @@ public class PlayerPreferences : MonoBehaviour
         missionsManager = gm.GetComponent<MissionsManager>();
         inGameNotificationManager = GameObject.FindGameObjectWithTag("InGameNotificationManager").GetComponent<InGameNotificationManager>();
         bucksManager = GameObject.FindGameObjectWithTag("BucksManager").GetComponent<BucksManager>();
+        omsManager = GameObject.FindGameObjectWithTag("OMsManager").GetComponent<OMsManager>();
     }
 
 	public void ResetBucksManager()
@@ -412,11 +413,11 @@ public class PlayerPreferences : MonoBehaviour
     {
         get
         {
-            return settings.deathsInRow;
+            return settings.aftermatchNoTip;
         }
         private set
         {
-			settings.deathsInRow = value;
+			settings.aftermatchNoTip = value;
         }
     }
 

@@ -1,0 +1,12 @@
+/// <summary>
+/// Tutorial messages shown during a cinematic.
+/// </summary>
+public static class CinematicTutorial {
+
+	public enum MessageType {
+		None,
+		CoverSwitch,
+		Cover,
+		Switch
+	}
+}

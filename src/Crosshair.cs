@@ -1,0 +1,7 @@
+/// <summary>
+/// The crosshair a weapon shows.
+/// </summary>
+[System.Serializable]
+public class Crosshair {
+	public CrosshairType type;
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// State of the level being played, kept on the object tagged "GameMaster": whether play is on, the
+/// one pause state, the level's score and the enemies taken out. The component there is a GameMaster,
+/// which derives from this, so looking up either type gives the same component.
+/// </summary>
+public abstract class GameManager : MonoBehaviour {
+
+	/// <summary>
+	/// Seconds every enemy waits longer at each stop, so a missed shot can still be followed by another.
+	/// </summary>
+	public float addedTime = 0.5f;
+
+	private PlayerManager playerManager;
+
+	/// <summary>
+	/// True while the level is being played: from its first frame until whoever ends it sets it false.
+	/// </summary>
+	public bool IsGame { get; set; }
+
+	public bool IsPaused { get; private set; }
+
+	/// <summary>
+	/// The level's score; bonuses and enemies shot to pieces add to it.
+	/// </summary>
+	public int Score { get; private set; }
+
+	/// <summary>
+	/// Enemies taken out of the game so far, shot or gone.
+	/// </summary>
+	public int DeadEnemies { get; private set; }
+
+	/// <summary>
+	/// The PlayerManager on the object tagged "Player", found on first use.
+	/// </summary>
+	public PlayerManager PlayerManager {
+		get {
+			if (playerManager == null)
+				playerManager = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerManager>();
+			return playerManager;
+		}
+	}
+
+	protected void Start() {
+		IsGame = true;
+	}
+
+	/// <summary>
+	/// Pauses a running game and resumes a paused one.
+	/// </summary>
+	public void PauseGame() {
+		IsPaused = !IsPaused;
+	}
+
+	public void AddBonusScore(int s) {
+		Score += s;
+	}
+
+	public float GetAddedTime() {
+		return addedTime;
+	}
+
+	/// <summary>
+	/// Takes a finished enemy out of the game: off the wave managers' active lists, so new ones can
+	/// come, and its object destroyed. An enemy whose main parts were all shot gives its score.
+	/// </summary>
+	public void EnemyDied(BasicEnemyBehaviour enemy) {
+		foreach (WaveManager waveManager in FindObjectsOfType(typeof(WaveManager))) {
+			waveManager.ActiveEnemies.Remove(enemy);
+		}
+
+		if (enemy.GetDeadMainPartCount() >= enemy.mainPartCount)
+			Score += enemy.scoreForAllParts;
+
+		DeadEnemies++;
+		Destroy(enemy.gameObject);
+	}
+}

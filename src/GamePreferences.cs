@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Game-wide settings component on the GameSettings object.
+/// </summary>
+public class GamePreferences : MonoBehaviour {
+}

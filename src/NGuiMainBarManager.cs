@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The main bar of the base camp screens.
+/// </summary>
+public class NGuiMainBarManager : MonoBehaviour {
+}

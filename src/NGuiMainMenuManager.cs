@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The base camp's main menu screen.
+/// </summary>
+public class NGuiMainMenuManager : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The profile screen.
+/// </summary>
+public class NGuiScreenProfile : MonoBehaviour {
+}

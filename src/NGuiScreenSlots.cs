@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The weapon slots screen.
+/// </summary>
+public class NGuiScreenSlots : MonoBehaviour {
+}

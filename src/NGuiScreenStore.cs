@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The store screen.
+/// </summary>
+public class NGuiScreenStore : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The weapon upgrades screen.
+/// </summary>
+public class NGuiScreenUpgrades : MonoBehaviour {
+}

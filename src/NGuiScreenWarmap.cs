@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The war map screen.
+/// </summary>
+public class NGuiScreenWarmap : MonoBehaviour {
+}

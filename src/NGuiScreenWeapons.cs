@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The weapons screen.
+/// </summary>
+public class NGuiScreenWeapons : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The pilot shown in the base camp (NGuiScreens.pilotManager).
+/// </summary>
+public class PilotManager : MonoBehaviour {
+}

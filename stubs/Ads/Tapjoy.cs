@@ -1,0 +1,58 @@
+// Stands in for the Tapjoy SDK (TapjoyPlugin, TapjoyEvent, TapjoyEventRequest): an offer network with no offers and no points earned.
+using System.Collections.Generic;
+
+public delegate void TapjoyViewHandler(TapjoyViewType viewType);
+
+public static class TapjoyPlugin {
+	public static event TapjoyViewHandler viewOpened;
+	public static event TapjoyViewHandler viewClosed;
+
+	/// <summary>Flags of the last connect (null until connected).</summary>
+	public static Dictionary<string, object> connectFlags;
+	public static int offerWallsShown;
+	/// <summary>Test/host side: points the user has earned and not yet spent (none by default).</summary>
+	public static int tapPoints;
+
+	public static void RequestTapjoyConnect(string appID, string secretKey, Dictionary<string, object> flags) {
+		connectFlags = flags;
+	}
+
+	/// <summary>
+	/// Asks for the offer wall; it opens and closes only when a test raises the view events.
+	/// </summary>
+	public static void ShowOffers() { offerWallsShown++; }
+
+	public static int GetTapPoints() { return tapPoints; }
+
+	public static void SpendTapPoints(int points) { tapPoints -= System.Math.Min(points, tapPoints); }
+
+	/// <summary>Test/host side: the user opened / closed a Tapjoy view.</summary>
+	public static void RaiseViewOpened(TapjoyViewType viewType) {
+		if (viewOpened != null) viewOpened(viewType);
+	}
+
+	public static void RaiseViewClosed(TapjoyViewType viewType) {
+		if (viewClosed != null) viewClosed(viewType);
+	}
+}
+
+/// <summary>
+/// A placement whose content the SDK reports; Show records the request (there is no content).
+/// </summary>
+public class TapjoyEvent {
+	public string eventName;
+	public int showRequests;
+
+	public TapjoyEvent(string eventName) { this.eventName = eventName; }
+
+	public void Show() { showRequests++; }
+}
+
+/// <summary>
+/// An action the content asks the app to do; the app reports it done.
+/// </summary>
+public class TapjoyEventRequest {
+	public bool completed;
+
+	public void EventRequestCompleted() { completed = true; }
+}
