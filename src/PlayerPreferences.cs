@@ -957,7 +957,7 @@ public class PlayerPreferences : MonoBehaviour
 
         int lastTakenPlusOffset = (dailyBonus.lastDayTaken + UtilityFunctionsController.GetLocalTimezoneOffset());
 		int lastTakenDay = ((int)(lastTakenPlusOffset / dayInSeconds));
-        int currentDay = ((int)((System.DateTime.UtcNow - new System.DateTime(1970, 1, 1).ToLocalTime())).TotalSeconds) / dayInSeconds;
+        int currentDay = ((int)((System.DateTime.UtcNow - new System.DateTime(1970, 1, 1).ToLocalTime())).TotalSeconds + UtilityFunctionsController.GetLocalTimezoneOffset()) / dayInSeconds;
 
         // A zero stamp or day means no bonus has been taken, so the streak starts fresh.
         if (dailyBonus.lastDayTaken == 0 || dailyBonus.currentDay == 0)
