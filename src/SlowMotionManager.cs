@@ -80,6 +80,7 @@ public class SlowMotionManager : MonoBehaviour
         {
             //Стоп для корутины задержки
             StopCoroutine("Delay");
+            isDelay = false;
 
             // The return leg always targets normal speed, whatever scale was reached.
             tmpScale = 1f;

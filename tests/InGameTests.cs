@@ -1,0 +1,314 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// In-game systems (issue 8): pause, buffs and their icons, slow motion, camera control.
+/// </summary>
+public class InGameTests : GameTest {
+	GameMaster gm;
+	BuffManager buffs;
+	SlowMotionManager slow;
+	PlayerManager player;
+	AudioSource mouth;
+	CameraManager cams;
+	Transform pivotX, pivotY;
+	Camera cam;
+	FpsCamera fps;
+
+	static GameObject Child(GameObject parent, string name, string tag = "Untagged") {
+		GameObject go = new GameObject(name);
+		go.tag = tag;
+		if (parent != null)
+			go.transform.parent = parent.transform;
+		return go;
+	}
+
+	/// <summary>A level as its scene holds it: GameMaster, the player with the camera rig under it.</summary>
+	void Level(DeviceType device = DeviceType.Handheld) {
+		EngineHost.deviceType = device;
+		GameObject master = Child(null, "GameMaster", "GameMaster");
+		gm = master.AddComponent<GameMaster>();
+		buffs = master.AddComponent<BuffManager>();
+		slow = master.AddComponent<SlowMotionManager>();
+		GameObject p = Child(null, "Player", "Player");
+		player = p.AddComponent<PlayerManager>();
+		p.AddComponent<PlayerBehaviour>();
+		GameObject fx = Child(p, "Effects");
+		mouth = fx.AddComponent<AudioSource>();
+		fx.AddComponent<PlayerEffectsManager>().mouthAudioSource = mouth;
+		pivotY = Child(p, "OtsPivotY").transform;
+		pivotX = Child(pivotY.gameObject, "OtsPivotX").transform;
+		GameObject c = Child(pivotX.gameObject, "Main Camera", "MainCamera");
+		cam = c.AddComponent<Camera>();
+		fps = c.AddComponent<FpsCamera>();
+		cams = p.AddComponent<CameraManager>();
+		cams.otsPivotX = pivotX;
+		cams.otsPivotY = pivotY;
+	}
+
+	static void Mouse(float x, float y, bool left, bool right = false) {
+		EngineHost.SetMouse(new Vector3(x, y, 0), left, right);
+		EngineHost.Frame(1 / 30f);
+	}
+
+	static float Angle(float euler) {
+		return euler > 180 ? euler - 360 : euler;
+	}
+
+	[Fact]
+	public void WeaponPickerPausesAndResumesTheLevel() {
+		Level(DeviceType.Desktop);
+		UICamera.list = new BetterList<UICamera>(); // GameTest leaves initialized statics null
+		GameObject ngui = Child(null, "NGUI", "NGui");
+		ngui.AddComponent<NGuiLoader>().nGuiTouchController = ngui.AddComponent<NGuiTouchController>();
+		ngui.AddComponent<SoundManager>();
+		GameObject settings = Child(null, "GameSettings", "GameSettings");
+		settings.SetActive(false);
+		settings.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
+		settings.SetActive(true);
+		GameObject window = Child(ngui, "SelectWeapons");
+		GameObject background = Child(window, "Background");
+		background.AddComponent<TweenAlpha>().enabled = false;
+		Child(Child(background, "ScrollView"), "Grid").AddComponent<UIGrid>();
+		NGuiSelectWeapons picker = window.AddComponent<NGuiSelectWeapons>();
+
+		Assert.False(gm.IsGame);
+		Frames(1);
+		Assert.True(gm.IsGame);
+		picker.Init();
+		picker.Activate();
+		Assert.True(gm.IsPaused);
+		Assert.Equal(0f, Time.timeScale);
+		float fov = cam.fieldOfView;
+		Mouse(100, 100, true);
+		Mouse(100, 100, true);
+		Assert.False(player.IsFiring);
+		Assert.Equal(fov, cam.fieldOfView);
+
+		picker.Deactivate();
+		Assert.False(gm.IsPaused);
+		Assert.Equal(1f, Time.timeScale);
+		Mouse(100, 100, false);
+		Mouse(100, 100, true);
+		Assert.True(player.IsFiring);
+		Assert.True(cam.fieldOfView < fov);
+		gm.AddBonusScore(40);
+		gm.AddBonusScore(60);
+		Assert.Equal(100, gm.Score);
+	}
+
+	[Fact]
+	public void BuffCountsDownInScaledTimeThenEnds() {
+		Level();
+		Frames(1);
+		Assert.Equal(-100f, buffs.GetBuffPercentTime(SupportBoxType.accuracy));
+		buffs.StartBuff(SupportBoxType.accuracy, 2, 1);
+		Assert.Equal(0.5f, buffs.InAccuracy);
+		slow.SetScaleNow(0.5f, false);
+		Frames(30);
+		Assert.InRange(buffs.GetBuffPercentTime(SupportBoxType.accuracy), 35f, 55f);
+		Frames(45);
+		Assert.Equal(1f, buffs.InAccuracy);
+		Assert.Equal(0f, buffs.GetBuffPercentTime(SupportBoxType.accuracy));
+		buffs.StartBuff(SupportBoxType.score, 2, 1);
+		Assert.Equal(2f, buffs.Score);
+		Assert.Equal(-1f, buffs.GetBuffPercentTime(SupportBoxType.score));
+	}
+
+	[Fact]
+	public void NewBuffReplacesTheOldAndWaitsOutsideTheGame() {
+		Level();
+		Frames(1);
+		buffs.StartBuff(SupportBoxType.damage, 2, 10);
+		Frames(30);
+		buffs.StartBuff(SupportBoxType.damage, 3, 2);
+		Assert.Equal(3f, buffs.Damage);
+		Frames(30);
+		float left = buffs.GetBuffPercentTime(SupportBoxType.damage);
+		Assert.InRange(left, 40f, 65f);
+		gm.IsGame = false;
+		Frames(90);
+		Assert.Equal(left, buffs.GetBuffPercentTime(SupportBoxType.damage));
+		gm.IsGame = true;
+		Frames(40);
+		Assert.Equal(1f, buffs.Damage);
+	}
+
+	/// <summary>A buff icon as the HUD prefab holds it: fill sprite, a pulsing frame, the scale-out tween.</summary>
+	GameObject Icon(GameObject statuses, SupportBoxType type, float x) {
+		GameObject icon = Child(statuses, "Status");
+		icon.transform.localPosition = new Vector3(x, 0, 0);
+		Child(icon, "SupportSprite").AddComponent<UISprite>();
+		GameObject frame = Child(icon, "Frame");
+		frame.AddComponent<UISprite>();
+		TweenAlpha pulse = frame.AddComponent<TweenAlpha>();
+		pulse.style = UITweener.Style.PingPong;
+		pulse.enabled = false;
+		UIPlayTween play = icon.AddComponent<UIPlayTween>();
+		play.tweenTarget = frame;
+		play.enabled = false;
+		TweenScale scale = icon.AddComponent<TweenScale>();
+		scale.to = new Vector3(1, 0, 1);
+		scale.duration = 0.5f;
+		scale.enabled = false;
+		NGuiSupportDroneStatus status = icon.AddComponent<NGuiSupportDroneStatus>();
+		status.Type = type;
+		status.SetSprite(type);
+		return icon;
+	}
+
+	[Fact]
+	public void BuffIconShowsTimeLeftWarnsAndMakesRoom() {
+		Level();
+		GameObject statuses = Child(null, "SupportStatuses");
+		statuses.AddComponent<NGuiSupportDroneStatuses>();
+		Frames(1);
+		buffs.StartBuff(SupportBoxType.accuracy, 2, 1);
+		buffs.StartBuff(SupportBoxType.regen, 2, 10);
+		GameObject first = Icon(statuses, SupportBoxType.accuracy, 0);
+		GameObject second = Icon(statuses, SupportBoxType.regen, 100);
+		UISprite fill = first.transform.Find("SupportSprite").GetComponent<UISprite>();
+		TweenAlpha pulse = first.transform.Find("Frame").GetComponent<TweenAlpha>();
+		Frames(12);
+		Assert.InRange(fill.fillAmount, 0.5f, 0.7f);
+		Assert.False(pulse.enabled);
+		Frames(11);
+		Assert.True(pulse.enabled);
+		Assert.Equal(Vector3.one, first.transform.localScale);
+		Frames(50);
+		Assert.True(first == null);
+		Assert.Equal(Vector3.zero, second.transform.localPosition);
+		Assert.Equal("health", second.transform.Find("SupportSprite").GetComponent<UISprite>().spriteName);
+
+		NGuiSupportDroneStatus status = second.GetComponent<NGuiSupportDroneStatus>();
+		foreach ((SupportBoxType type, string name) in new[] { (SupportBoxType.fireRate, "firerite"), (SupportBoxType.reload, "reloading"), (SupportBoxType.damage, "accuracy") }) {
+			status.SetSprite(type);
+			Assert.All(second.GetComponentsInChildren<UISprite>(), s => Assert.Equal(name, s.spriteName));
+		}
+	}
+
+	[Fact]
+	public void SlowMotionScalesTimeAndSoundsButNotVoices() {
+		Level();
+		AudioSource shot = Child(null, "Shot").AddComponent<AudioSource>();
+		AudioSource sniper = Child(null, "Sniper").AddComponent<AudioSource>();
+		AudioSource voice = MusicManager.Instance.VoiceAudioSource;
+		Frames(1);
+		slow.SetScaleNow(0.5f, true);
+		Assert.Equal(0.5f, Time.timeScale);
+		Assert.Equal(0.5f / 30, Time.fixedDeltaTime, 5);
+		Assert.Equal(new[] { 0.5f, 1, 1, 1 }, new[] { shot.pitch, sniper.pitch, mouth.pitch, voice.pitch });
+		slow.ResetTimeScale();
+		Assert.Equal(1f, shot.pitch);
+		slow.MoveTowardsScale(0.2f, 0.05f, false);
+		Frames(8);
+		Assert.Equal(0.55f, Time.timeScale, 3);
+		Frames(20);
+		Assert.Equal(0.2f, Time.timeScale);
+		Assert.Equal(1f, shot.pitch);
+	}
+
+	[Fact]
+	public void PingPongHoldsWhilePausedAndReturnsToNormal() {
+		Level();
+		Frames(1);
+		slow.PingPongScale(0.2f, 0.1f, 0.1f, 1f, false);
+		Frames(12);
+		Assert.Equal(0.2f, Time.timeScale);
+		Frames(160);
+		Assert.Equal(1f, Time.timeScale);
+
+		slow.PingPongScale(0.2f, 0.1f, 0.1f, 1f, false);
+		Frames(40);
+		gm.PauseGame();
+		slow.ReturnToNormal();
+		Frames(300);
+		Assert.Equal(0.2f, Time.timeScale);
+		gm.PauseGame();
+		Frames(10);
+		Assert.Equal(1f, Time.timeScale);
+
+		slow.PingPongScale(0.2f, 0.1f, 0.1f, 1f, false);
+		Frames(180);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void MouseFiresAndTurnsTheView() {
+		SensitivityManager.Instance.Sensitivity = 1;
+		Level(DeviceType.Desktop);
+		Frames(1);
+		Mouse(480, 320, true);
+		Mouse(480, 320, true);
+		Assert.True(player.IsFiring);
+		Mouse(480, 320, false);
+		Assert.False(player.IsFiring);
+		Mouse(480, 320, true);
+		Assert.Equal(2, player.TriggerPulls);
+		Mouse(480, 320, false);
+
+		Mouse(480, 320, false, true);
+		Mouse(780, 20, false, true);
+		Assert.Equal(2f, Angle(pivotY.localEulerAngles.y), 3);
+		Assert.Equal(1f, Angle(pivotX.localEulerAngles.x), 3);
+		Assert.Equal(-4.5f, cams.GetSwipeRotation().z, 3);
+		Mouse(15780, 15020, false, true);
+		Assert.Equal(45f, pivotY.localEulerAngles.y, 3);
+		Assert.Equal(330f, pivotX.localEulerAngles.x, 3);
+		cams.ResetPivotRotation();
+		Assert.Equal(Quaternion.identity, pivotY.localRotation);
+	}
+
+	[Fact]
+	public void TouchPadsFireAndTurnWithinTheLimits() {
+		SensitivityManager.Instance.Sensitivity = 1;
+		Level();
+		Frames(1);
+		Mouse(900, 50, true);
+		Assert.True(player.IsFiring);
+		Mouse(900, 50, false);
+		Assert.False(player.IsFiring);
+
+		Mouse(100, 100, true);
+		Mouse(110, 100, true);
+		Assert.Equal(100 / 3f, pivotY.localEulerAngles.y, 3);
+		Assert.False(player.IsFiring);
+		Mouse(140, 140, true);
+		Assert.Equal(45f, pivotY.localEulerAngles.y, 3);
+		Assert.Equal(330f, pivotX.localEulerAngles.x, 3);
+		Mouse(80, 60, true);
+		Assert.Equal(315f, pivotY.localEulerAngles.y, 3);
+		Assert.Equal(30f, pivotX.localEulerAngles.x, 3);
+	}
+
+	[Fact]
+	public void RecoilKicksLessWhileAimingAndSettles() {
+		Level();
+		Frames(1);
+		cams.SetRecoil(10, 0.1f);
+		Frames(1);
+		Assert.Equal(-0.8f, Angle(pivotX.localEulerAngles.x), 3);
+		Frames(60);
+		Assert.InRange(Angle(pivotX.localEulerAngles.x), -0.8f, -0.6f);
+		cams.ResetPivotRotation();
+		player.IsAiming = true;
+		cams.SetRecoil(10, 0.1f);
+		Frames(1);
+		cams.StopRecoil();
+		Frames(5);
+		Assert.Equal(-0.64f, Angle(pivotX.localEulerAngles.x), 3);
+	}
+
+	[Fact]
+	public void FpsCameraEasesTheFieldOfViewToTheAimLevel() {
+		Level();
+		Frames(1);
+		Assert.Equal(56.5f, cam.fieldOfView, 3);
+		Frames(20);
+		Assert.Equal(50f, cam.fieldOfView);
+		fps.CameraFOVTarget = CameraFOVs.aim4x;
+		Frames(20);
+		Assert.Equal(13f, cam.fieldOfView);
+		Assert.Equal(new Vector3(0.81f, 0, 1.14f), fps.TargetOffset);
+	}
+}
