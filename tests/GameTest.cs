@@ -1,25 +1,46 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of every test: a fresh engine, fresh game statics (as at a new start of the program) and
-/// fresh folders for persistentDataPath, Resources and the download server.
+/// Base of every test: a fresh engine, the game's statics as at a new start of the program and fresh
+/// folders for persistentDataPath, Resources and the download server.
 /// </summary>
 public abstract class GameTest : IDisposable {
+	static readonly Dictionary<FieldInfo, object> startValues = new Dictionary<FieldInfo, object>();
 	protected readonly string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 
-	protected GameTest() {
+	static GameTest() {
 		foreach (Type type in typeof(PlayerPreferences).Assembly.GetTypes()) {
-			if (type.ContainsGenericParameters || type.TypeInitializer == null)
+			if (type.ContainsGenericParameters)
 				continue;
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!field.IsLiteral && !field.IsInitOnly)
-					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			type.TypeInitializer.Invoke(null, null);
+				if (!field.IsLiteral)
+					startValues[field] = field.GetValue(null);
+		}
+	}
+
+	protected GameTest() {
+		foreach (KeyValuePair<FieldInfo, object> start in startValues) {
+			object value = start.Value;
+			if (value != null && !(value is string) && !value.GetType().IsValueType) {
+				if (start.Key.IsInitOnly) {
+					MethodInfo clear = value.GetType().GetMethod("Clear", Type.EmptyTypes);
+					if (clear != null)
+						clear.Invoke(value, null);
+					continue;
+				}
+				if (value.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+					value = Activator.CreateInstance(value.GetType(), true);
+			}
+			if (!start.Key.IsInitOnly)
+				start.Key.SetValue(null, value);
 		}
 		EngineHost.persistentDataPath = Directory.CreateDirectory(Path.Combine(dir, "persistent")).FullName;
 		EngineHost.resourcesPath = Directory.CreateDirectory(Path.Combine(dir, "Resources")).FullName;

@@ -58,7 +58,6 @@ public class InGameTests : GameTest {
 	[Fact]
 	public void WeaponPickerPausesAndResumesTheLevel() {
 		Level(DeviceType.Desktop);
-		UICamera.list = new BetterList<UICamera>(); // GameTest leaves initialized statics null
 		GameObject ngui = Child(null, "NGUI", "NGui");
 		ngui.AddComponent<NGuiLoader>().nGuiTouchController = ngui.AddComponent<NGuiTouchController>();
 		ngui.AddComponent<SoundManager>();
