@@ -4,6 +4,7 @@ namespace Brarozo.InAppPurchase
 {
 	/// <summary>
 	/// Registers the store products and loads the purchases (on the object NGuiScreenLevels finds).
+	/// The store's answers go to the elite account, the one purchase the game knows.
 	/// </summary>
 	public class PurchaseController : MonoBehaviour
 	{
@@ -11,6 +12,7 @@ namespace Brarozo.InAppPurchase
 
 		void Start()
 		{
+			AndroidPlugin.listener = EliteAccount.Current;
 			Plugin.RegisterIdentifiers(inAppPurchases);
 			Plugin.LoadPurchases();
 		}
