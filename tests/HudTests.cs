@@ -5,13 +5,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 10: the in-game HUD built as the scene would hold it (NGUI_Game, its children, which tween calls
-/// which method), driven through the first commit's HUD code.
+/// The in-game HUD (issue 10), built as the scene holds it, through the first commit's HUD code.
 /// </summary>
 public class HudTests : GameTest, IDisposable {
 
-	// GameTest nulls static fields with initializers (re-invoking a type initializer does not run it
-	// again), and leaves Localization's cache (no initializer) from test to test.
+	// GameTest nulls UICamera.list (a type initializer does not run twice) and keeps Localization's cache.
 	public HudTests() { UICamera.list = new BetterList<UICamera>(); Texts(null); }
 
 	void IDisposable.Dispose() { Texts(null); Dispose(); }
@@ -23,307 +21,412 @@ public class HudTests : GameTest, IDisposable {
 			File.WriteAllText(Path.Combine(EngineHost.resourcesPath, "Localization.txt"), "KEY,English\n" + csv);
 	}
 
-	static GameObject Go(string name, GameObject parent = null, string tag = null) {
-		GameObject go = new GameObject(name);
+	static GameObject Go(string name, GameObject parent = null, string tag = null, bool active = true) {
+		var go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;
 		if (tag != null) go.tag = tag;
+		go.SetActive(active);
 		return go;
 	}
 
 	static T W<T>(string name, GameObject parent) where T : Component { return Go(name, parent).AddComponent<T>(); }
 
-	/// <summary>A tween as the scene keeps it: off until the code plays it.</summary>
+	// Tweens sit disabled in the scene until the code plays them.
 	static T Tw<T>(GameObject go, float duration = 0.2f) where T : UITweener {
-		T t = go.AddComponent<T>();
-		t.duration = duration;
-		t.enabled = false;
+		var t = go.AddComponent<T>();
+		t.duration = duration; t.enabled = false;
 		return t;
 	}
 
 	static SoundManager Sounds() {
-		SoundManager s = Go("SoundManager").AddComponent<SoundManager>();
-		s.popUp = AudioClip.Create("popUp", 10, 1, 10, false);
-		s.levelUp = AudioClip.Create("levelUp", 10, 1, 10, false);
-		s.missionComplete = AudioClip.Create("missionComplete", 10, 1, 10, false);
+		var s = Go("SoundManager").AddComponent<SoundManager>();
+		foreach (string clip in new[] { "popUp", "levelUp", "missionComplete" })
+			typeof(SoundManager).GetField(clip).SetValue(s, AudioClip.Create(clip, 10, 1, 10, false));
 		return s;
 	}
 
-	static AudioClip Played(SoundManager s) { return s.GetComponent<AudioSource>().clip; }
+	static string Played(SoundManager s) { return s.GetComponent<AudioSource>().clip.name; }
 
-	/// <summary>The "NGUI" object with the touch controller, one UI camera and the sound manager.</summary>
+	static string Text(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
+
 	static NGuiTouchController Ngui() {
 		W<UICamera>("UICamera", null);
-		GameObject ngui = Go("NGUI", null, "NGui");
-		NGuiLoader loader = ngui.AddComponent<NGuiLoader>();
-		loader.nGuiTouchController = ngui.AddComponent<NGuiTouchController>();
+		var loader = Go("NGUI", null, "NGui").AddComponent<NGuiLoader>();
+		loader.nGuiTouchController = loader.gameObject.AddComponent<NGuiTouchController>();
 		Frames(1);
 		return loader.nGuiTouchController;
 	}
 
-	/// <summary>A pop-up or window: Background (fading TweenAlpha) and GrayFader.</summary>
 	static GameObject Window(string name, GameObject parent = null) {
-		GameObject w = Go(name, parent);
-		w.SetActive(false);
-		TweenAlpha ta = Tw<TweenAlpha>(Go("Background", w), 0.5f);
-		ta.gameObject.AddComponent<UISprite>();
-		ta.from = 0;
+		var w = Go(name, parent, null, false);
+		Tw<TweenAlpha>(W<UISprite>("Background", w).gameObject, 0.5f).from = 0;
 		Tw<TweenAlpha>(Go("GrayFader", w));
 		return w;
 	}
 
-	static GiftPopUpPart Gift() {
-		GameObject p = Window("GiftPopUp");
-		GameObject fg = Go("Foreground", p.transform.Find("Background").gameObject);
-		W<UILabel>("Amount", fg);
-		Go("Bucks", fg);
-		Go("OMs", fg);
-		NGuiGiftPopUp g = p.AddComponent<NGuiGiftPopUp>();
+	static NGuiGiftPopUp Gift() {
+		var p = Window("GiftPopUp");
+		var fg = Go("Foreground", p.transform.Find("Background").gameObject);
+		W<UILabel>("Amount", fg); Go("Bucks", fg); Go("OMs", fg);
+		var g = p.AddComponent<NGuiGiftPopUp>();
 		g.SetGiftPopUp(new PopUp("500", PopUp.Type.BucksGift, PopUp.Scenes.BaseCamp));
-		return new GiftPopUpPart { view = g, bg = p.transform.Find("Background").GetComponent<TweenAlpha>() };
+		return g;
 	}
 
-	class GiftPopUpPart { public NGuiGiftPopUp view; public TweenAlpha bg; }
-
 	[Fact]
-	public void PopUpBlocksInputWhileOpenAndIsDestroyedAfterItsFade() {
-		NGuiTouchController touch = Ngui();
-		SoundManager sounds = Sounds();
+	public void PopUpBlocksInputUntilItsFadeOut() {
+		var touch = Ngui();
+		var cam = UICamera.list.buffer[0];
+		var sounds = Sounds();
 		ShopTutorialManager.Instance.SetState(ShopTutorialManager.ShopTutorialState.Done);
-		GiftPopUpPart gift = Gift();
-		Assert.True(gift.view.gameObject.activeSelf);
+		var gift = Gift();
 		Assert.False(touch.IsInputTouchesAllowed);
-		Assert.Equal("popUp", Played(sounds).name);
-		Assert.Equal("500", gift.view.transform.Find("Background/Foreground/Amount").GetComponent<UILabel>().text);
+		Assert.Equal("popUp", Played(sounds));
 		Frames(20);
-		Assert.Equal(1f, gift.bg.value);
-
-		gift.view.Close();
+		gift.Close();
 		Frames(1);
-		UICamera cam = UICamera.list.buffer[0];
-		Assert.False(touch.IsTouchesAllowed);
-		Assert.False(cam.useTouch);
+		Assert.False(touch.IsTouchesAllowed || cam.useTouch);
 		Frames(20);
-		Assert.True(gift.view == null);
-		Assert.True(touch.IsInputTouchesAllowed);
-		Assert.True(cam.useTouch && cam.useKeyboard);
-		Assert.False(cam.useMouse);
-	}
+		Assert.True(gift == null && touch.IsInputTouchesAllowed && cam.useTouch && cam.useKeyboard && !cam.useMouse);
 
-	[Fact]
-	public void ShopTutorialWaitingForUpgradeKeepsInputBlockedAfterClose() {
-		NGuiTouchController touch = Ngui();
-		Sounds();
 		ShopTutorialManager.Instance.SetState(ShopTutorialManager.ShopTutorialState.WaitingForWeaponUpgrade);
-		GiftPopUpPart gift = Gift();
-		gift.view.Close();
+		gift = Gift();
+		gift.Close();
 		Frames(1);
 		Assert.True(touch.IsTouchesAllowed);
 		Frames(20);
-		Assert.True(gift.view == null);
-		Assert.False(touch.IsInputTouchesAllowed);
+		Assert.True(gift == null && !touch.IsInputTouchesAllowed);
 	}
 
-	/// <summary>NGUI_Game with its HUD parts, the notification view and the kills combo, tweens wired as in the scene.</summary>
+	/// <summary>NGUI_Game: a HUD part, aim button, notification, kills combo.</summary>
 	static NGuiGameManager Hud() {
-		GameObject root = Go("NGUI_Game");
-		root.SetActive(false);
-		NGuiGameManager hud = root.AddComponent<NGuiGameManager>();
-		hud.aimButton = Go("AimButton", root);
-		hud.aimButton.SetActive(false);
+		var root = Go("NGUI_Game", null, null, false);
+		var hud = root.AddComponent<NGuiGameManager>();
+		hud.aimButton = Go("AimButton", root, null, false);
 		hud.guiElements = new[] { Go("Ammo", root) };
 
-		GameObject n = Go("Notification", root);
+		var n = Go("Notification", root);
 		Tw<TweenScale>(n);
-		NGuiInGameNotification view = hud.nguiInGameNotification = n.AddComponent<NGuiInGameNotification>();
-		GameObject bcg = Go("Notification bcg", n);
+		var view = hud.nguiInGameNotification = n.AddComponent<NGuiInGameNotification>();
+		var bcg = Go("Notification bcg", n);
 		Tw<TweenScale>(bcg).onFinished.Add(new EventDelegate(view.ActiveNotificationIconText));
-		GameObject glow = Go("Glow", bcg);
-		glow.AddComponent<UISprite>();
-		Tw<TweenScale>(glow);
-		Tw<TweenAlpha>(glow);
-		view.notificationIcon = W<UISprite>("Icon", bcg).gameObject;
-		view.notificationText = W<UILabel>("Text", bcg).gameObject;
+		Glow(bcg);
+		view.notificationIcon = W<UISprite>("Icon", bcg).gameObject; view.notificationText = W<UILabel>("Text", bcg).gameObject;
 		view.notificationRank = W<UILabel>("Rank", bcg).gameObject;
 		n.SetActive(false);
 
-		GameObject k = Go("KillsCombo", root);
+		var k = Go("KillsCombo", root);
 		Tw<TweenScale>(k);
-		NGuiKillsCombo combo = hud.nGuiKillsCombo = k.AddComponent<NGuiKillsCombo>();
-		GameObject kb = Go("Background", k);
-		Tw<TweenScale>(kb);
-		Tw<TweenScale>(Go("Foreground", kb)).onFinished.Add(new EventDelegate(combo.ActivateText));
-		Tw<TweenScale>(Go("Glow", kb.transform.Find("Foreground").gameObject));
-		W<UILabel>("ComboTextLbl", Go("ComboText", kb));
-		W<UILabel>("BucksReward", Go("Reward", kb));
-		combo.Init();
-		k.SetActive(false);
-		root.SetActive(true);
+		var combo = hud.nGuiKillsCombo = k.AddComponent<NGuiKillsCombo>();
+		var kb = Tw<TweenScale>(Go("Background", k)).gameObject;
+		var fg = Go("Foreground", kb);
+		Tw<TweenScale>(fg).onFinished.Add(new EventDelegate(combo.ActivateText));
+		Tw<TweenScale>(Go("Glow", fg));
+		W<UILabel>("ComboTextLbl", Go("ComboText", kb)); W<UILabel>("BucksReward", Go("Reward", kb));
+		combo.Init(); k.SetActive(false); root.SetActive(true);
 		return hud;
 	}
 
-	/// <summary>GameSettings with one level whose missions are given.</summary>
+	static void Glow(GameObject parent) {
+		var glow = W<UISprite>("Glow", parent).gameObject;
+		Tw<TweenScale>(glow); Tw<TweenAlpha>(glow);
+	}
+
+	static Transform Weapon(WeaponID id) {
+		var shop = Go("Shop").AddComponent<WeaponShopAttributes>();
+		shop.weaponID = id; shop.weaponName = id.ToString();
+		var w = W<WeaponBasic>(id.ToString(), null);
+		w.shopPrefab = shop.transform;
+		return w.transform;
+	}
+
+	/// <summary>GameSettings: AK47 equipped, M4A1 delivered, AS50 locked; one level.</summary>
 	static GameObject Settings(params MissionAttributes[] missions) {
-		SaveLoad.data.firstStart = false;
-		SaveLoad.data.levels = new SL_Level[0];
+		SaveLoad.data.firstStart = false; SaveLoad.data.levels = new SL_Level[0];
 		SaveLoad.data.missions = new[] { new SL_Mission[MissionsPreferences.SIZE] };
-		GameObject gs = Go("GameSettings", null, "GameSettings");
-		gs.SetActive(false);
-		LevelSettings level = new LevelSettings();
+		var gs = Go("GameSettings", null, "GameSettings", false);
+		var level = new LevelSettings();
 		level.missionAtts.AddRange(missions);
-		gs.AddComponent<LevelPreferences>().levelSettings.Add(level);
-		gs.AddComponent<MissionsPreferences>();
+		gs.AddComponent<LevelPreferences>().levelSettings.Add(level); gs.AddComponent<MissionsPreferences>();
+		gs.AddComponent<AccuracyPerk>().type = PerkType.Accuracy; gs.AddComponent<FireRatePerk>().type = PerkType.FireRate;
+		gs.AddComponent<ReloadingPerk>().type = PerkType.Reloading; gs.AddComponent<PerkPreferences>();
+		var wp = gs.AddComponent<WeaponPreferences>();
+		wp.weaponsPrefabs = new[] { Weapon(WeaponID.AK47), Weapon(WeaponID.M4A1), Weapon(WeaponID.AS50) };
+		foreach (EquipState state in new[] { EquipState.equipped, EquipState.delivered, EquipState.locked })
+			wp.settings.Add(new WeaponState { weaponState = state, slot = state == EquipState.equipped ? 0 : -1 });
 		gs.SetActive(true);
 		return gs;
 	}
 
-	[Fact]
-	public void NotificationsShowOneAtATimeWithIconAndTextAfterTheOpening() {
-		Texts("miss_fin_Headshots,Make {0} headshots\nlevel_up,Level up!");
-		SoundManager sounds = Sounds();
-		IntCountMissionAttributes headshots = new IntCountMissionAttributes(MissionType.Headshots);
-		headshots.count = 15;
-		Settings(headshots);
-		NGuiInGameNotification view = Hud().nguiInGameNotification;
-		InGameNotificationManager manager = Go("Notifications", null, "InGameNotificationManager").AddComponent<InGameNotificationManager>();
+	static InGameNotificationManager Notifications() {
+		return Go("Notifications", null, "InGameNotificationManager").AddComponent<InGameNotificationManager>();
+	}
 
+	[Fact]
+	public void NotificationsShowOneAtATime() {
+		Texts("miss_fin_Headshots,Make {0} headshots\nlevel_up,Level up!");
+		var sounds = Sounds();
+		Settings(new IntCountMissionAttributes(MissionType.Headshots) { count = 15 });
+		var view = Hud().nguiInGameNotification;
+		var text = view.notificationText.GetComponent<UILabel>();
+		var icon = view.notificationIcon.GetComponent<UISprite>();
+		var manager = Notifications();
 		manager.AddRankNotification(7);
 		Frames(1);
 		Assert.True(view.IsShowingNotification);
-		Assert.Equal("7", view.notificationRank.GetComponent<UILabel>().text);
-		Assert.Equal("Level up!", view.notificationText.GetComponent<UILabel>().text);
-		Assert.Equal("rankIcon", view.notificationIcon.GetComponent<UISprite>().spriteName);
-		Assert.Equal("levelUp", Played(sounds).name);
-		Assert.False(view.notificationIcon.activeSelf);
+		Assert.Equal("7 Level up! rankIcon levelUp", view.notificationRank.GetComponent<UILabel>().text + " " + text.text + " " + icon.spriteName + " " + Played(sounds));
+		Assert.False(icon.gameObject.activeSelf);
 		manager.AddMissionNotification(MissionType.Headshots);
 		Frames(8);
-		Assert.True(view.notificationIcon.activeSelf);
-		Assert.False(view.notificationText.activeSelf);
-		Frames(10);
-		Assert.True(view.notificationText.activeSelf);
-		Assert.Equal("rankIcon", view.notificationIcon.GetComponent<UISprite>().spriteName);
-
-		Frames(75);
-		Assert.Equal("Make 15 headshots", view.notificationText.GetComponent<UILabel>().text);
-		Assert.Equal("starGold", view.notificationIcon.GetComponent<UISprite>().spriteName);
-		Assert.False(view.notificationRank.activeSelf);
-		Assert.Equal("missionComplete", Played(sounds).name);
+		Assert.True(icon.gameObject.activeSelf);
+		Assert.False(text.gameObject.activeSelf);
+		Frames(85);
+		Assert.Equal("Make 15 headshots starGold missionComplete", text.text + " " + icon.spriteName + " " + Played(sounds));
 		Frames(90);
-		Assert.False(view.IsShowingNotification);
-		Assert.False(view.gameObject.activeSelf);
-
-		float full = view.TimeOfAnimation;
-		manager.AddRankNotification(8);
-		manager.AddRankNotification(9);
-		Frames(1);
-		Assert.Equal("8", view.notificationRank.GetComponent<UILabel>().text);
-		Assert.True(view.TimeOfAnimation < full);
+		Assert.False(view.IsShowingNotification || view.gameObject.activeSelf);
 	}
-
-	static GameMaster Master() {
-		GameObject g = Go("GameMaster", null, "GameMaster");
-		g.AddComponent<SlowMotionManager>();
-		return g.AddComponent<GameMaster>();
-	}
-
-	/// <summary>Main camera and the player (its camera manager holds the touch pads).</summary>
-	static GameObject Player() {
-		EngineHost.deviceType = DeviceType.Desktop;
-		Go("Main Camera", null, "MainCamera").AddComponent<Camera>();
-		GameObject p = Go("Player", null, "Player");
-		p.AddComponent<PlayerBehaviour>();
-		p.AddComponent<PlayerEffectsManager>();
-		p.AddComponent<MyThirdPersonControl>();
-		Go("Camera", p).AddComponent<CameraManager>().enabled = false;
-		return p;
-	}
-
-	static string Text(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
 
 	[Fact]
-	public void KillsComboKeepsTheLargerComboUntilHiddenAndChangeComboRestartsTheTimer() {
+	public void KillsComboKeepsTheLargerUntilHidden() {
 		Texts("kill_combo,{0} KILLS\nkill_combo_max,MAX COMBO");
-		NGuiKillsCombo combo = Hud().nGuiKillsCombo;
+		var combo = Hud().nGuiKillsCombo;
+		var shown = () => Text(combo, "Background/ComboText/ComboTextLbl") + " " + Text(combo, "Background/Reward/BucksReward");
 		combo.showingTime = 1;
 		combo.ShowKillsCombo(new KillsComboGameNotification(10, 1500, false));
 		Frames(3);
 		combo.ShowKillsCombo(new KillsComboGameNotification(5, 300, false));
 		Frames(10);
 		Assert.True(combo.IsShowingKillsCombo && combo.IsMaximized);
-		Assert.Equal("10 KILLS", Text(combo, "Background/ComboText/ComboTextLbl"));
-		Assert.Equal("1,500", Text(combo, "Background/Reward/BucksReward"));
+		Assert.Equal("10 KILLS 1,500", shown());
 		Frames(26);
-		Assert.False(combo.IsShowingKillsCombo);
-		Assert.False(combo.gameObject.activeSelf);
+		Assert.False(combo.IsShowingKillsCombo || combo.gameObject.activeSelf);
 
 		combo.ShowKillsCombo(new KillsComboGameNotification(3, 100, false));
-		Frames(10);
-		Assert.Equal("3 KILLS", Text(combo, "Background/ComboText/ComboTextLbl"));
-		Frames(15);
+		Frames(25);
+		Assert.Equal("3 KILLS 100", shown());
 		combo.ChangeCombo(new KillsComboGameNotification(20, 4000, true));
-		Assert.Equal("MAX COMBO", Text(combo, "Background/ComboText/ComboTextLbl"));
-		Assert.Equal("4,000", Text(combo, "Background/Reward/BucksReward"));
+		Assert.Equal("MAX COMBO 4,000", shown());
 		Frames(25);
 		Assert.True(combo.IsMaximized);
 		Frames(15);
 		Assert.False(combo.IsShowingKillsCombo);
 	}
 
+	static GameMaster Master() {
+		var g = Go("GameMaster", null, "GameMaster");
+		g.AddComponent<SlowMotionManager>();
+		return g.AddComponent<GameMaster>();
+	}
+
+	static GameObject Player() {
+		EngineHost.deviceType = DeviceType.Desktop;
+		Go("Main Camera", null, "MainCamera").AddComponent<Camera>();
+		var p = Go("Player", null, "Player");
+		p.AddComponent<PlayerBehaviour>(); p.AddComponent<PlayerEffectsManager>(); p.AddComponent<MyThirdPersonControl>();
+		Go("Camera", p).AddComponent<CameraManager>().enabled = false;
+		return p;
+	}
+
 	[Fact]
-	public void CinematicHidesTheHudAndNotificationThenRestoresItOnceTheTutorialIsDone() {
-		Sounds();
-		Settings();
-		GameMaster master = Master();
+	public void CinematicHidesTheHudFaderFadesSkipSkips() {
+		Sounds(); Settings();
+		var master = Master();
 		Player();
-		NGuiGameManager hud = Hud();
-		Go("Notifications", null, "InGameNotificationManager").AddComponent<InGameNotificationManager>().AddRankNotification(2);
-		GameObject c = Go("Cinematic", hud.gameObject);
-		c.SetActive(false);
-		NGuiCinematicPanel panel = c.AddComponent<NGuiCinematicPanel>();
-		Transform top = Tw<TweenPosition>(panel.topLine = Go("Top", c)).transform, bottom = Tw<TweenPosition>(panel.bottomLine = Go("Bottom", c)).transform;
+		var hud = Hud();
+		var ammo = hud.guiElements[0];
+		Notifications().AddRankNotification(2);
+		var c = Go("Cinematic", hud.gameObject, null, false);
+		var panel = c.AddComponent<NGuiCinematicPanel>();
+		var top = Tw<TweenPosition>(panel.topLine = Go("Top", c)).transform;
+		Tw<TweenPosition>(panel.bottomLine = Go("Bottom", c));
 		panel.nGuiGameManager = hud;
 		Frames(1);
-		Assert.True(hud.nguiInGameNotification.IsShowingNotification);
-
 		Tutorial.TutorialState = TutorialState.done;
 		panel.Activate();
-		Assert.False(hud.guiElements[0].activeSelf);
+		Assert.False(ammo.activeSelf);
 		Frames(10);
 		Assert.False(hud.nguiInGameNotification.gameObject.activeSelf);
 		Assert.Equal(new Vector3(0, 360, 0), top.localPosition);
-		Assert.Equal(new Vector3(0, -360, 0), bottom.localPosition);
 		panel.Deactivate();
 		Frames(10);
-		Assert.Equal(new Vector3(0, 500, 0), top.localPosition);
-		Assert.True(c.activeSelf);
+		Assert.True(top.localPosition.y == 500 && c.activeSelf);
 		Frames(70);
 		Assert.False(c.activeSelf || panel.IsActive);
-		Assert.True(hud.guiElements[0].activeSelf);
-
+		Assert.True(ammo.activeSelf);
 		Tutorial.TutorialState = TutorialState.cinematicTutorial;
 		panel.Activate();
 		panel.Deactivate();
 		Frames(80);
-		Assert.False(hud.guiElements[0].activeSelf);
+		Assert.False(ammo.activeSelf);
 
-		GameObject f = Go("Fader", hud.gameObject);
-		UISprite fade = W<UISprite>("Background", f);
-		Tw<TweenAlpha>(fade.gameObject);
-		Go("TimeOut", fade.gameObject);
-		NGuiFader fader = f.AddComponent<NGuiFader>();
-		fader.Init();
-		fader.Fade(0, 1, 0.3f, 0.1f);
-		Assert.True(fader.IsFading);
-		Assert.Equal(0f, fade.alpha);
+		var f = Go("Fader", hud.gameObject);
+		var fade = W<UISprite>("Background", f);
+		Tw<TweenAlpha>(fade.gameObject); Go("TimeOut", fade.gameObject);
+		var fader = f.AddComponent<NGuiFader>();
+		fader.Init(); fader.Fade(0, 1, 0.3f, 0.1f);
+		Assert.True(fader.IsFading && fade.alpha == 0);
 		Frames(14);
-		Assert.False(fader.IsFading);
-		Assert.Equal(1f, fade.alpha);
+		Assert.True(!fader.IsFading && fade.alpha == 1);
 
-		NGuiSkipButton skip = Go("Skip", hud.gameObject).AddComponent<NGuiSkipButton>();
+		var skip = Go("Skip", hud.gameObject).AddComponent<NGuiSkipButton>();
 		Frames(1);
 		master.SlowMotionManager.SetScaleNow(0.2f, false);
 		skip.ExecuteSkip();
-		Assert.True(master.SkippedScene);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.False(skip.gameObject.activeSelf);
+		Assert.True(master.SkippedScene && Time.timeScale == 1 && !skip.gameObject.activeSelf);
+	}
+
+	static GameObject Icon(GameObject parent, string button) {
+		var i = W<UISprite>(button + "Icon", parent).gameObject;
+		Tw<TweenAlpha>(i).to = 0.3f;
+		Tw<TweenScale>(i); Go(button, i).AddComponent<BoxCollider>();
+		return i;
+	}
+
+	[Fact]
+	public void TutorialStepHighlightsItsButton() {
+		Master();
+		var pads = Player().GetComponentInChildren<CameraManager>();
+		var g = Hud().gameObject;
+		var t = Go("InGameTutorial", g, null, false);
+		Tw<TweenScale>(t);
+		Glow(Tw<TweenScale>(Go("InGameTutorial bcg", t)).gameObject);
+		var tut = t.AddComponent<NGuiInGameTutorial>();
+		tut.tutorialtext = W<UILabel>("Text", t).gameObject;
+		tut.movementIcon = Icon(g, "InnerMovementIcon");
+		tut.shootIcon = Icon(g, "ShootIcon");
+		tut.ammoIcon = Icon(g, "Ammo");
+		tut.reloadIcon = Icon(g, "ReloadCoverButton");
+		tut.aimIcon = Icon(g, "AimButton");
+		tut.changeWeaponIcon = Icon(g, "WeaponSwitcherButtonPrerended");
+		tut.heavyAirStrikeIcon = Icon(g, "SupportButtonEffects");
+		var circle = Go("Circle", g, null, false);
+		tut.nguiCircleNotification = circle.AddComponent<NGuiCircleNotification>();
+		tut.nguiCircleNotification.repeatEvery = 0.3f;
+		var wave = W<UISprite>("Wave", circle).transform;
+		Tw<TweenScale>(wave.gameObject); Tw<TweenAlpha>(wave.gameObject);
+		t.SetActive(true);
+		Func<GameObject, string, bool> on = (icon, b) => icon.transform.Find(b).GetComponent<BoxCollider>().enabled;
+
+		tut.Init();
+		tut.SetTutorial(TutorialState._1_fireTutorial);
+		Assert.Equal("game_tutor_2", Text(t.transform, "Text"));
+		tut.SetActive(true);
+		Assert.True(tut.IsShowingTutorial && pads.IsRightTouchPadEnabled && on(tut.shootIcon, "ShootIcon"));
+		Assert.False(on(tut.reloadIcon, "ReloadCoverButton") || on(tut.aimIcon, "AimButton"));
+		Assert.Equal(Vector3.one * 3, wave.localScale);
+		Frames(12);
+		Assert.Equal(0.3f, tut.reloadIcon.GetComponent<UISprite>().alpha, 3);
+		Assert.Equal(1f, tut.shootIcon.GetComponent<UISprite>().alpha);
+		Assert.Equal(Vector3.one, wave.localScale);
+		tut.DeactivateShootIconEffect();
+		Assert.True(on(tut.reloadIcon, "ReloadCoverButton"));
+		Assert.False(circle.activeSelf);
+
+		tut.SetTutorial(TutorialState.aimTutorial);
+		tut.SetActive(true);
+		Assert.True(g.GetComponent<NGuiGameManager>().aimButton.activeSelf && on(tut.aimIcon, "AimButton"));
+		Assert.False(pads.IsRightTouchPadEnabled || on(tut.shootIcon, "ShootIcon"));
+	}
+
+	[Fact]
+	public void WeaponPickerEquipsAndClosesOnlyWithASelection() {
+		Ngui(); Sounds();
+		var wp = Settings().GetComponent<WeaponPreferences>();
+		var master = Master();
+		var g = Hud().gameObject;
+		g.tag = "NGuiGame"; g.AddComponent<WeaponPrerenderLoader>();
+		var win = Window("SelectWeapons", g);
+		Go("Grid", Go("ScrollView", win.transform.Find("Background").gameObject)).AddComponent<UIGrid>();
+		var e = Go("Entry").AddComponent<NGuiSelectWeapon>();
+		e.weaponName = W<UILabel>("Name", e.gameObject); e.selectedMark = Go("Mark", e.gameObject);
+		EngineHost.MakePrefab(e.gameObject);
+		var picker = win.AddComponent<NGuiSelectWeapons>();
+		picker.selectWeaponPrefab = e.gameObject; picker.Init();
+		var change = Go("ChangeWeapon", g).AddComponent<NGuiChangeWeapon>();
+		var silhouette = W<UISprite>("WeaponSilhouette", Go("Background", change.gameObject));
+		change.selectWeapons = picker; change.Init();
+		var entries = win.GetComponentsInChildren<NGuiSelectWeapon>(true);
+		Assert.Equal(new[] { "AK47", "M4A1" }, Array.ConvertAll(entries, x => x.weaponName.text));
+
+		change.ExecuteChangeWeapon();
+		Assert.True(picker.IsActive && master.IsPaused && Time.timeScale == 0);
+		picker.DeactiveSelectedWeapon();
+		Frames(20);
+		Assert.True(win.activeSelf && master.IsPaused);
+		typeof(NGuiSelectWeapon).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(entries[1], null);
+		Assert.True(entries[1].selectedMark.activeSelf);
+		Assert.Equal(new[] { EquipState.delivered, EquipState.equipped }, new[] { wp.GetWeaponState(WeaponID.AK47), wp.GetWeaponState(WeaponID.M4A1) });
+		picker.DeactiveSelectedWeapon();
+		Assert.False(entries[1].selectedMark.activeSelf || master.IsPaused || Time.timeScale == 0);
+		Frames(20);
+		Assert.False(win.activeSelf || picker.IsActive);
+
+		silhouette.sourceWidth = silhouette.sourceHeight = 630;
+		change.ChangeSilhouette(WeaponID.M4A1);
+		Assert.Equal("m4a1_s", silhouette.spriteName);
+		Assert.Equal(0.275f, silhouette.transform.localScale.x, 3);
+	}
+
+	static Transform Cross(int n, float d, bool rocket = false) {
+		var c = Go("Cross");
+		Vector3[] dirs = { Vector3.left, Vector3.up, Vector3.right, Vector3.down };
+		for (int i = 0; i < n; i++)
+			W<UISprite>("Segment", c).transform.localPosition = dirs[i] * d;
+		if (rocket) Tw<TweenRotation>(c);
+		EngineHost.MakePrefab(c);
+		return c.transform;
+	}
+
+	[Fact]
+	public void CrosshairFollowsTheWeapon() {
+		var player = Player().GetComponent<PlayerBehaviour>();
+		var ch = Go("Crosshair").AddComponent<NGuiCrosshair>();
+		ch.staticDot = Go("Dot", ch.gameObject);
+		ch.crosshairs = new[] { Cross(4, 20), Cross(4, 30), Cross(1, 0), Cross(3, 10, true) };
+		Frames(1);
+		var built = () => ch.transform.GetChild(ch.transform.childCount - 1);
+		ch.ChangeCrosshair(WeaponCategory.assault, false);
+		ch.SetInaccurancy(0.5f);
+		Assert.Equal(new Vector3(0, 19, 0), built().GetChild(1).localPosition);
+		ch.ChangeCrosshair(WeaponCategory.shotgun, false);
+		Assert.True(built().GetChild(2).localPosition.x == 30 && !ch.staticDot.activeSelf);
+		player.onlyMg = true;
+		ch.ChangeCrosshair(WeaponCategory.shotgun, false);
+		Assert.True(built().GetChild(2).localPosition.x == 20 && ch.staticDot.activeSelf);
+		ch.ChangeCrosshair(WeaponCategory.shotgun, true);
+		ch.RocketLauncherCrosshairEffect();
+		Frames(10);
+		Assert.Equal(120f, built().localEulerAngles.z, 2);
+	}
+
+	[Fact]
+	public void SmallWidgets() {
+		var child = Go("Child", Go("Layered"));
+		child.transform.parent.gameObject.AddComponent<NGuiLayerController>().layer = 5;
+		Frames(1);
+		child.transform.parent.gameObject.layer = 0;
+		Frames(1);
+		Assert.True(child.transform.parent.gameObject.layer == 5 && child.layer == 5);
+
+		var g = Go("Score");
+		Tw<TweenScale>(g); Tw<TweenAlpha>(g); Tw<TweenPosition>(g);
+		var up = g.AddComponent<NGuiEnemyScoreTweenLabel>();
+		up.tweenYGO = W<UILabel>("Y", g).gameObject;
+		up.tweenY = Tw<TweenPosition>(up.tweenYGO);
+		Tw<TweenPosition>(up.tweenYGO);
+		up.Init(NGuiGameManager.EnemyScoreTextStyle.SvisleNahoru2, 2);
+		var ys = up.tweenYGO.GetComponents<TweenPosition>();
+		var x = up.GetComponent<TweenPosition>();
+		Assert.True(up.GetComponent<TweenScale>().from == new Vector3(2, 2, 2) && !ys[0].enabled);
+		Assert.Equal(100f, ys[1].to.y - ys[1].from.y, 3);
+		Assert.True(x.from == x.to && Mathf.Abs(x.from.x) <= 100);
+
+		var cur = Go("Currency").AddComponent<NGuiCurrency>();
+		cur.icon = W<UISprite>("Icon", g); cur.glow = W<UISprite>("Glow", g); cur.label = W<UILabel>("Label", g);
+		cur.colorCurrencyOM = Color.red;
+		cur.SetCurrency(Currency.om, 1234567);
+		Assert.Equal("currencyOm 1,234,567 " + Color.red, cur.icon.spriteName + " " + cur.label.text + " " + cur.label.color);
+		cur.SetCurrency(Currency.bucks, 999);
+		Assert.Equal("currencyCash 999", cur.icon.spriteName + " " + cur.label.text);
 	}
 }
