@@ -1,32 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Reflection.Emit;
 using Brarozo.InAppPurchase;
 using ChartboostSDK;
 using UnityEngine;
 using Xunit;
 
 public class AdsPurchaseTests : GameTest {
-	/// <summary>
-	/// GameTest's TypeInitializer.Invoke does not run an initializer again on .NET 10, so the statics
-	/// it cleared stay null; these jobs need their initial values.
-	/// </summary>
-	public AdsPurchaseTests() {
-		foreach (Type type in new[] { typeof(AdsController), typeof(AndroidPlugin), typeof(SponsorPayPluginMonoBehaviour) }) {
-			DynamicMethod initializer = new DynamicMethod("Initialize", null, Type.EmptyTypes, type.Module, true);
-			ILGenerator il = initializer.GetILGenerator();
-			il.Emit(OpCodes.Call, type.TypeInitializer);
-			il.Emit(OpCodes.Ret);
-			initializer.Invoke(null, null);
-		}
-		ProgramStarts();
-	}
-
-	/// <summary>
-	/// A new start of the program: the elite account is made anew (GameTest resets only statics of
-	/// types with an initializer).
-	/// </summary>
+	/// <summary>A new start of the program: the elite account is made anew.</summary>
 	static void ProgramStarts() {
 		typeof(EliteAccount).GetField("current", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}

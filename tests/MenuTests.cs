@@ -3,23 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Issue 11: base-camp screens, level screen, armory tile, scroll pointers, shop values and timers.</summary>
 public class MenuTests : GameTest {
-	/// <summary>GameTest leaves these statics null (TypeInitializer.Invoke does not run a type initializer again): run them.</summary>
-	public MenuTests() {
-		foreach (Type type in new[] { typeof(UICamera), typeof(AndroidPlugin) }) {
-			DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
-			ILGenerator il = init.GetILGenerator();
-			il.Emit(OpCodes.Call, type.TypeInitializer);
-			il.Emit(OpCodes.Ret);
-			init.Invoke(null, null);
-		}
-	}
-
 	static GameObject Go(string name, GameObject parent = null, string tag = null) {
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;

@@ -10,11 +10,6 @@ using Xunit;
 public class SaveTests : GameTest {
 	static readonly XmlSerializer xml = new XmlSerializer(typeof(SaveData));
 
-	/// <summary>GameTest's reset leaves static initializers unrun (TypeInitializer.Invoke does not rerun a .cctor): restore the one these scenes need.</summary>
-	public SaveTests() {
-		UICamera.list = new BetterList<UICamera>();
-	}
-
 	/// <summary>GameSettings as a scene holds it: the save, the preference components and what they find.</summary>
 	static PlayerPreferences Settings(int levels = 2, int achievements = 2) {
 		GameObject player = new GameObject("Player");
