@@ -185,8 +185,6 @@ public class EffectsTests : GameTest {
 
 	[Fact]
 	public void NguiExamples_EquipItemsYawViewportAndOrthoCamera() {
-		// GameTest's static reset leaves this field null (TypeInitializer.Invoke does not run a class constructor twice).
-		typeof(InvDatabase).GetField("mList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<InvDatabase>());
 		GameObject db = new GameObject("Db");
 		db.AddComponent<InvDatabase>().items.Add(new InvBaseItem { id16 = 3, slot = InvBaseItem.Slot.Weapon, minItemLevel = 5, maxItemLevel = 5 });
 		GameObject hero = new GameObject("Hero");

@@ -7,12 +7,7 @@ using Xunit;
 /// <summary>
 /// The in-game HUD (issue 10), built as the scene holds it, through the first commit's HUD code.
 /// </summary>
-public class HudTests : GameTest, IDisposable {
-
-	// GameTest nulls UICamera.list (a type initializer does not run twice) and keeps Localization's cache.
-	public HudTests() { UICamera.list = new BetterList<UICamera>(); Texts(null); }
-
-	void IDisposable.Dispose() { Texts(null); Dispose(); }
+public class HudTests : GameTest {
 
 	static void Texts(string csv) {
 		foreach (FieldInfo f in typeof(Localization).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
