@@ -172,7 +172,7 @@ public class AchievementTests : GameTest {
 		aa.weapon = WeaponID.AA12;
 		PlayerPreferences pp = ProfileScene.Build(gs => {
 			WeaponPreferences wp = gs.AddComponent<WeaponPreferences>();
-			wp.weaponsPrefabs = new[] { Weapon(WeaponID.AK47), Weapon(WeaponID.AA12) };
+			wp.weaponsPrefabs = new[] { WeaponPrefab(WeaponID.AK47), WeaponPrefab(WeaponID.AA12) };
 			wp.settings.Add(new WeaponState { weaponState = EquipState.delivered });
 			wp.settings.Add(new WeaponState { weaponState = EquipState.unlocked });
 		}, Att(Achievement.Type.Rank, 1, 7), ak, aa);
@@ -189,15 +189,5 @@ public class AchievementTests : GameTest {
 		Assert.Equal(47, pp.BucksCount);
 		Assert.Equal(new[] { ap.GetAchievementGCID(ap.achievements[1]) }, EngineHost.reportedAchievements.Keys);
 		Assert.Equal(100.0, EngineHost.reportedAchievements.Values.Single());
-	}
-
-	static Transform Weapon(WeaponID id) {
-		GameObject shop = new GameObject("Shop " + id);
-		shop.AddComponent<WeaponShopAttributes>().weaponID = id;
-		GameObject weapon = new GameObject(id.ToString());
-		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
-		EngineHost.MakePrefab(shop);
-		EngineHost.MakePrefab(weapon);
-		return weapon.transform;
 	}
 }

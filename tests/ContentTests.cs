@@ -133,15 +133,7 @@ public class ContentTests : GameTest {
 		settings.tag = "GameSettings";
 		settings.SetActive(false);
 		WeaponPreferences wp = settings.AddComponent<WeaponPreferences>();
-		wp.weaponsPrefabs = new[] { WeaponID.AK47, WeaponID.M4A1 }.Select(id => {
-			GameObject shop = new GameObject("Shop");
-			shop.AddComponent<WeaponShopAttributes>().weaponID = id;
-			GameObject weapon = new GameObject(id.ToString());
-			weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
-			EngineHost.MakePrefab(shop);
-			EngineHost.MakePrefab(weapon);
-			return weapon.transform;
-		}).ToArray();
+		wp.weaponsPrefabs = new[] { WeaponID.AK47, WeaponID.M4A1 }.Select(id => WeaponPrefab(id)).ToArray();
 		settings.SetActive(true);
 		GameObject nGui = new GameObject("NGUI_Game");
 		nGui.tag = "NGuiGame";

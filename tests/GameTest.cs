@@ -53,6 +53,28 @@ public abstract class GameTest : IDisposable {
 		Directory.Delete(dir, true);
 	}
 
+	/// <summary>A scene object as the host builds it.</summary>
+	protected static GameObject Go(string name, GameObject parent = null, string tag = null, bool active = true) {
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		if (tag != null) go.tag = tag;
+		go.SetActive(active);
+		return go;
+	}
+
+	/// <summary>A weapon prefab with its shop prefab, as WeaponPreferences.weaponsPrefabs holds them.</summary>
+	protected static Transform WeaponPrefab(WeaponID id, string weaponName = null) {
+		GameObject shop = new GameObject("Shop " + id);
+		WeaponShopAttributes attributes = shop.AddComponent<WeaponShopAttributes>();
+		attributes.weaponID = id;
+		attributes.weaponName = weaponName;
+		GameObject weapon = new GameObject(id.ToString());
+		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
+		EngineHost.MakePrefab(shop);
+		EngineHost.MakePrefab(weapon);
+		return weapon.transform;
+	}
+
 	/// <summary>Runs n frames of the given real duration.</summary>
 	protected static void Frames(int n, float seconds = 1 / 30f) {
 		for (int i = 0; i < n; i++)

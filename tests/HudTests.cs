@@ -16,14 +16,6 @@ public class HudTests : GameTest {
 			File.WriteAllText(Path.Combine(EngineHost.resourcesPath, "Localization.txt"), "KEY,English\n" + csv);
 	}
 
-	static GameObject Go(string name, GameObject parent = null, string tag = null, bool active = true) {
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		if (tag != null) go.tag = tag;
-		go.SetActive(active);
-		return go;
-	}
-
 	static T W<T>(string name, GameObject parent) where T : Component { return Go(name, parent).AddComponent<T>(); }
 
 	// Tweens sit disabled in the scene until the code plays them.

@@ -16,14 +16,7 @@ public class LevelMissionTests : GameTest {
 		GameObject player = new GameObject("Player");
 		player.AddComponent<PlayerAttributes>();
 		EngineHost.MakePrefab(player);
-		GameObject shop = new GameObject("Shop");
-		WeaponShopAttributes sa = shop.AddComponent<WeaponShopAttributes>();
-		sa.weaponID = WeaponID.AK47;
-		sa.weaponName = "AK";
-		EngineHost.MakePrefab(shop);
-		GameObject weapon = new GameObject("AK47");
-		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
-		EngineHost.MakePrefab(weapon);
+		Transform weapon = WeaponPrefab(WeaponID.AK47, "AK");
 
 		GameObject go = new GameObject("GameSettings");
 		go.tag = "GameSettings";
@@ -36,7 +29,7 @@ public class LevelMissionTests : GameTest {
 		pp.enabled = false; // its Start needs the whole game scene (profile issue)
 		go.AddComponent<ArmorPreferences>().armors = new Armor[0];
 		wp = go.AddComponent<WeaponPreferences>();
-		wp.weaponsPrefabs = new[] { weapon.transform };
+		wp.weaponsPrefabs = new[] { weapon };
 		go.AddComponent<TryWeaponManager>();
 		lp = go.AddComponent<LevelPreferences>();
 		lp.levelSettings = levels.ToList();

@@ -8,13 +8,6 @@ using Xunit;
 
 /// <summary>Issue 11: base-camp screens, level screen, armory tile, scroll pointers, shop values and timers.</summary>
 public class MenuTests : GameTest {
-	static GameObject Go(string name, GameObject parent = null, string tag = null) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		if (tag != null) go.tag = tag;
-		return go;
-	}
-
 	static T Add<T>(string name, GameObject parent = null) where T : Component { return Go(name, parent).AddComponent<T>(); }
 
 	static ArmorAttributes Att(float armor, bool sale = false) {
