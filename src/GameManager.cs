@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// State of the level being played, kept on the object tagged "GameMaster": whether play is on, the
@@ -42,8 +43,26 @@ public abstract class GameManager : MonoBehaviour {
 		}
 	}
 
-	protected void Start() {
+	/// <summary>
+	/// The match starts: play is on and, once every object of the level has started, the profile
+	/// (PlayerPreferences on "GameSettings", when the scene has one) finds the match's managers and
+	/// starts the level's counters, health and armor afresh.
+	/// </summary>
+	protected IEnumerator Start() {
 		IsGame = true;
+		yield return null;
+		GameObject settings = GameObject.FindWithTag("GameSettings");
+		PlayerPreferences player = settings ? settings.GetComponent<PlayerPreferences>() : null;
+		if (player == null)
+			yield break;
+		player.Init();
+		player.ResetBucksManager();
+		player.ResetLevelBucks();
+		player.ResetLevelOM();
+		player.ResetLevelXP();
+		player.ResetLevelStarsCount();
+		player.ResetHealth();
+		player.ResetArmor();
 	}
 
 	/// <summary>

@@ -185,6 +185,10 @@ public class SaveTests : GameTest {
 		GameObject gameMaster = new GameObject("GameMaster") { tag = "GameMaster" };
 		gameMaster.AddComponent<GameMaster>();
 		gameMaster.AddComponent<SlowMotionManager>();
+		new GameObject("BucksManager") { tag = "BucksManager" }.AddComponent<BucksManager>();
+		new GameObject("OMsManager") { tag = "OMsManager" }.AddComponent<OMsManager>();
+		new GameObject("InGameNotificationManager") { tag = "InGameNotificationManager" }.AddComponent<InGameNotificationManager>();
+		gameMaster.AddComponent<NGuiSupportPulsingManager>();
 		GameObject player = new GameObject("Player") { tag = "Player" };
 		player.AddComponent<PlayerBehaviour>();
 		player.AddComponent<PlayerEffectsManager>();
