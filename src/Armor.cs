@@ -9,11 +9,7 @@ public class Armor {
 	/// </summary>
 	public enum Type {
 		armor_1,
-		armor_2,
-		armor_3,
-		armor_4,
-		armor_5,
-		armor_6
+		armor_2
 	}
 
 	public ArmorAttributes attributes;

@@ -1,7 +1,7 @@
 /// <summary>
 /// One pop-up waiting in the InGameNotificationManager queue.
 /// </summary>
-public abstract class InGameNotification {
+public class InGameNotification {
 
 	public enum Type {
 		Achievemet,
@@ -9,7 +9,7 @@ public abstract class InGameNotification {
 		Rank
 	}
 
-	protected InGameNotification(Type type) {
+	public InGameNotification(Type type) {
 		NotificationType = type;
 	}
 

@@ -16,7 +16,7 @@ public class InGameNotificationManager : MonoBehaviour {
 	}
 
 	public void AddAchievementNotification(Achievement achievement) {
-		notifications.Enqueue(new AchievementInGameNotification(achievement));
+		notifications.Enqueue(new InGameNotification(InGameNotification.Type.Achievemet));
 	}
 
 	public void AddMissionNotification(MissionType missionType) {

@@ -17,7 +17,6 @@ public class Perk : MonoBehaviour {
 	}
 
 	public PerkType type;
-	public State state;
 	public int currentLevel;
 
 	/// <summary>
