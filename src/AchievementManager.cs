@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Completes the achievements whose target the player has reached, pays their reward and xp, and
-/// announces them in the match. On the object tagged "AchievementManager"; PlayerPreferences calls
-/// the checks when money, stars or rank change.
+/// Completes the achievements whose target the player has reached, pays their reward and xp and
+/// announces them. On the object tagged "AchievementManager".
 /// </summary>
 public class AchievementManager : MonoBehaviour {
 

@@ -1,9 +1,8 @@
 using Brarozo.InAppPurchase;
 
 /// <summary>
-/// The elite account, a store purchase that raises the XP the player earns. It is active only after
-/// the store reports the product bought or restored to this listener; until then values pass
-/// unchanged.
+/// The elite account, a store purchase that raises the XP the player earns; active only once the
+/// store reports it bought or restored.
 /// </summary>
 public class EliteAccount : IPurchaseListnerer {
 

@@ -2,9 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// State of the level being played, kept on the object tagged "GameMaster": whether play is on, the
-/// one pause state, the level's score and the enemies taken out. The component there is a GameMaster,
-/// which derives from this, so looking up either type gives the same component.
+/// State of the level being played (play on, pause, score, enemies taken out) on the object tagged
+/// "GameMaster"; the GameMaster there derives from this, so both lookups give the same component.
 /// </summary>
 public abstract class GameManager : MonoBehaviour {
 
@@ -44,9 +43,8 @@ public abstract class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The match starts: play is on and, once every object of the level has started, the profile
-	/// (PlayerPreferences on "GameSettings", when the scene has one) finds the match's managers and
-	/// starts the level's counters, health and armor afresh.
+	/// Play is on; after the level's first frame the profile (PlayerPreferences on "GameSettings", if
+	/// any) finds the match's managers and resets the level's counters, health and armor.
 	/// </summary>
 	protected IEnumerator Start() {
 		IsGame = true;

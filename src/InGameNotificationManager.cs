@@ -3,8 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Queues in-game pop-ups and shows them one at a time through the NGuiInGameNotification of
-/// "NGUI_Game". Sits on the object tagged "InGameNotificationManager"; outside a level the queue
-/// waits until a NGUI_Game exists.
+/// "NGUI_Game" (waiting until one exists). On the object tagged "InGameNotificationManager".
 /// </summary>
 public class InGameNotificationManager : MonoBehaviour {
 

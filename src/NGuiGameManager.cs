@@ -70,9 +70,8 @@ public class NGuiGameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shown locators sit at their anchor's screen place, clamped to the screen edge. An airstrike
-	/// locator shows its airstrike pointer instead of the plain one. A locator whose enemy is gone
-	/// is destroyed.
+	/// Shown locators sit at their anchor's screen place, clamped to the screen, with the airstrike or
+	/// plain pointer; a locator whose enemy is gone is destroyed.
 	/// </summary>
 	void LateUpdate() {
 		for (int i = locators.Count - 1; i >= 0; i--) {

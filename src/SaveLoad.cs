@@ -5,9 +5,8 @@ using UnityEngine;
 using Cloud;
 
 /// <summary>
-/// Keeps the save (data) in a file under persistentDataPath and, with DebugSettings.LOAD_FROM_CLOUD,
-/// in the cloud copy. The first read of data after start loads it. Sits on GameSettings: the
-/// engine's pause and quit messages write the save.
+/// Keeps the save (data, loaded on first read) in a file under persistentDataPath and, with
+/// DebugSettings.LOAD_FROM_CLOUD, in the cloud. On GameSettings: pause and quit write it.
 /// </summary>
 public class SaveLoad : MonoBehaviour
 {

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A touch region of the screen; the mouse's left button stands for the finger. The region is in GUI
-/// coordinates (origin top-left) as CameraManager lays the pads out, Position in screen coordinates
-/// (origin bottom-left) like Input.mousePosition.
+/// A touch region (GUI coordinates, origin top-left) where the left mouse button stands for the
+/// finger; Position is in screen coordinates like Input.mousePosition.
 /// </summary>
 public class Touchpad : MonoBehaviour {
 
