@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public float inTangent;
 		public float outTangent;
 
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 
 		public Keyframe(float time, float value, float inTangent, float outTangent) {
 			this.time = time;
@@ -26,12 +25,7 @@ namespace UnityEngine {
 				AddKey(k);
 		}
 
-		public Keyframe[] keys {
-			get { return m_keys.ToArray(); }
-			set { m_keys.Clear(); foreach (Keyframe k in value) AddKey(k); }
-		}
 
-		public int length { get { return m_keys.Count; } }
 
 		/// <summary>Inserts the key in time order; returns its index, or -1 if a key already has that time.</summary>
 		public int AddKey(Keyframe key) {

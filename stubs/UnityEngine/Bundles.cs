@@ -97,12 +97,6 @@ namespace UnityEngine {
 			return File.Exists(PathFor(url, version));
 		}
 
-		public static bool CleanCache() {
-			string dir = Path.Combine(EngineHost.persistentDataPath, "UnityCache");
-			if (Directory.Exists(dir))
-				Directory.Delete(dir, true);
-			return true;
-		}
 	}
 
 	/// <summary>The URL's path (scheme and host dropped) is a file under EngineHost.downloadServerPath. Data is there at once;
@@ -122,14 +116,11 @@ namespace UnityEngine {
 		}
 
 		WWW(string url, int version) {
-			this.url = url;
 			m_readyFrame = Time.frameCount + 1;
 		}
 
-		public string url { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public AssetBundle assetBundle { get { return m_bundle; } }
 		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
 		public override float progress { get { return isDone ? 1f : 0f; } }

@@ -4,8 +4,6 @@ using System;
 namespace UnityEngine {
 	public class Camera : Behaviour {
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		/// <summary>The layers the camera sees, one bit a layer.</summary>
 		public int cullingMask { get; set; } = -1;
 		public bool orthographic { get; set; }

@@ -1,14 +1,11 @@
 // Stand-in for the Unity engine: Texture, Texture2D, Cubemap, TextureFormat (nothing is drawn; sizes and bytes are kept).
 namespace UnityEngine {
 	public enum TextureFormat {
-		Alpha8 = 1,
 		RGB24 = 3,
-		RGBA32 = 4,
 		ARGB32 = 5,
 		DXT1 = 10,
 		DXT5 = 12,
 		PVRTC_RGBA4 = 33,
-		ETC_RGB4 = 34
 	}
 
 	public class Texture : Object {
