@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public float inTangent;
 		public float outTangent;
 
-
 		public Keyframe(float time, float value, float inTangent, float outTangent) {
 			this.time = time;
 			this.value = value;
@@ -24,8 +23,6 @@ namespace UnityEngine {
 			foreach (Keyframe k in keys)
 				AddKey(k);
 		}
-
-
 
 		/// <summary>Inserts the key in time order; returns its index, or -1 if a key already has that time.</summary>
 		public int AddKey(Keyframe key) {

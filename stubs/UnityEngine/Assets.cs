@@ -59,7 +59,6 @@ namespace UnityEngine {
 			m_bytes = bytes;
 		}
 
-		public byte[] bytes { get { return (byte[])m_bytes.Clone(); } }
 		public string text { get { return new StreamReader(new MemoryStream(m_bytes), Encoding.UTF8, true).ReadToEnd(); } }
 	}
 

@@ -18,7 +18,6 @@ namespace UnityEngine {
 
 		public Object asset { get { return m_asset; } }
 		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
-		public override float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	/// <summary>The zip's entries are the assets, found by entry path or file name, with or without extension.</summary>
@@ -96,7 +95,6 @@ namespace UnityEngine {
 		public static bool IsVersionCached(string url, int version) {
 			return File.Exists(PathFor(url, version));
 		}
-
 	}
 
 	/// <summary>The URL's path (scheme and host dropped) is a file under EngineHost.downloadServerPath. Data is there at once;
@@ -123,7 +121,6 @@ namespace UnityEngine {
 		public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
 		public AssetBundle assetBundle { get { return m_bundle; } }
 		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
-		public override float progress { get { return isDone ? 1f : 0f; } }
 
 		static string ServerFile(string url) {
 			Uri uri;

@@ -8,12 +8,11 @@ namespace UnityEngine {
 		float m_end;
 
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
 
 		/// <summary>As in Unity, true from PlayDelayed on (the delay included) until the clip's length at the pitch then set has
-		/// passed; a looping source plays until stopped.</summary>
+		/// passed; a looping source keeps playing.</summary>
 		public bool isPlaying { get { return m_played && clip != null && (loop || Time.realtimeSinceStartup < m_end); } }
 
 		public void PlayDelayed(float delay) {
@@ -22,14 +21,11 @@ namespace UnityEngine {
 		}
 
 		public void Play() { PlayDelayed(0f); }
-
-		public void Stop() { m_played = false; }
 	}
 
 	public class Animator : Behaviour {
 		readonly Dictionary<string, int> m_integers = new Dictionary<string, int>();
 		public void SetInteger(string name, int value) { m_integers[name] = value; }
-		public int GetInteger(string name) { int v; return m_integers.TryGetValue(name, out v) ? v : 0; }
 	}
 
 	public struct AnimatorStateInfo {

@@ -17,8 +17,6 @@ namespace UnityEngine {
 			EngineHost.scene.Add(this);
 		}
 
-		public GameObject() : this("New Game Object") { }
-
 		public Transform transform { get { return m_transform; } }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }

@@ -21,7 +21,6 @@ namespace UnityEngine {
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		}
 
-
 		public static bool operator ==(Rect a, Rect b) {
 			return a.m_x == b.m_x && a.m_y == b.m_y && a.m_width == b.m_width && a.m_height == b.m_height;
 		}

@@ -33,11 +33,6 @@ namespace UnityEngine {
 				EngineHost.DestroyLater(obj);
 		}
 
-		public static void DestroyImmediate(Object obj) {
-			if (obj)
-				EngineHost.DestroyNow(obj);
-		}
-
 		/// <summary>Keeps the object's root game object through Application.LoadLevel.</summary>
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target is Component c ? c.gameObject : null);

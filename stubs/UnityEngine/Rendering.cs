@@ -55,19 +55,6 @@ namespace UnityEngine {
 
 		public bool enabled { get; set; } = true;
 
-		public Material sharedMaterial {
-			get { return m_materials.Length > 0 ? m_materials[0] : null; }
-			set { sharedMaterials = new Material[] { value }; }
-		}
-
-		public Material[] sharedMaterials {
-			get { return (Material[])m_materials.Clone(); }
-			set {
-				m_materials = (Material[])value.Clone();
-				m_own = false;
-			}
-		}
-
 		void Own() {
 			if (m_own)
 				return;

@@ -17,7 +17,6 @@ namespace UnityEngine {
 		public Object asset { get { return m_asset; } }
 		/// <summary>True from the frame after the request.</summary>
 		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
-		public override float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public static class Resources {

@@ -118,16 +118,16 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Handheld = 1, Desktop = 3 }
 
 	public enum RuntimePlatform {
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		WindowsPlayer = 2, IPhonePlayer = 8, Android = 11
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public enum SystemLanguage {
-		Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Russian = 30, Spanish = 34, Unknown = 40
+		Chinese = 6, English = 10, German = 15, Japanese = 22, Russian = 30, Spanish = 34
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

@@ -27,7 +27,6 @@ namespace UnityEngine {
 			set { m_rotation = parentRaw is null ? value : Quaternion.Inverse(parentRaw.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentRaw is null ? m_scale : Vector3.Scale(parentRaw.lossyScale, m_scale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
