@@ -1,6 +1,8 @@
 // Stands in for the Tapjoy SDK (TapjoyPlugin, TapjoyEvent, TapjoyEventRequest): an offer network with no offers and no points earned.
 using System.Collections.Generic;
 
+#pragma warning disable 0067 // raised only by the real SDK
+
 public delegate void TapjoyViewHandler(TapjoyViewType viewType);
 
 public static class TapjoyPlugin {
@@ -26,11 +28,6 @@ public static class TapjoyPlugin {
 
 	public static void SpendTapPoints(int points) { tapPoints -= System.Math.Min(points, tapPoints); }
 
-	/// <summary>Test/host side: the user opened / closed a Tapjoy view.</summary>
-	public static void RaiseViewOpened(TapjoyViewType viewType) {
-		if (viewOpened != null) viewOpened(viewType);
-	}
-
 	public static void RaiseViewClosed(TapjoyViewType viewType) {
 		if (viewClosed != null) viewClosed(viewType);
 	}
@@ -40,10 +37,7 @@ public static class TapjoyPlugin {
 /// A placement whose content the SDK reports; Show records the request (there is no content).
 /// </summary>
 public class TapjoyEvent {
-	public string eventName;
 	public int showRequests;
-
-	public TapjoyEvent(string eventName) { this.eventName = eventName; }
 
 	public void Show() { showRequests++; }
 }

@@ -3,11 +3,6 @@ public class BetterList<T> {
 	public T[] buffer;
 	public int size = 0;
 
-	public T this[int i] {
-		get { return buffer[i]; }
-		set { buffer[i] = value; }
-	}
-
 	public void Add(T item) {
 		if (buffer == null || size == buffer.Length) {
 			T[] newList = new T[(buffer == null) ? 32 : buffer.Length << 1];
@@ -29,8 +24,4 @@ public class BetterList<T> {
 		}
 		return false;
 	}
-
-	public void Clear() { size = 0; }
-
-	public void Release() { size = 0; buffer = null; }
 }

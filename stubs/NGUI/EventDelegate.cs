@@ -49,12 +49,6 @@ public class EventDelegate {
 		return ed;
 	}
 
-	public static void Set(List<EventDelegate> list, Callback callback) {
-		if (list == null) return;
-		list.Clear();
-		list.Add(new EventDelegate(callback));
-	}
-
 	bool Matches(Callback callback) {
 		return (mCachedCallback != null) ? mCachedCallback == callback :
 			(object)mTarget == callback.Target && mMethod == callback.Method;

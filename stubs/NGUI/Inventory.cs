@@ -67,14 +67,12 @@ public class InvGameItem {
 		_LastDoNotUse
 	}
 
-	int mBaseItemID;
 	InvBaseItem mBaseItem;
 
 	public Quality quality = Quality.Sturdy;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem bi) {
-		mBaseItemID = id;
 		mBaseItem = bi;
 	}
 

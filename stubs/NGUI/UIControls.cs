@@ -20,36 +20,18 @@ public class UICamera : MonoBehaviour {
 }
 
 /// <summary>
-/// Lays its children out in cells, row by row (Horizontal) or column by column (Vertical).
+/// Lays its active children out in one row of cells.
 /// </summary>
 public class UIGrid : MonoBehaviour {
-	public enum Arrangement {
-		Horizontal,
-		Vertical
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	/// <summary>Cells per line; 0 puts every child on one line.</summary>
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool hideInactive = true;
 
 	public void Reposition() {
 		int x = 0;
-		int y = 0;
 		Transform myTrans = transform;
 		for (int i = 0; i < myTrans.childCount; ++i) {
 			Transform t = myTrans.GetChild(i);
-			if (hideInactive && !t.gameObject.activeSelf) continue;
-			float depth = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, depth) :
-				new Vector3(cellWidth * y, -cellHeight * x, depth);
-			if (++x >= maxPerLine && maxPerLine > 0) {
-				x = 0;
-				++y;
-			}
+			if (!t.gameObject.activeSelf) continue;
+			t.localPosition = new Vector3(cellWidth * x++, 0f, t.localPosition.z);
 		}
 	}
 }

@@ -11,8 +11,6 @@ public abstract class UITweener : MonoBehaviour {
 
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve = LinearCurve();
-	/// <summary>When true the tween runs in real time, also while the game is paused or slowed.</summary>
-	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -29,15 +27,10 @@ public abstract class UITweener : MonoBehaviour {
 		return curve;
 	}
 
-	public float tweenFactor {
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	float amountPerDelta { get { return ((duration > 0f) ? 1f / duration : 1000f) * mDirection; } }
 
 	void Update() {
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		float delta = Time.unscaledDeltaTime; // real time: tweens run on while the game is paused or slowed
 		if (!mStarted) {
 			mStarted = true;
 			mDelayLeft = delay;
