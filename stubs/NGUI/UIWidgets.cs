@@ -27,7 +27,6 @@ public class UIWidget : UIRect {
 
 	public int height {
 		get { return mHeight; }
-		set { mHeight = value; }
 	}
 
 	/// <summary>
