@@ -18,7 +18,6 @@ namespace UnityEngine {
 
 		public Object asset { get { return m_asset; } }
 		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
-		public override float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	/// <summary>The zip's entries are the assets, found by entry path or file name, with or without extension.</summary>
@@ -96,13 +95,6 @@ namespace UnityEngine {
 		public static bool IsVersionCached(string url, int version) {
 			return File.Exists(PathFor(url, version));
 		}
-
-		public static bool CleanCache() {
-			string dir = Path.Combine(EngineHost.persistentDataPath, "UnityCache");
-			if (Directory.Exists(dir))
-				Directory.Delete(dir, true);
-			return true;
-		}
 	}
 
 	/// <summary>The URL's path (scheme and host dropped) is a file under EngineHost.downloadServerPath. Data is there at once;
@@ -122,17 +114,13 @@ namespace UnityEngine {
 		}
 
 		WWW(string url, int version) {
-			this.url = url;
 			m_readyFrame = Time.frameCount + 1;
 		}
 
-		public string url { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public AssetBundle assetBundle { get { return m_bundle; } }
 		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
-		public override float progress { get { return isDone ? 1f : 0f; } }
 
 		static string ServerFile(string url) {
 			Uri uri;
