@@ -259,7 +259,7 @@ public static class Scenes {
 	/// <summary>
 	/// A tween that waits, disabled, until the code plays it.
 	/// </summary>
-	static T Tween<T>(GameObject go, float duration) where T : UITweener {
+	public static T Tween<T>(GameObject go, float duration) where T : UITweener {
 		T tween = go.AddComponent<T>();
 		tween.duration = duration;
 		tween.enabled = false;

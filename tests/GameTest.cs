@@ -62,6 +62,15 @@ public abstract class GameTest : IDisposable {
 		return go;
 	}
 
+	protected static T Add<T>(string name, GameObject parent = null) where T : Component {
+		return Go(name, parent).AddComponent<T>();
+	}
+
+	/// <summary>A tween as the scene holds it: disabled until the code plays it.</summary>
+	protected static T Tween<T>(GameObject go, float duration = 0.2f) where T : UITweener {
+		return Scenes.Tween<T>(go, duration);
+	}
+
 	/// <summary>A weapon prefab with its shop prefab, as WeaponPreferences.weaponsPrefabs holds them.</summary>
 	protected static Transform WeaponPrefab(WeaponID id, string weaponName = null) {
 		GameObject shop = new GameObject("Shop " + id);

@@ -16,15 +16,6 @@ public class HudTests : GameTest {
 			File.WriteAllText(Path.Combine(EngineHost.resourcesPath, "Localization.txt"), "KEY,English\n" + csv);
 	}
 
-	static T W<T>(string name, GameObject parent) where T : Component { return Go(name, parent).AddComponent<T>(); }
-
-	// Tweens sit disabled in the scene until the code plays them.
-	static T Tw<T>(GameObject go, float duration = 0.2f) where T : UITweener {
-		var t = go.AddComponent<T>();
-		t.duration = duration; t.enabled = false;
-		return t;
-	}
-
 	static SoundManager Sounds() {
 		var s = Go("SoundManager").AddComponent<SoundManager>();
 		foreach (string clip in new[] { "popUp", "levelUp", "missionComplete" })
@@ -37,7 +28,7 @@ public class HudTests : GameTest {
 	static string Text(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
 
 	static NGuiTouchController Ngui() {
-		W<UICamera>("UICamera", null);
+		Add<UICamera>("UICamera", null);
 		var loader = Go("NGUI", null, "NGui").AddComponent<NGuiLoader>();
 		loader.nGuiTouchController = loader.gameObject.AddComponent<NGuiTouchController>();
 		Frames(1);
@@ -46,15 +37,15 @@ public class HudTests : GameTest {
 
 	static GameObject Window(string name, GameObject parent = null) {
 		var w = Go(name, parent, null, false);
-		Tw<TweenAlpha>(W<UISprite>("Background", w).gameObject, 0.5f).from = 0;
-		Tw<TweenAlpha>(Go("GrayFader", w));
+		Tween<TweenAlpha>(Add<UISprite>("Background", w).gameObject, 0.5f).from = 0;
+		Tween<TweenAlpha>(Go("GrayFader", w));
 		return w;
 	}
 
 	static NGuiGiftPopUp Gift() {
 		var p = Window("GiftPopUp");
 		var fg = Go("Foreground", p.transform.Find("Background").gameObject);
-		W<UILabel>("Amount", fg); Go("Bucks", fg); Go("OMs", fg);
+		Add<UILabel>("Amount", fg); Go("Bucks", fg); Go("OMs", fg);
 		var g = p.AddComponent<NGuiGiftPopUp>();
 		g.SetGiftPopUp(new PopUp("500", PopUp.Type.BucksGift, PopUp.Scenes.BaseCamp));
 		return g;
@@ -93,36 +84,36 @@ public class HudTests : GameTest {
 		hud.guiElements = new[] { Go("Ammo", root) };
 
 		var n = Go("Notification", root);
-		Tw<TweenScale>(n);
+		Tween<TweenScale>(n);
 		var view = hud.nguiInGameNotification = n.AddComponent<NGuiInGameNotification>();
 		var bcg = Go("Notification bcg", n);
-		Tw<TweenScale>(bcg).onFinished.Add(new EventDelegate(view.ActiveNotificationIconText));
+		Tween<TweenScale>(bcg).onFinished.Add(new EventDelegate(view.ActiveNotificationIconText));
 		Glow(bcg);
-		view.notificationIcon = W<UISprite>("Icon", bcg).gameObject; view.notificationText = W<UILabel>("Text", bcg).gameObject;
-		view.notificationRank = W<UILabel>("Rank", bcg).gameObject;
+		view.notificationIcon = Add<UISprite>("Icon", bcg).gameObject; view.notificationText = Add<UILabel>("Text", bcg).gameObject;
+		view.notificationRank = Add<UILabel>("Rank", bcg).gameObject;
 		n.SetActive(false);
 
 		var k = Go("KillsCombo", root);
-		Tw<TweenScale>(k);
+		Tween<TweenScale>(k);
 		var combo = hud.nGuiKillsCombo = k.AddComponent<NGuiKillsCombo>();
-		var kb = Tw<TweenScale>(Go("Background", k)).gameObject;
+		var kb = Tween<TweenScale>(Go("Background", k)).gameObject;
 		var fg = Go("Foreground", kb);
-		Tw<TweenScale>(fg).onFinished.Add(new EventDelegate(combo.ActivateText));
-		Tw<TweenScale>(Go("Glow", fg));
-		W<UILabel>("ComboTextLbl", Go("ComboText", kb)); W<UILabel>("BucksReward", Go("Reward", kb));
+		Tween<TweenScale>(fg).onFinished.Add(new EventDelegate(combo.ActivateText));
+		Tween<TweenScale>(Go("Glow", fg));
+		Add<UILabel>("ComboTextLbl", Go("ComboText", kb)); Add<UILabel>("BucksReward", Go("Reward", kb));
 		combo.Init(); k.SetActive(false); root.SetActive(true);
 		return hud;
 	}
 
 	static void Glow(GameObject parent) {
-		var glow = W<UISprite>("Glow", parent).gameObject;
-		Tw<TweenScale>(glow); Tw<TweenAlpha>(glow);
+		var glow = Add<UISprite>("Glow", parent).gameObject;
+		Tween<TweenScale>(glow); Tween<TweenAlpha>(glow);
 	}
 
 	static Transform Weapon(WeaponID id) {
 		var shop = Go("Shop").AddComponent<WeaponShopAttributes>();
 		shop.weaponID = id; shop.weaponName = id.ToString();
-		var w = W<WeaponBasic>(id.ToString(), null);
+		var w = Add<WeaponBasic>(id.ToString(), null);
 		w.shopPrefab = shop.transform;
 		return w.transform;
 	}
@@ -224,8 +215,8 @@ public class HudTests : GameTest {
 		Notifications().AddRankNotification(2);
 		var c = Go("Cinematic", hud.gameObject, null, false);
 		var panel = c.AddComponent<NGuiCinematicPanel>();
-		var top = Tw<TweenPosition>(panel.topLine = Go("Top", c)).transform;
-		Tw<TweenPosition>(panel.bottomLine = Go("Bottom", c));
+		var top = Tween<TweenPosition>(panel.topLine = Go("Top", c)).transform;
+		Tween<TweenPosition>(panel.bottomLine = Go("Bottom", c));
 		panel.nGuiGameManager = hud;
 		Frames(1);
 		Tutorial.TutorialState = TutorialState.done;
@@ -247,8 +238,8 @@ public class HudTests : GameTest {
 		Assert.False(ammo.activeSelf);
 
 		var f = Go("Fader", hud.gameObject);
-		var fade = W<UISprite>("Background", f);
-		Tw<TweenAlpha>(fade.gameObject); Go("TimeOut", fade.gameObject);
+		var fade = Add<UISprite>("Background", f);
+		Tween<TweenAlpha>(fade.gameObject); Go("TimeOut", fade.gameObject);
 		var fader = f.AddComponent<NGuiFader>();
 		fader.Init(); fader.Fade(0, 1, 0.3f, 0.1f);
 		Assert.True(fader.IsFading && fade.alpha == 0);
@@ -263,9 +254,9 @@ public class HudTests : GameTest {
 	}
 
 	static GameObject Icon(GameObject parent, string button) {
-		var i = W<UISprite>(button + "Icon", parent).gameObject;
-		Tw<TweenAlpha>(i).to = 0.3f;
-		Tw<TweenScale>(i); Go(button, i).AddComponent<BoxCollider>();
+		var i = Add<UISprite>(button + "Icon", parent).gameObject;
+		Tween<TweenAlpha>(i).to = 0.3f;
+		Tween<TweenScale>(i); Go(button, i).AddComponent<BoxCollider>();
 		return i;
 	}
 
@@ -275,10 +266,10 @@ public class HudTests : GameTest {
 		var pads = Player().GetComponentInChildren<CameraManager>();
 		var g = Hud().gameObject;
 		var t = Go("InGameTutorial", g, null, false);
-		Tw<TweenScale>(t);
-		Glow(Tw<TweenScale>(Go("InGameTutorial bcg", t)).gameObject);
+		Tween<TweenScale>(t);
+		Glow(Tween<TweenScale>(Go("InGameTutorial bcg", t)).gameObject);
 		var tut = t.AddComponent<NGuiInGameTutorial>();
-		tut.tutorialtext = W<UILabel>("Text", t).gameObject;
+		tut.tutorialtext = Add<UILabel>("Text", t).gameObject;
 		tut.movementIcon = Icon(g, "InnerMovementIcon");
 		tut.shootIcon = Icon(g, "ShootIcon");
 		tut.ammoIcon = Icon(g, "Ammo");
@@ -289,8 +280,8 @@ public class HudTests : GameTest {
 		var circle = Go("Circle", g, null, false);
 		tut.nguiCircleNotification = circle.AddComponent<NGuiCircleNotification>();
 		tut.nguiCircleNotification.repeatEvery = 0.3f;
-		var wave = W<UISprite>("Wave", circle).transform;
-		Tw<TweenScale>(wave.gameObject); Tw<TweenAlpha>(wave.gameObject);
+		var wave = Add<UISprite>("Wave", circle).transform;
+		Tween<TweenScale>(wave.gameObject); Tween<TweenAlpha>(wave.gameObject);
 		t.SetActive(true);
 		Func<GameObject, string, bool> on = (icon, b) => icon.transform.Find(b).GetComponent<BoxCollider>().enabled;
 
@@ -325,12 +316,12 @@ public class HudTests : GameTest {
 		var win = Window("SelectWeapons", g);
 		Go("Grid", Go("ScrollView", win.transform.Find("Background").gameObject)).AddComponent<UIGrid>();
 		var e = Go("Entry").AddComponent<NGuiSelectWeapon>();
-		e.weaponName = W<UILabel>("Name", e.gameObject); e.selectedMark = Go("Mark", e.gameObject);
+		e.weaponName = Add<UILabel>("Name", e.gameObject); e.selectedMark = Go("Mark", e.gameObject);
 		EngineHost.MakePrefab(e.gameObject);
 		var picker = win.AddComponent<NGuiSelectWeapons>();
 		picker.selectWeaponPrefab = e.gameObject; picker.Init();
 		var change = Go("ChangeWeapon", g).AddComponent<NGuiChangeWeapon>();
-		var silhouette = W<UISprite>("WeaponSilhouette", Go("Background", change.gameObject));
+		var silhouette = Add<UISprite>("WeaponSilhouette", Go("Background", change.gameObject));
 		change.selectWeapons = picker; change.Init();
 		var entries = win.GetComponentsInChildren<NGuiSelectWeapon>(true);
 		Assert.Equal(new[] { "AK47", "M4A1" }, Array.ConvertAll(entries, x => x.weaponName.text));
@@ -358,8 +349,8 @@ public class HudTests : GameTest {
 		var c = Go("Cross");
 		Vector3[] dirs = { Vector3.left, Vector3.up, Vector3.right, Vector3.down };
 		for (int i = 0; i < n; i++)
-			W<UISprite>("Segment", c).transform.localPosition = dirs[i] * d;
-		if (rocket) Tw<TweenRotation>(c);
+			Add<UISprite>("Segment", c).transform.localPosition = dirs[i] * d;
+		if (rocket) Tween<TweenRotation>(c);
 		EngineHost.MakePrefab(c);
 		return c.transform;
 	}
@@ -396,11 +387,11 @@ public class HudTests : GameTest {
 		Assert.True(child.transform.parent.gameObject.layer == 5 && child.layer == 5);
 
 		var g = Go("Score");
-		Tw<TweenScale>(g); Tw<TweenAlpha>(g); Tw<TweenPosition>(g);
+		Tween<TweenScale>(g); Tween<TweenAlpha>(g); Tween<TweenPosition>(g);
 		var up = g.AddComponent<NGuiEnemyScoreTweenLabel>();
-		up.tweenYGO = W<UILabel>("Y", g).gameObject;
-		up.tweenY = Tw<TweenPosition>(up.tweenYGO);
-		Tw<TweenPosition>(up.tweenYGO);
+		up.tweenYGO = Add<UILabel>("Y", g).gameObject;
+		up.tweenY = Tween<TweenPosition>(up.tweenYGO);
+		Tween<TweenPosition>(up.tweenYGO);
 		up.Init(NGuiGameManager.EnemyScoreTextStyle.SvisleNahoru2, 2);
 		var ys = up.tweenYGO.GetComponents<TweenPosition>();
 		var x = up.GetComponent<TweenPosition>();
@@ -409,7 +400,7 @@ public class HudTests : GameTest {
 		Assert.True(x.from == x.to && Mathf.Abs(x.from.x) <= 100);
 
 		var cur = Go("Currency").AddComponent<NGuiCurrency>();
-		cur.icon = W<UISprite>("Icon", g); cur.glow = W<UISprite>("Glow", g); cur.label = W<UILabel>("Label", g);
+		cur.icon = Add<UISprite>("Icon", g); cur.glow = Add<UISprite>("Glow", g); cur.label = Add<UILabel>("Label", g);
 		cur.colorCurrencyOM = Color.red;
 		cur.SetCurrency(Currency.om, 1234567);
 		Assert.Equal("currencyOm 1,234,567 " + Color.red, cur.icon.spriteName + " " + cur.label.text + " " + cur.label.color);

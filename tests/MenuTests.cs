@@ -8,8 +8,6 @@ using Xunit;
 
 /// <summary>Issue 11: base-camp screens, level screen, armory tile, scroll pointers, shop values and timers.</summary>
 public class MenuTests : GameTest {
-	static T Add<T>(string name, GameObject parent = null) where T : Component { return Go(name, parent).AddComponent<T>(); }
-
 	static ArmorAttributes Att(float armor, bool sale = false) {
 		ArmorAttributes a = Add<ArmorAttributes>("Attributes");
 		a.armor = armor;
@@ -42,13 +40,6 @@ public class MenuTests : GameTest {
 		}
 		gs.SetActive(true);
 		return gs;
-	}
-
-	static T Tween<T>(GameObject go, float duration) where T : UITweener {
-		T tween = go.AddComponent<T>();
-		tween.duration = duration;
-		tween.enabled = false;
-		return tween;
 	}
 
 	static GameObject Loader() {

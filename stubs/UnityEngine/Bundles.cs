@@ -8,16 +8,13 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace UnityEngine {
 	public class AssetBundleRequest : AsyncOperation {
-		readonly int m_readyFrame;
 		readonly Object m_asset;
 
 		internal AssetBundleRequest(Object asset) {
 			m_asset = asset;
-			m_readyFrame = Time.frameCount + 1;
 		}
 
 		public Object asset { get { return m_asset; } }
-		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
 	}
 
 	/// <summary>The zip's entries are the assets, found by entry path or file name, with or without extension.</summary>
@@ -100,12 +97,11 @@ namespace UnityEngine {
 	/// <summary>The URL's path (scheme and host dropped) is a file under EngineHost.downloadServerPath. Data is there at once;
 	/// isDone and progress turn to true and 1 on the frame after the request.</summary>
 	public class WWW : AsyncOperation, IDisposable {
-		readonly int m_readyFrame;
 		byte[] m_bytes;
 		AssetBundle m_bundle;
 
 		/// <summary>A GET: the file at the URL's path; a folder there answers with no data; else 404.</summary>
-		public WWW(string url) : this(url, 0) {
+		public WWW(string url) {
 			string file = ServerFile(url);
 			if (File.Exists(file))
 				m_bytes = File.ReadAllBytes(file);
@@ -113,14 +109,11 @@ namespace UnityEngine {
 				error = "404 Not Found";
 		}
 
-		WWW(string url, int version) {
-			m_readyFrame = Time.frameCount + 1;
-		}
+		WWW() { }
 
 		public string error { get; private set; }
 		public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
 		public AssetBundle assetBundle { get { return m_bundle; } }
-		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
 
 		static string ServerFile(string url) {
 			Uri uri;
@@ -130,7 +123,7 @@ namespace UnityEngine {
 
 		/// <summary>Takes the bundle from the cache when this version is there, else downloads it and caches it.</summary>
 		public static WWW LoadFromCacheOrDownload(string url, int version) {
-			WWW www = new WWW(url, version);
+			WWW www = new WWW();
 			string cached = Caching.PathFor(url, version);
 			bool fromCache = File.Exists(cached);
 			string file = fromCache ? cached : ServerFile(url);

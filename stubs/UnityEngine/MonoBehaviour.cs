@@ -52,10 +52,12 @@ namespace UnityEngine {
 		internal Coroutine() { }
 	}
 
-	/// <summary>An operation that ends on its own; coroutines yielding it wait until isDone. This base one is done at once.</summary>
+	/// <summary>An operation that ends on its own, on the frame after it began; coroutines yielding it wait until isDone.</summary>
 	public class AsyncOperation : YieldInstruction {
-		public virtual bool isDone { get { return true; } }
-		public virtual float progress { get { return isDone ? 1f : 0f; } }
+		readonly int m_readyFrame = Time.frameCount + 1;
+
+		public bool isDone { get { return Time.frameCount >= m_readyFrame; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public class ScriptableObject : Object {

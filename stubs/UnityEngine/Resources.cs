@@ -6,17 +6,13 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
 	public class ResourceRequest : AsyncOperation {
-		readonly int m_readyFrame;
 		readonly Object m_asset;
 
 		internal ResourceRequest(Object asset) {
 			m_asset = asset;
-			m_readyFrame = Time.frameCount + 1;
 		}
 
 		public Object asset { get { return m_asset; } }
-		/// <summary>True from the frame after the request.</summary>
-		public override bool isDone { get { return Time.frameCount >= m_readyFrame; } }
 	}
 
 	public static class Resources {
