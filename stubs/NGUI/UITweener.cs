@@ -10,7 +10,7 @@ public abstract class UITweener : MonoBehaviour {
 	}
 
 	public Style style = Style.Once;
-	public AnimationCurve animationCurve = LinearCurve();
+	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
 	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -19,13 +19,6 @@ public abstract class UITweener : MonoBehaviour {
 	float mDelayLeft = 0f;
 	float mFactor = 0f;
 	float mDirection = 1f;
-
-	static AnimationCurve LinearCurve() {
-		AnimationCurve curve = new AnimationCurve();
-		curve.AddKey(new Keyframe(0f, 0f, 1f, 1f));
-		curve.AddKey(new Keyframe(1f, 1f, 1f, 1f));
-		return curve;
-	}
 
 	float amountPerDelta { get { return ((duration > 0f) ? 1f / duration : 1000f) * mDirection; } }
 
