@@ -28,7 +28,6 @@ public static class InternetConnectionStatus
 	static readonly List<Listener> listeners = new List<Listener>();
 	static Checker checker;
 	static NetworkReachability reachability = NetworkReachability.NotReachable;
-	static bool internetConnection;
 	static bool serverOnline;
 
 	public static void RegisterListener(Listener listener)
@@ -64,6 +63,7 @@ public static class InternetConnectionStatus
 	static IEnumerator Check(float interval)
 	{
 		while (true) {
+			bool internetConnection = reachability != NetworkReachability.NotReachable;
 			NetworkReachability newReachability = Application.internetReachability;
 			bool newInternetConnection = newReachability != NetworkReachability.NotReachable;
 			bool newServerOnline = false;
@@ -83,7 +83,6 @@ public static class InternetConnectionStatus
 					listener.BrarozoServerOnlineChanged(serverOnline, newServerOnline);
 			}
 			reachability = newReachability;
-			internetConnection = newInternetConnection;
 			serverOnline = newServerOnline;
 
 			yield return new WaitForSeconds(interval);
