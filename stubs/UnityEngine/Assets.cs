@@ -5,7 +5,6 @@ using System.Text;
 namespace UnityEngine {
 	public class AudioClip : Object {
 		public int samples { get; private set; }
-		public int channels { get; private set; }
 		public int frequency { get; private set; }
 		/// <summary>Seconds; 0 when the file's header could not be read.</summary>
 		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
@@ -14,12 +13,11 @@ namespace UnityEngine {
 			AudioClip c = new AudioClip();
 			c.name = name;
 			c.samples = lengthSamples;
-			c.channels = channels;
 			c.frequency = frequency;
 			return c;
 		}
 
-		/// <summary>Reads sample count, channels and rate from a WAV or Ogg Vorbis file.</summary>
+		/// <summary>Reads sample count and rate from a WAV or Ogg Vorbis file.</summary>
 		internal static AudioClip FromFile(string name, byte[] d) {
 			AudioClip c = Create(name, 0, 0, 0, false);
 			if (d.Length >= 12 && Encoding.ASCII.GetString(d, 0, 4) == "RIFF" && Encoding.ASCII.GetString(d, 8, 4) == "WAVE") {
@@ -27,7 +25,6 @@ namespace UnityEngine {
 				for (int i = 12; i + 8 <= d.Length; i += 8 + ((System.BitConverter.ToInt32(d, i + 4) + 1) & ~1)) {
 					string id = Encoding.ASCII.GetString(d, i, 4);
 					if (id == "fmt " && i + 22 <= d.Length) {
-						c.channels = System.BitConverter.ToInt16(d, i + 10);
 						c.frequency = System.BitConverter.ToInt32(d, i + 12);
 						blockAlign = System.BitConverter.ToInt16(d, i + 20);
 					} else if (id == "data" && blockAlign > 0) {
@@ -39,7 +36,6 @@ namespace UnityEngine {
 				// Vorbis identification header follows the first page's segment table; the last page holds the sample count.
 				int p = 27 + d[26];
 				if (p + 16 <= d.Length && Encoding.ASCII.GetString(d, p + 1, 6) == "vorbis") {
-					c.channels = d[p + 11];
 					c.frequency = System.BitConverter.ToInt32(d, p + 12);
 					int last = d.Length - 14;
 					while (last > 0 && Encoding.ASCII.GetString(d, last, 4) != "OggS")
