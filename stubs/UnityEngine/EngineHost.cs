@@ -36,8 +36,7 @@ namespace UnityEngine {
 		static void Defaults() {
 			Time.Reset();
 			Input.Reset();
-			Screen.width = 960;
-			Screen.height = 640;
+			SetScreen(960, 640);
 			deviceType = DeviceType.Handheld;
 			platform = RuntimePlatform.Android;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -214,20 +213,22 @@ namespace UnityEngine {
 
 		static void Sleep(MonoBehaviour m) {
 			StopRoutines(m, null);
+			Disable(m);
+		}
+
+		static void Disable(MonoBehaviour m) {
 			if (m.live) {
 				m.live = false;
 				Call(m, "OnDisable");
 			}
 		}
 
+		/// <summary>The enabled flag changed: OnEnable as on activation (once awoken), or OnDisable; coroutines run on.</summary>
 		internal static void EnabledChanged(MonoBehaviour m) {
-			if (m.enabledFlag && m.awoken && !m.live && m.gameObject.activeInHierarchy) {
-				m.live = true;
-				Call(m, "OnEnable");
-			} else if (!m.enabledFlag && m.live) {
-				m.live = false;
-				Call(m, "OnDisable");
-			}
+			if (!m.enabledFlag)
+				Disable(m);
+			else if (m.awoken)
+				Wake(m);
 		}
 
 		internal static void DestroyLater(Object o) {
