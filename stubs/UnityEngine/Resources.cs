@@ -71,7 +71,7 @@ namespace UnityEngine {
 				if (o != null)
 					s_loaded[e.Key] = o;
 			}
-			return new ResourceRequest(null);
+			return new AsyncOperation();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
