@@ -67,8 +67,7 @@ public class AchievementTests : GameTest {
 
 	/// <summary>Quits the game (the save is written) and starts it again with the given list.</summary>
 	static AchievementPreferences Restart(params AchievementAttributes[] atts) {
-		EngineHost.SendMessageToAll("OnApplicationQuit", null);
-		EngineHost.Reset();
+		Quit();
 		return Prefs(atts);
 	}
 

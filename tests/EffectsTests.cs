@@ -9,17 +9,11 @@ using Xunit;
 public class EffectsTests : GameTest {
 	const float F = 0.25f;
 
-	static GameObject Tagged(string tag) {
-		GameObject go = new GameObject(tag);
-		go.tag = tag;
-		return go;
-	}
-
 	/// <summary>GameMaster, the player and the main camera at the origin looking along +z.</summary>
 	static GameMaster Level() {
-		Tagged("MainCamera").AddComponent<Camera>();
-		Tagged("Player");
-		return Tagged("GameMaster").AddComponent<GameMaster>();
+		Go("MainCamera", null, "MainCamera").AddComponent<Camera>();
+		Go("Player", null, "Player");
+		return Go("GameMaster", null, "GameMaster").AddComponent<GameMaster>();
 	}
 
 	/// <summary>An inactive object with a renderer whose material holds the given colour and float properties.</summary>
@@ -195,7 +189,7 @@ public class EffectsTests : GameTest {
 		Assert.Equal(5, hero.GetComponent<InvEquipment>().equippedItems[0].itemLevel);
 		Assert.True(hero.GetComponent<EquipItems>() == null);
 
-		Camera cam = Tagged("MainCamera").AddComponent<Camera>();
+		Camera cam = Go("MainCamera", null, "MainCamera").AddComponent<Camera>();
 		GameObject window = new GameObject("Window");
 		window.transform.position = new Vector3((float)Math.Tan(Math.PI / 6) * 0.75f, 0f, 1f);
 		window.AddComponent<WindowAutoYaw>().uiCamera = cam;

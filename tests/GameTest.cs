@@ -84,6 +84,18 @@ public abstract class GameTest : IDisposable {
 		return weapon.transform;
 	}
 
+	/// <summary>The program quits (the save is written) and the engine starts anew.</summary>
+	protected static void Quit() {
+		EngineHost.SendMessageToAll("OnApplicationQuit", null);
+		EngineHost.Reset();
+	}
+
+	/// <summary>The "NGUI" object: the screen loader with its touch controller.</summary>
+	protected static NGuiTouchController Ngui() {
+		NGuiLoader loader = Go("NGUI", null, "NGui").AddComponent<NGuiLoader>();
+		return loader.nGuiTouchController = loader.gameObject.AddComponent<NGuiTouchController>();
+	}
+
 	/// <summary>Runs n frames of the given real duration.</summary>
 	protected static void Frames(int n, float seconds = 1 / 30f) {
 		for (int i = 0; i < n; i++)

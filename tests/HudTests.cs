@@ -27,12 +27,11 @@ public class HudTests : GameTest {
 
 	static string Text(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
 
-	static NGuiTouchController Ngui() {
+	static NGuiTouchController UiCameraAndNgui() {
 		Add<UICamera>("UICamera", null);
-		var loader = Go("NGUI", null, "NGui").AddComponent<NGuiLoader>();
-		loader.nGuiTouchController = loader.gameObject.AddComponent<NGuiTouchController>();
+		var touch = Ngui();
 		Frames(1);
-		return loader.nGuiTouchController;
+		return touch;
 	}
 
 	static GameObject Window(string name, GameObject parent = null) {
@@ -53,7 +52,7 @@ public class HudTests : GameTest {
 
 	[Fact]
 	public void PopUpBlocksInputUntilItsFadeOut() {
-		var touch = Ngui();
+		var touch = UiCameraAndNgui();
 		var cam = UICamera.list.buffer[0];
 		var sounds = Sounds();
 		ShopTutorialManager.Instance.SetState(ShopTutorialManager.ShopTutorialState.Done);
@@ -308,7 +307,7 @@ public class HudTests : GameTest {
 
 	[Fact]
 	public void WeaponPickerEquipsAndClosesOnlyWithASelection() {
-		Ngui(); Sounds();
+		UiCameraAndNgui(); Sounds();
 		var wp = Settings().GetComponent<WeaponPreferences>();
 		var master = Master();
 		var g = Hud().gameObject;

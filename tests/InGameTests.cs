@@ -15,30 +15,22 @@ public class InGameTests : GameTest {
 	Camera cam;
 	FpsCamera fps;
 
-	static GameObject Child(GameObject parent, string name, string tag = "Untagged") {
-		GameObject go = new GameObject(name);
-		go.tag = tag;
-		if (parent != null)
-			go.transform.parent = parent.transform;
-		return go;
-	}
-
 	/// <summary>A level as its scene holds it: GameMaster, the player with the camera rig under it.</summary>
 	void Level(DeviceType device = DeviceType.Handheld) {
 		EngineHost.deviceType = device;
-		GameObject master = Child(null, "GameMaster", "GameMaster");
+		GameObject master = Go("GameMaster", null, "GameMaster");
 		gm = master.AddComponent<GameMaster>();
 		buffs = master.AddComponent<BuffManager>();
 		slow = master.AddComponent<SlowMotionManager>();
-		GameObject p = Child(null, "Player", "Player");
+		GameObject p = Go("Player", null, "Player");
 		player = p.AddComponent<PlayerManager>();
 		p.AddComponent<PlayerBehaviour>();
-		GameObject fx = Child(p, "Effects");
+		GameObject fx = Go("Effects", p);
 		mouth = fx.AddComponent<AudioSource>();
 		fx.AddComponent<PlayerEffectsManager>().mouthAudioSource = mouth;
-		pivotY = Child(p, "OtsPivotY").transform;
-		pivotX = Child(pivotY.gameObject, "OtsPivotX").transform;
-		GameObject c = Child(pivotX.gameObject, "Main Camera", "MainCamera");
+		pivotY = Go("OtsPivotY", p).transform;
+		pivotX = Go("OtsPivotX", pivotY.gameObject).transform;
+		GameObject c = Go("Main Camera", pivotX.gameObject, "MainCamera");
 		cam = c.AddComponent<Camera>();
 		fps = c.AddComponent<FpsCamera>();
 		cams = p.AddComponent<CameraManager>();
@@ -58,17 +50,15 @@ public class InGameTests : GameTest {
 	[Fact]
 	public void WeaponPickerPausesAndResumesTheLevel() {
 		Level(DeviceType.Desktop);
-		GameObject ngui = Child(null, "NGUI", "NGui");
-		ngui.AddComponent<NGuiLoader>().nGuiTouchController = ngui.AddComponent<NGuiTouchController>();
+		GameObject ngui = Ngui().gameObject;
 		ngui.AddComponent<SoundManager>();
-		GameObject settings = Child(null, "GameSettings", "GameSettings");
-		settings.SetActive(false);
+		GameObject settings = Go("GameSettings", null, "GameSettings", false);
 		settings.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
 		settings.SetActive(true);
-		GameObject window = Child(ngui, "SelectWeapons");
-		GameObject background = Child(window, "Background");
+		GameObject window = Go("SelectWeapons", ngui);
+		GameObject background = Go("Background", window);
 		background.AddComponent<TweenAlpha>().enabled = false;
-		Child(Child(background, "ScrollView"), "Grid").AddComponent<UIGrid>();
+		Go("Grid", Go("ScrollView", background)).AddComponent<UIGrid>();
 		NGuiSelectWeapons picker = window.AddComponent<NGuiSelectWeapons>();
 
 		Assert.False(gm.IsGame);
@@ -135,10 +125,10 @@ public class InGameTests : GameTest {
 
 	/// <summary>A buff icon as the HUD prefab holds it: fill sprite, a pulsing frame, the scale-out tween.</summary>
 	GameObject Icon(GameObject statuses, SupportBoxType type, float x) {
-		GameObject icon = Child(statuses, "Status");
+		GameObject icon = Go("Status", statuses);
 		icon.transform.localPosition = new Vector3(x, 0, 0);
-		Child(icon, "SupportSprite").AddComponent<UISprite>();
-		GameObject frame = Child(icon, "Frame");
+		Go("SupportSprite", icon).AddComponent<UISprite>();
+		GameObject frame = Go("Frame", icon);
 		frame.AddComponent<UISprite>();
 		TweenAlpha pulse = frame.AddComponent<TweenAlpha>();
 		pulse.style = UITweener.Style.PingPong;
@@ -159,7 +149,7 @@ public class InGameTests : GameTest {
 	[Fact]
 	public void BuffIconShowsTimeLeftWarnsAndMakesRoom() {
 		Level();
-		GameObject statuses = Child(null, "SupportStatuses");
+		GameObject statuses = Go("SupportStatuses");
 		statuses.AddComponent<NGuiSupportDroneStatuses>();
 		Frames(1);
 		buffs.StartBuff(SupportBoxType.accuracy, 2, 1);
@@ -189,8 +179,8 @@ public class InGameTests : GameTest {
 	[Fact]
 	public void SlowMotionScalesTimeAndSoundsButNotVoices() {
 		Level();
-		AudioSource shot = Child(null, "Shot").AddComponent<AudioSource>();
-		AudioSource sniper = Child(null, "Sniper").AddComponent<AudioSource>();
+		AudioSource shot = Go("Shot").AddComponent<AudioSource>();
+		AudioSource sniper = Go("Sniper").AddComponent<AudioSource>();
 		AudioSource voice = MusicManager.Instance.VoiceAudioSource;
 		Frames(1);
 		slow.SetScaleNow(0.5f, true);

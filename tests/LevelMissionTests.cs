@@ -42,8 +42,7 @@ public class LevelMissionTests : GameTest {
 
 	/// <summary>Quits (the save is written) and starts again with the given levels.</summary>
 	void Restart(params LevelSettings[] levels) {
-		EngineHost.SendMessageToAll("OnApplicationQuit", null);
-		EngineHost.Reset();
+		Quit();
 		Build(0, levels);
 	}
 

@@ -42,15 +42,9 @@ public class MenuTests : GameTest {
 		return gs;
 	}
 
-	static GameObject Loader() {
-		GameObject ngui = Go("NGUI", null, "NGui");
-		ngui.AddComponent<NGuiLoader>().nGuiTouchController = ngui.AddComponent<NGuiTouchController>();
-		return ngui;
-	}
-
 	[Fact]
 	public void ScreensHideFindLoaderShowPopUpsAndFade() {
-		NGuiTouchController touch = Loader().GetComponent<NGuiTouchController>();
+		NGuiTouchController touch = Ngui();
 		Add<SoundManager>("Sound");
 		NGuiPopUpManager popUps = Add<NGuiPopUpManager>("PopUps");
 		popUps.tag = "NGuiPopUpManager";
@@ -105,7 +99,7 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void LevelScreenShowsLevelsAndRefreshesPurchasesWhenOnline() {
 		Settings(Arm(0, EquipState.equipped)).GetComponent<LevelPreferences>().UnlockLevel(0);
-		Loader();
+		Ngui();
 		Add<Brarozo.InAppPurchase.PurchaseController>("BrarozoInAppPurchaseController");
 		NGuiScreenLevels screen = Add<NGuiScreenLevels>("ScreenLevels");
 		NGuiLevel[] levels = screen.nGuiLevels = new[] { Add<NGuiLevel>("Level0", screen.gameObject), Add<NGuiLevel>("Level1", screen.gameObject) };

@@ -119,8 +119,7 @@ public class ProfileTests : GameTest {
 		pp.IncreaseLastChancePrice();
 		pp.CheckDailyBonus();
 		pp.GetDailyBonus();
-		EngineHost.SendMessageToAll("OnApplicationQuit", null);
-		EngineHost.Reset();
+		Quit();
 
 		PlayerPreferences again = Scene(p => p.settings.bucksCount = 5);
 		Assert.False(SaveLoad.data.firstStart);
@@ -134,15 +133,13 @@ public class ProfileTests : GameTest {
 	[Fact]
 	public void DebugModeTakesTheDebugValuesAndSkipsTheTutorialUnlessItIsActive() {
 		Scene(match: false);
-		EngineHost.SendMessageToAll("OnApplicationQuit", null);
-		EngineHost.Reset();
+		Quit();
 		PlayerPreferences pp = Scene(p => { p.settings.ISDEBUG = true; p.settings.debugBucks = 7; p.settings.debugOM = 8; p.settings.debugRank = 2; p.settings.debugStarsCount = 3; }, false);
 		Assert.Equal(new[] { 7, 8, 2, 3 }, new[] { pp.BucksCount, pp.OMCount, pp.CurrentRank, pp.StarsCount });
 		Assert.Equal(TutorialState.done, Tutorial.TutorialState);
 		Assert.Equal(ShopTutorialManager.ShopTutorialState.Done, ShopTutorialManager.Instance.State);
 
-		EngineHost.SendMessageToAll("OnApplicationQuit", null);
-		EngineHost.Reset();
+		Quit();
 		ShopTutorialManager.Instance.SetState(ShopTutorialManager.ShopTutorialState.NotStarted);
 		Scene(p => { p.settings.ISDEBUG = true; p.settings.debugTutorialActive = true; }, false);
 		Assert.Equal(TutorialState.introTutorial, SaveLoad.data.tutorialState);

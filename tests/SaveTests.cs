@@ -44,8 +44,7 @@ public class SaveTests : GameTest {
 
 	/// <summary>The game quits and starts again: the engine's quit message, a fresh engine (and Tutorial's state), then the scene is built anew.</summary>
 	static void Restart() {
-		EngineHost.SendMessageToAll("OnApplicationQuit", null);
-		EngineHost.Reset();
+		Quit();
 		Tutorial.TutorialState = TutorialState.introTutorial;
 	}
 
@@ -98,9 +97,7 @@ public class SaveTests : GameTest {
 
 	/// <summary>The base camp's NGUI: loader with touch controller, sounds, the pop-up manager, the screens that start it.</summary>
 	static NGuiTouchController Camp() {
-		GameObject nGui = new GameObject("NGUI") { tag = "NGui" };
-		NGuiTouchController touch = nGui.AddComponent<NGuiTouchController>();
-		nGui.AddComponent<NGuiLoader>().nGuiTouchController = touch;
+		NGuiTouchController touch = Ngui();
 		SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
 		sound.popUp = AudioClip.Create("popUp", 44100, 1, 44100, false);
 		sound.click01 = AudioClip.Create("click01", 4410, 1, 44100, false);
