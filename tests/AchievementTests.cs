@@ -2,48 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Scene parts the host builds for the profile jobs: GameSettings with the profile components and
-/// the managers the game finds by tag.
-/// </summary>
-static class ProfileScene {
-	public static GameObject Tagged(string tag, string name = null) {
-		GameObject go = new GameObject(name ?? tag);
-		go.tag = tag;
-		return go;
-	}
-
-	/// <summary>
-	/// Rank 0 is left at 100 XP and pays 40 bucks; the tutorial is done. setUp adds to GameSettings
-	/// before it wakes.
-	/// </summary>
-	public static PlayerPreferences Build(System.Action<GameObject> setUp, params AchievementAttributes[] achievements) {
-		GameObject player = new GameObject("Player");
-		player.AddComponent<PlayerAttributes>();
-		ArmorAttributes armor = player.AddComponent<ArmorAttributes>();
-		GameObject gs = Tagged("GameSettings");
-		gs.SetActive(false);
-		PlayerPreferences pp = gs.AddComponent<PlayerPreferences>();
-		pp.playerPrefab = player.transform;
-		pp.settings = new PlayerState();
-		pp.dailyBonus = new DailyBonus();
-		gs.AddComponent<RankPreferences>().rankSettings = new[] {
-			new RankPreferences.RankSettings { requiredXP = 100, reward = 40 }, new RankPreferences.RankSettings { requiredXP = 1000 } };
-		ArmorPreferences ap = gs.AddComponent<ArmorPreferences>();
-		ap.basicAttributes = armor;
-		ap.armors = new[] { new Armor { attributes = armor } };
-		gs.AddComponent<AchievementPreferences>().achievementAtts.AddRange(achievements);
-		gs.AddComponent<SaveLoad>();
-		Tagged("AchievementManager").AddComponent<AchievementManager>();
-		Tagged("InGameNotificationManager").AddComponent<InGameNotificationManager>();
-		setUp?.Invoke(gs);
-		gs.SetActive(true);
-		EngineHost.Frame(1 / 30f);
-		Tutorial.TutorialState = TutorialState.done;
-		return pp;
-	}
-}
-
+/// <summary>Achievements (issue 5): the list and its save, completion, reward and notice, rank-up reports.</summary>
 public class AchievementTests : GameTest {
 	static AchievementAttributes Att(Achievement.Type type, int count, int reward = 0, Currency currency = Currency.bucks, int xp = 0) {
 		AchievementAttributes a = AchievementAttributes.AchievementAttributesFactory.Get(type);
@@ -56,8 +15,7 @@ public class AchievementTests : GameTest {
 	}
 
 	static AchievementPreferences Prefs(params AchievementAttributes[] atts) {
-		GameObject gs = ProfileScene.Tagged("GameSettings");
-		gs.SetActive(false);
+		GameObject gs = Go("GameSettings", null, "GameSettings", false);
 		gs.AddComponent<AchievementPreferences>().achievementAtts.AddRange(atts);
 		gs.AddComponent<SaveLoad>();
 		gs.SetActive(true);
@@ -112,7 +70,7 @@ public class AchievementTests : GameTest {
 
 	[Fact]
 	public void ReachedAchievementsCompleteOncePayAndAreAnnounced() {
-		PlayerPreferences pp = ProfileScene.Build(null, Att(Achievement.Type.Money, 1000, 500), Att(Achievement.Type.Money, 5000, 9),
+		PlayerPreferences pp = Profile(null, Att(Achievement.Type.Money, 1000, 500), Att(Achievement.Type.Money, 5000, 9),
 			Att(Achievement.Type.CollectStars, 2, 3, Currency.om, 20), Att(Achievement.Type.Rank, 3));
 		GameObject hud = new GameObject("NGUI_Game");
 		hud.SetActive(false);
@@ -169,16 +127,16 @@ public class AchievementTests : GameTest {
 		BuyWeaponAchievAttributes ak = (BuyWeaponAchievAttributes)Att(Achievement.Type.BuyWeapon, 0), aa = (BuyWeaponAchievAttributes)Att(Achievement.Type.BuyWeapon, 0);
 		ak.weapon = WeaponID.AK47;
 		aa.weapon = WeaponID.AA12;
-		PlayerPreferences pp = ProfileScene.Build(gs => {
+		PlayerPreferences pp = Profile(gs => {
 			WeaponPreferences wp = gs.AddComponent<WeaponPreferences>();
 			wp.weaponsPrefabs = new[] { WeaponPrefab(WeaponID.AK47), WeaponPrefab(WeaponID.AA12) };
 			wp.settings.Add(new WeaponState { weaponState = EquipState.delivered });
 			wp.settings.Add(new WeaponState { weaponState = EquipState.unlocked });
 		}, Att(Achievement.Type.Rank, 1, 7), ak, aa);
 		// The level's managers; nothing in the code calls Init, the host does here.
-		ProfileScene.Tagged("BucksManager").AddComponent<BucksManager>();
-		ProfileScene.Tagged("OMsManager").AddComponent<OMsManager>();
-		ProfileScene.Tagged("GameMaster").AddComponent<MissionsManager>();
+		Go("BucksManager", null, "BucksManager").AddComponent<BucksManager>();
+		Go("OMsManager", null, "OMsManager").AddComponent<OMsManager>();
+		Go("GameMaster", null, "GameMaster").AddComponent<MissionsManager>();
 		pp.Init();
 
 		pp.AddXP(100);

@@ -61,7 +61,7 @@ public class AdsPurchaseTests : GameTest {
 
 	[Fact]
 	public void ClosingTapjoyViewPaysEarnedPointsOnce() {
-		PlayerPreferences pp = ProfileScene.Build(null);
+		PlayerPreferences pp = Profile(null);
 		new GameObject("OnlineSettings").AddComponent<OnlineSettings>();
 		AdsController ads = Ads();
 		int shown = TapjoyPlugin.offerWallsShown;
@@ -102,7 +102,7 @@ public class AdsPurchaseTests : GameTest {
 
 	[Fact]
 	public void RewardedVideoPaysForAWholeCoinOnly() {
-		PlayerPreferences pp = ProfileScene.Build(null);
+		PlayerPreferences pp = Profile(null);
 		AdsController ads = Ads();
 		while (PopUpManager.Instance.TakePopUp(PopUp.Scenes.BaseCamp) != null) { }
 		SponsorPay.SponsorPayPlugin sponsorPay = SponsorPayPluginMonoBehaviour.PluginInstance;

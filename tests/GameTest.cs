@@ -84,6 +84,35 @@ public abstract class GameTest : IDisposable {
 		return weapon.transform;
 	}
 
+	/// <summary>
+	/// GameSettings with the profile components, and the achievement and notification managers: rank 0 is left
+	/// at 100 XP and pays 40 bucks; the tutorial is done. setUp adds to GameSettings before it wakes.
+	/// </summary>
+	protected static PlayerPreferences Profile(Action<GameObject> setUp, params AchievementAttributes[] achievements) {
+		GameObject player = new GameObject("Player");
+		player.AddComponent<PlayerAttributes>();
+		ArmorAttributes armor = player.AddComponent<ArmorAttributes>();
+		GameObject gs = Go("GameSettings", null, "GameSettings", false);
+		PlayerPreferences pp = gs.AddComponent<PlayerPreferences>();
+		pp.playerPrefab = player.transform;
+		pp.settings = new PlayerState();
+		pp.dailyBonus = new DailyBonus();
+		gs.AddComponent<RankPreferences>().rankSettings = new[] {
+			new RankPreferences.RankSettings { requiredXP = 100, reward = 40 }, new RankPreferences.RankSettings { requiredXP = 1000 } };
+		ArmorPreferences ap = gs.AddComponent<ArmorPreferences>();
+		ap.basicAttributes = armor;
+		ap.armors = new[] { new Armor { attributes = armor } };
+		gs.AddComponent<AchievementPreferences>().achievementAtts.AddRange(achievements);
+		gs.AddComponent<SaveLoad>();
+		Go("AchievementManager", null, "AchievementManager").AddComponent<AchievementManager>();
+		Go("InGameNotificationManager", null, "InGameNotificationManager").AddComponent<InGameNotificationManager>();
+		setUp?.Invoke(gs);
+		gs.SetActive(true);
+		EngineHost.Frame(1 / 30f);
+		Tutorial.TutorialState = TutorialState.done;
+		return pp;
+	}
+
 	/// <summary>The program quits (the save is written) and the engine starts anew.</summary>
 	protected static void Quit() {
 		EngineHost.SendMessageToAll("OnApplicationQuit", null);
