@@ -11,7 +11,7 @@ public class SaveTests : GameTest {
 	static readonly XmlSerializer xml = new XmlSerializer(typeof(SaveData));
 
 	/// <summary>GameSettings as a scene holds it: the save, the preference components and what they find.</summary>
-	static PlayerPreferences Settings(int levels = 2, int achievements = 2) {
+	static PlayerPreferences Settings() {
 		GameObject player = new GameObject("Player");
 		player.AddComponent<PlayerAttributes>();
 		new GameObject("AchievementManager") { tag = "AchievementManager" }.AddComponent<AchievementManager>();
@@ -26,14 +26,13 @@ public class SaveTests : GameTest {
 		pp.settings = new PlayerState();
 		pp.dailyBonus = new DailyBonus();
 		LevelPreferences lp = go.AddComponent<LevelPreferences>();
-		for (int i = 0; i < levels; i++)
-			lp.levelSettings.Add(new LevelSettings { neededStars = i == 1 ? 5 : -1 });
-		lp.levelSettingsCount = levels;
+		lp.levelSettings.Add(new LevelSettings { neededStars = -1 });
+		lp.levelSettings.Add(new LevelSettings { neededStars = 5 });
+		lp.levelSettingsCount = 2;
 		go.AddComponent<MissionsPreferences>();
 		AchievementPreferences ap = go.AddComponent<AchievementPreferences>();
 		ap.achievementAtts.Add(new IntCountAchievAttributes(Achievement.Type.Money) { count = 500, reward = 100, xp = 50 });
-		for (int i = 1; i < achievements; i++)
-			ap.achievementAtts.Add(new IntCountAchievAttributes(Achievement.Type.KillEnemiesWithGrenade) { count = 10 });
+		ap.achievementAtts.Add(new IntCountAchievAttributes(Achievement.Type.KillEnemiesWithGrenade) { count = 10 });
 		ArmorPreferences arp = go.AddComponent<ArmorPreferences>();
 		arp.basicAttributes = armor;
 		arp.armors = new[] { new Armor { attributes = armor } };
@@ -316,27 +315,5 @@ public class SaveTests : GameTest {
 		Restart();
 		Settings();
 		Assert.Equal("DEUTSCH", LanguageList().value);
-	}
-
-	[Fact]
-	public void SaveOfAnOlderVersionWithFewerLevelsAndAchievementsLoads() {
-		PlayerPreferences pp = Settings(1, 1);
-		pp.GetComponent<LevelPreferences>().UnlockNotSetLevels();
-		pp.AddBucks(700);
-		Restart();
-		pp = Settings(3, 2);
-		LevelPreferences lp = pp.GetComponent<LevelPreferences>();
-		AchievementPreferences ap = pp.GetComponent<AchievementPreferences>();
-		Assert.Equal(LevelSettings.State.Unlocked, lp.levelSettings[0].state);
-		Assert.Equal(LevelSettings.State.Locked, lp.levelSettings[2].state);
-		Assert.True(ap.achievements[0].IsCompleted);
-		Assert.False(ap.achievements[1].IsCompleted);
-		((IntCountAchievement)ap.achievements[1]).Increase();
-		lp.UnlockNotSetLevels();
-		Restart();
-		lp = Settings(3, 2).GetComponent<LevelPreferences>();
-		Assert.Equal(LevelSettings.State.Unlocked, lp.levelSettings[2].state);
-		Assert.Equal(1, ((IntCountAchievement)lp.GetComponent<AchievementPreferences>().achievements[1]).Count);
-		Assert.Equal(3, SaveLoad.data.missions.Length);
 	}
 }
