@@ -11,6 +11,10 @@ using Cloud;
 public class SaveLoad : MonoBehaviour
 {
 	const string FILE_NAME = "save.xml";
+	/// <summary>
+	/// SL_SaveInfo.timestamp counts seconds from here.
+	/// </summary>
+	static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
 	static readonly XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
 	static SaveData current;
@@ -128,7 +132,7 @@ public class SaveLoad : MonoBehaviour
 			Tutorial.Current.SaveData();
 
 		data.saveInfo.deviceName = SystemInfo.deviceName;
-		data.saveInfo.timestamp = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+		data.saveInfo.timestamp = (int)(DateTime.UtcNow - Epoch).TotalSeconds;
 		Write(conflictingCloud == null);
 	}
 
@@ -157,7 +161,7 @@ public class SaveLoad : MonoBehaviour
 
 	static DateTime SaveTime(SaveData saved)
 	{
-		return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(saved.saveInfo.timestamp).ToLocalTime();
+		return Epoch.AddSeconds(saved.saveInfo.timestamp).ToLocalTime();
 	}
 
 	/// <summary>
