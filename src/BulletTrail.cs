@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class BulletTrail : MonoBehaviour {
 
-	private const float LifeTime = 0.1f;
+	private const float LIFE_TIME = 0.1f;
 
 	public struct Trail {
 		public Vector3 start;
@@ -39,7 +39,7 @@ public class BulletTrail : MonoBehaviour {
 		Trail trail = new Trail();
 		trail.start = from.position;
 		trail.end = target;
-		trail.endTime = Time.time + LifeTime;
+		trail.endTime = Time.time + LIFE_TIME;
 		trails.Add(trail);
 	}
 

@@ -6,7 +6,7 @@ using Brarozo.InAppPurchase;
 /// </summary>
 public class EliteAccount : IPurchaseListnerer {
 
-	public const string ProductID = "elite_account";
+	public const string PRODUCT_ID = "elite_account";
 	const float XP_MULTIPLIER = 2f;
 
 	static EliteAccount current;
@@ -27,11 +27,11 @@ public class EliteAccount : IPurchaseListnerer {
 	}
 
 	public void PurchaseBought(string transactionID, Purchase purchase, int productQuantity, double timestamp) {
-		if (purchase.id == ProductID) IsActive = true;
+		if (purchase.id == PRODUCT_ID) IsActive = true;
 	}
 
 	public void PurchaseRestored(string transactionID, string originalTransactionID, Purchase purchase, int productQuantity, double timestamp) {
-		if (purchase.id == ProductID) IsActive = true;
+		if (purchase.id == PRODUCT_ID) IsActive = true;
 	}
 
 	// A purchase that did not go through leaves the account as it was.

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class EnemyPart : MonoBehaviour {
 
-	private const float Stiffness = 40.0f;
-	private const float Damping = 6.0f;
+	private const float STIFFNESS = 40.0f;
+	private const float DAMPING = 6.0f;
 
 	private Transform myTransform;
 	private Vector3 restPosition;
@@ -29,7 +29,7 @@ public class EnemyPart : MonoBehaviour {
 		if (IsDying)
 			return;
 
-		velocity += (-sway * Stiffness - velocity * Damping) * Time.deltaTime;
+		velocity += (-sway * STIFFNESS - velocity * DAMPING) * Time.deltaTime;
 		sway += velocity * Time.deltaTime;
 		myTransform.localPosition = restPosition + sway;
 	}

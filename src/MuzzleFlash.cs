@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MuzzleFlash : MonoBehaviour {
 
-	private const float FlashTime = 0.05f;
+	private const float FLASH_TIME = 0.05f;
 
 	private Renderer[] flashRenderers;
 	private float offTime;
@@ -18,7 +18,7 @@ public class MuzzleFlash : MonoBehaviour {
 	}
 
 	public void MuzzleOn() {
-		offTime = Time.time + FlashTime;
+		offTime = Time.time + FLASH_TIME;
 		SetVisible(true);
 	}
 

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class NGuiSupportDroneStatuses : MonoBehaviour {
 
-	private const float MoveTime = 0.3f;
+	private const float MOVE_TIME = 0.3f;
 
 	/// <summary>
 	/// Each icon after the removed one tweens to the place of the icon before it.
@@ -49,7 +49,7 @@ public class NGuiSupportDroneStatuses : MonoBehaviour {
 
 		tween.from = icon.transform.localPosition;
 		tween.to = place;
-		tween.duration = MoveTime;
+		tween.duration = MOVE_TIME;
 		tween.style = UITweener.Style.Once;
 		tween.ResetToBeginning();
 		tween.PlayForward();

@@ -26,7 +26,7 @@ public class AdsPurchaseTests : GameTest {
 		GameObject go = new GameObject("BrarozoInAppPurchaseController");
 		go.SetActive(false);
 		go.AddComponent<PurchaseController>().inAppPurchases = new[] {
-			new InAppInfo { identifier = EliteAccount.ProductID }, new InAppInfo { identifier = "bucks_pack", isConsumable = true } };
+			new InAppInfo { identifier = EliteAccount.PRODUCT_ID }, new InAppInfo { identifier = "bucks_pack", isConsumable = true } };
 		go.SetActive(true);
 		Frames(1);
 		return go.GetComponent<PurchaseController>();
@@ -124,12 +124,12 @@ public class AdsPurchaseTests : GameTest {
 	[Fact]
 	public void UnpaidPurchasesReachTheStoreAndStayUnbought() {
 		PurchaseController store = Store();
-		Assert.Equal(new Dictionary<string, bool> { { EliteAccount.ProductID, false }, { "bucks_pack", true } }, AndroidPlugin.registeredProducts);
+		Assert.Equal(new Dictionary<string, bool> { { EliteAccount.PRODUCT_ID, false }, { "bucks_pack", true } }, AndroidPlugin.registeredProducts);
 		Assert.Equal(1, AndroidPlugin.loadRequests);
-		Buy(EliteAccount.ProductID);
+		Buy(EliteAccount.PRODUCT_ID);
 		Plugin.RestoreCompletedTransactions();
 		store.Refresh();
-		Assert.Equal(new[] { EliteAccount.ProductID }, AndroidPlugin.buyRequests);
+		Assert.Equal(new[] { EliteAccount.PRODUCT_ID }, AndroidPlugin.buyRequests);
 		Assert.Equal(1, AndroidPlugin.restoreRequests);
 		Assert.Equal(2, AndroidPlugin.loadRequests);
 		Assert.False(EliteAccount.Current.IsActive);
@@ -141,8 +141,8 @@ public class AdsPurchaseTests : GameTest {
 		AndroidPlugin.userPays.Add("bucks_pack");
 		Buy("bucks_pack");
 		Assert.False(EliteAccount.Current.IsActive);
-		AndroidPlugin.userPays.Add(EliteAccount.ProductID);
-		Buy(EliteAccount.ProductID);
+		AndroidPlugin.userPays.Add(EliteAccount.PRODUCT_ID);
+		Buy(EliteAccount.PRODUCT_ID);
 		Assert.True(EliteAccount.Current.IsActive);
 
 		ProgramStarts();
