@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Reports achievements to the platform's game centre through Social. A plain object made on first
@@ -19,11 +18,6 @@ public class GCAchievements {
 	}
 
 	/// <summary>
-	/// IDs the game centre has accepted; they are not sent again.
-	/// </summary>
-	readonly HashSet<string> reported = new HashSet<string>();
-
-	/// <summary>
 	/// Reports as done every BuyWeapon achievement whose weapon the player owns (bought, delivered
 	/// or equipped).
 	/// </summary>
@@ -38,12 +32,7 @@ public class GCAchievements {
 			EquipState state = weaponPreferences.GetWeaponState((achievement.AchievementAttributes as BuyWeaponAchievAttributes).weapon);
 			if (state != EquipState.bought && state != EquipState.delivered && state != EquipState.equipped) continue;
 
-			string id = achievementPreferences.GetAchievementGCID(achievement);
-			if (reported.Contains(id)) continue;
-
-			Social.ReportProgress(id, 100.0, success => {
-				if (success) reported.Add(id);
-			});
+			Social.ReportProgress(achievementPreferences.GetAchievementGCID(achievement), 100.0, success => { });
 		}
 	}
 }

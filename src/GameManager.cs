@@ -15,7 +15,7 @@ public abstract class GameManager : MonoBehaviour {
 	private PlayerManager playerManager;
 
 	/// <summary>
-	/// True while the level is being played: from its first frame until whoever ends it sets it false.
+	/// True from the level's first frame on; nothing in the game sets it back to false.
 	/// </summary>
 	public bool IsGame { get; set; }
 
@@ -43,16 +43,13 @@ public abstract class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Play is on; after the level's first frame the profile (PlayerPreferences on "GameSettings", if
-	/// any) finds the match's managers and resets the level's counters, health and armor.
+	/// Play is on; after the level's first frame the profile (PlayerPreferences on "GameSettings")
+	/// finds the match's managers and resets the level's counters, health and armor.
 	/// </summary>
 	protected IEnumerator Start() {
 		IsGame = true;
 		yield return null;
-		GameObject settings = GameObject.FindWithTag("GameSettings");
-		PlayerPreferences player = settings ? settings.GetComponent<PlayerPreferences>() : null;
-		if (player == null)
-			yield break;
+		PlayerPreferences player = GameObject.FindWithTag("GameSettings").GetComponent<PlayerPreferences>();
 		player.Init();
 		player.ResetBucksManager();
 		player.ResetLevelBucks();

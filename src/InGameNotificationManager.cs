@@ -18,10 +18,6 @@ public class InGameNotificationManager : MonoBehaviour {
 		notifications.Enqueue(new InGameNotification(InGameNotification.Type.Achievemet));
 	}
 
-	public void AddMissionNotification(MissionType missionType) {
-		notifications.Enqueue(new MissionInGameNotification(missionType));
-	}
-
 	/// <summary>
 	/// The next one starts once the shown one has finished. When another waits behind it, the
 	/// pop-up is shortened (SpeedUpInTheEnd).

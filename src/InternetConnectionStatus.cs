@@ -32,8 +32,7 @@ public static class InternetConnectionStatus
 
 	public static void RegisterListener(Listener listener)
 	{
-		if (!listeners.Contains(listener))
-			listeners.Add(listener);
+		listeners.Add(listener);
 	}
 
 	public static void UnregisterListener(Listener listener)
@@ -73,8 +72,7 @@ public static class InternetConnectionStatus
 				newServerOnline = string.IsNullOrEmpty(www.error);
 			}
 
-			// Copies, so a listener that unregisters while being told does not break the loop.
-			foreach (Listener listener in listeners.ToArray()) {
+			foreach (Listener listener in listeners) {
 				if (newReachability != reachability)
 					listener.InternetReachabilityChanged(reachability, newReachability);
 				if (newInternetConnection != internetConnection)

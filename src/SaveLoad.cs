@@ -115,18 +115,10 @@ public class SaveLoad : MonoBehaviour
 	{
 		GameObject gameSettings = GameObject.Find("GameSettings");
 		if (gameSettings != null) {
-			PlayerPreferences playerPreferences = gameSettings.GetComponent<PlayerPreferences>();
-			if (playerPreferences != null)
-				playerPreferences.SaveData();
-			LevelPreferences levelPreferences = gameSettings.GetComponent<LevelPreferences>();
-			if (levelPreferences != null)
-				levelPreferences.SaveData();
-			MissionsPreferences missionsPreferences = gameSettings.GetComponent<MissionsPreferences>();
-			if (missionsPreferences != null)
-				missionsPreferences.SaveData();
-			AchievementPreferences achievementPreferences = gameSettings.GetComponent<AchievementPreferences>();
-			if (achievementPreferences != null)
-				achievementPreferences.SaveData();
+			gameSettings.GetComponent<PlayerPreferences>().SaveData();
+			gameSettings.GetComponent<LevelPreferences>().SaveData();
+			gameSettings.GetComponent<MissionsPreferences>().SaveData();
+			gameSettings.GetComponent<AchievementPreferences>().SaveData();
 		}
 		if (Tutorial.Current != null)
 			Tutorial.Current.SaveData();

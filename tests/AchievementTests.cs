@@ -15,12 +15,7 @@ public class AchievementTests : GameTest {
 	}
 
 	static AchievementPreferences Prefs(params AchievementAttributes[] atts) {
-		GameObject gs = Go("GameSettings", null, "GameSettings", false);
-		gs.AddComponent<AchievementPreferences>().achievementAtts.AddRange(atts);
-		gs.AddComponent<SaveLoad>();
-		gs.SetActive(true);
-		EngineHost.Frame(1 / 30f);
-		return gs.GetComponent<AchievementPreferences>();
+		return Profile(null, atts).GetComponent<AchievementPreferences>();
 	}
 
 	/// <summary>Quits the game (the save is written) and starts it again with the given list.</summary>
@@ -127,17 +122,17 @@ public class AchievementTests : GameTest {
 		BuyWeaponAchievAttributes ak = (BuyWeaponAchievAttributes)Att(Achievement.Type.BuyWeapon, 0), aa = (BuyWeaponAchievAttributes)Att(Achievement.Type.BuyWeapon, 0);
 		ak.weapon = WeaponID.AK47;
 		aa.weapon = WeaponID.AA12;
-		PlayerPreferences pp = Profile(gs => {
+		PlayerPreferences pp = Match(gs => {
 			WeaponPreferences wp = gs.AddComponent<WeaponPreferences>();
 			wp.weaponsPrefabs = new[] { WeaponPrefab(WeaponID.AK47), WeaponPrefab(WeaponID.AA12) };
 			wp.settings.Add(new WeaponState { weaponState = EquipState.delivered });
 			wp.settings.Add(new WeaponState { weaponState = EquipState.unlocked });
 		}, Att(Achievement.Type.Rank, 1, 7), ak, aa);
-		// The level's managers; nothing in the code calls Init, the host does here.
-		Go("BucksManager", null, "BucksManager").AddComponent<BucksManager>();
-		Go("OMsManager", null, "OMsManager").AddComponent<OMsManager>();
-		Go("GameMaster", null, "GameMaster").AddComponent<MissionsManager>();
-		pp.Init();
+		// The level starts: GameManager.Start calls Init.
+		GameObject gm = Go("GameMaster", null, "GameMaster");
+		gm.AddComponent<MissionsManager>();
+		gm.AddComponent<GameMaster>();
+		Frames(2);
 
 		pp.AddXP(100);
 		Assert.Equal(1, pp.CurrentRank);

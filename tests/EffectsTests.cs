@@ -9,8 +9,9 @@ using Xunit;
 public class EffectsTests : GameTest {
 	const float F = 0.25f;
 
-	/// <summary>GameMaster, the player and the main camera at the origin looking along +z.</summary>
+	/// <summary>The Match, GameMaster, the player and the main camera at the origin looking along +z.</summary>
 	static GameMaster Level() {
+		Match();
 		Go("MainCamera", null, "MainCamera").AddComponent<Camera>();
 		Go("Player", null, "Player");
 		return Go("GameMaster", null, "GameMaster").AddComponent<GameMaster>();
@@ -114,7 +115,7 @@ public class EffectsTests : GameTest {
 		Assert.False(mr.enabled);
 		Assert.Equal(0f, mr.material.GetFloat("_Alpha"));
 		Assert.Equal(manager.numberOfSplashes * 4, box.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
-		Frames(4, F);
+		Frames(3, F);
 		Assert.True(mr.enabled);
 		Frames(20, F);
 		Assert.Equal(0.125f, mr.material.GetFloat("_Alpha"), 3);

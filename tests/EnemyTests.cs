@@ -16,8 +16,9 @@ public class EnemyTests : GameTest {
 		return go;
 	}
 
-	/// <summary>GameMaster with its WaveManager over the spawns under "Spawns", spawning the prefab.</summary>
+	/// <summary>The Match and GameMaster with its WaveManager over the spawns under "Spawns", spawning the prefab.</summary>
 	WaveManager Level(GameObject prefab, int max, float delay = 2f) {
+		Match();
 		GameObject go = Go("GameMaster");
 		go.tag = "GameMaster";
 		game = go.AddComponent<GameMaster>();

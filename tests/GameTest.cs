@@ -85,8 +85,8 @@ public abstract class GameTest : IDisposable {
 	}
 
 	/// <summary>
-	/// GameSettings with the profile components, and the achievement and notification managers: rank 0 is left
-	/// at 100 XP and pays 40 bucks; the tutorial is done. setUp adds to GameSettings before it wakes.
+	/// GameSettings with the profile and saved components, and the achievement and notification managers: rank 0
+	/// is left at 100 XP and pays 40 bucks; the tutorial is done. setUp adds to GameSettings before it wakes.
 	/// </summary>
 	protected static PlayerPreferences Profile(Action<GameObject> setUp, params AchievementAttributes[] achievements) {
 		GameObject player = new GameObject("Player");
@@ -103,6 +103,8 @@ public abstract class GameTest : IDisposable {
 		ap.basicAttributes = armor;
 		ap.armors = new[] { new Armor { attributes = armor } };
 		gs.AddComponent<AchievementPreferences>().achievementAtts.AddRange(achievements);
+		gs.AddComponent<LevelPreferences>();
+		gs.AddComponent<MissionsPreferences>();
 		gs.AddComponent<SaveLoad>();
 		Go("AchievementManager", null, "AchievementManager").AddComponent<AchievementManager>();
 		Go("InGameNotificationManager", null, "InGameNotificationManager").AddComponent<InGameNotificationManager>();
@@ -111,6 +113,17 @@ public abstract class GameTest : IDisposable {
 		EngineHost.Frame(1 / 30f);
 		Tutorial.TutorialState = TutorialState.done;
 		return pp;
+	}
+
+	/// <summary>
+	/// What GameManager.Start finds in a level besides GameMaster: the Profile (setUp and achievements as
+	/// there), the tagged bucks and OM managers and the HUD's support pulses.
+	/// </summary>
+	protected static PlayerPreferences Match(Action<GameObject> setUp = null, params AchievementAttributes[] achievements) {
+		Go("BucksManager", null, "BucksManager").AddComponent<BucksManager>();
+		Go("OMsManager", null, "OMsManager").AddComponent<OMsManager>();
+		Go("Supports").AddComponent<NGuiSupportPulsingManager>();
+		return Profile(setUp, achievements);
 	}
 
 	/// <summary>The program quits (the save is written) and the engine starts anew.</summary>

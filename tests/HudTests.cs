@@ -117,48 +117,45 @@ public class HudTests : GameTest {
 		return w.transform;
 	}
 
-	/// <summary>GameSettings: AK47 equipped, M4A1 delivered, AS50 locked; one level.</summary>
-	static GameObject Settings(params MissionAttributes[] missions) {
-		SaveLoad.data.firstStart = false; SaveLoad.data.levels = new SL_Level[0];
-		SaveLoad.data.missions = new[] { new SL_Mission[MissionsPreferences.SIZE] };
-		var gs = Go("GameSettings", null, "GameSettings", false);
-		var level = new LevelSettings();
-		level.missionAtts.AddRange(missions);
-		gs.AddComponent<LevelPreferences>().levelSettings.Add(level); gs.AddComponent<MissionsPreferences>();
-		gs.AddComponent<AccuracyPerk>().type = PerkType.Accuracy; gs.AddComponent<FireRatePerk>().type = PerkType.FireRate;
-		gs.AddComponent<ReloadingPerk>().type = PerkType.Reloading; gs.AddComponent<PerkPreferences>();
-		var wp = gs.AddComponent<WeaponPreferences>();
-		wp.weaponsPrefabs = new[] { Weapon(WeaponID.AK47), Weapon(WeaponID.M4A1), Weapon(WeaponID.AS50) };
-		foreach (EquipState state in new[] { EquipState.equipped, EquipState.delivered, EquipState.locked })
-			wp.settings.Add(new WeaponState { weaponState = state, slot = state == EquipState.equipped ? 0 : -1 });
-		gs.SetActive(true);
-		return gs;
+	/// <summary>The Match; on GameSettings AK47 equipped, M4A1 delivered, AS50 locked; one level.</summary>
+	static GameObject Settings() {
+		return Match(gs => {
+			gs.GetComponent<LevelPreferences>().levelSettings.Add(new LevelSettings());
+			gs.AddComponent<AccuracyPerk>().type = PerkType.Accuracy; gs.AddComponent<FireRatePerk>().type = PerkType.FireRate;
+			gs.AddComponent<ReloadingPerk>().type = PerkType.Reloading; gs.AddComponent<PerkPreferences>();
+			var wp = gs.AddComponent<WeaponPreferences>();
+			wp.weaponsPrefabs = new[] { Weapon(WeaponID.AK47), Weapon(WeaponID.M4A1), Weapon(WeaponID.AS50) };
+			foreach (EquipState state in new[] { EquipState.equipped, EquipState.delivered, EquipState.locked })
+				wp.settings.Add(new WeaponState { weaponState = state, slot = state == EquipState.equipped ? 0 : -1 });
+		}).gameObject;
 	}
 
 	static InGameNotificationManager Notifications() {
-		return Go("Notifications", null, "InGameNotificationManager").AddComponent<InGameNotificationManager>();
+		return GameObject.FindWithTag("InGameNotificationManager").GetComponent<InGameNotificationManager>();
 	}
 
 	[Fact]
 	public void NotificationsShowOneAtATime() {
-		Texts("miss_fin_Headshots,Make {0} headshots\nlevel_up,Level up!");
+		Texts("level_up,Level up!");
 		var sounds = Sounds();
-		Settings(new IntCountMissionAttributes(MissionType.Headshots) { count = 15 });
+		Settings();
 		var view = Hud().nguiInGameNotification;
 		var text = view.notificationText.GetComponent<UILabel>();
 		var icon = view.notificationIcon.GetComponent<UISprite>();
+		var rank = view.notificationRank.GetComponent<UILabel>();
 		var manager = Notifications();
 		manager.AddRankNotification(7);
 		Frames(1);
 		Assert.True(view.IsShowingNotification);
-		Assert.Equal("7 Level up! rankIcon levelUp", view.notificationRank.GetComponent<UILabel>().text + " " + text.text + " " + icon.spriteName + " " + Played(sounds));
+		Assert.Equal("7 Level up! rankIcon levelUp", rank.text + " " + text.text + " " + icon.spriteName + " " + Played(sounds));
 		Assert.False(icon.gameObject.activeSelf);
-		manager.AddMissionNotification(MissionType.Headshots);
+		manager.AddRankNotification(8);
 		Frames(8);
 		Assert.True(icon.gameObject.activeSelf);
 		Assert.False(text.gameObject.activeSelf);
+		Assert.Equal("7", rank.text);
 		Frames(85);
-		Assert.Equal("Make 15 headshots starGold missionComplete", text.text + " " + icon.spriteName + " " + Played(sounds));
+		Assert.Equal("8", rank.text);
 		Frames(90);
 		Assert.False(view.IsShowingNotification || view.gameObject.activeSelf);
 	}
@@ -261,6 +258,7 @@ public class HudTests : GameTest {
 
 	[Fact]
 	public void TutorialStepHighlightsItsButton() {
+		Settings();
 		Master();
 		var pads = Player().GetComponentInChildren<CameraManager>();
 		var g = Hud().gameObject;

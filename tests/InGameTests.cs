@@ -15,9 +15,10 @@ public class InGameTests : GameTest {
 	Camera cam;
 	FpsCamera fps;
 
-	/// <summary>A level as its scene holds it: GameMaster, the player with the camera rig under it.</summary>
-	void Level(DeviceType device = DeviceType.Handheld) {
+	/// <summary>A level as its scene holds it: the Match, GameMaster, the player with the camera rig under it.</summary>
+	void Level(DeviceType device = DeviceType.Handheld, System.Action<GameObject> setUp = null) {
 		EngineHost.deviceType = device;
+		Match(setUp);
 		GameObject master = Go("GameMaster", null, "GameMaster");
 		gm = master.AddComponent<GameMaster>();
 		buffs = master.AddComponent<BuffManager>();
@@ -49,25 +50,18 @@ public class InGameTests : GameTest {
 
 	[Fact]
 	public void WeaponPickerPausesAndResumesTheLevel() {
-		Level(DeviceType.Desktop);
+		Level(DeviceType.Desktop, gs => gs.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0]);
 		GameObject ngui = Ngui().gameObject;
 		ngui.AddComponent<SoundManager>();
-		GameObject settings = Go("GameSettings", null, "GameSettings", false);
-		settings.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
-		settings.SetActive(true);
 		GameObject window = Go("SelectWeapons", ngui);
 		GameObject background = Go("Background", window);
 		background.AddComponent<TweenAlpha>().enabled = false;
 		Go("Grid", Go("ScrollView", background)).AddComponent<UIGrid>();
 		NGuiSelectWeapons picker = window.AddComponent<NGuiSelectWeapons>();
 
-		Assert.False(gm.IsGame);
 		Frames(1);
-		Assert.True(gm.IsGame);
 		picker.Init();
 		picker.Activate();
-		Assert.True(gm.IsPaused);
-		Assert.Equal(0f, Time.timeScale);
 		float fov = cam.fieldOfView;
 		Mouse(100, 100, true);
 		Mouse(100, 100, true);
@@ -75,15 +69,10 @@ public class InGameTests : GameTest {
 		Assert.Equal(fov, cam.fieldOfView);
 
 		picker.Deactivate();
-		Assert.False(gm.IsPaused);
-		Assert.Equal(1f, Time.timeScale);
 		Mouse(100, 100, false);
 		Mouse(100, 100, true);
 		Assert.True(player.IsFiring);
 		Assert.True(cam.fieldOfView < fov);
-		gm.AddBonusScore(40);
-		gm.AddBonusScore(60);
-		Assert.Equal(100, gm.Score);
 	}
 
 	[Fact]

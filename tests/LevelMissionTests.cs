@@ -35,6 +35,7 @@ public class LevelMissionTests : GameTest {
 		lp.levelSettings = levels.ToList();
 		lp.levelSettingsCount = levels.Length;
 		mp = go.AddComponent<MissionsPreferences>();
+		go.AddComponent<AchievementPreferences>();
 		go.AddComponent<SaveLoad>();
 		go.SetActive(true);
 		Frames(1);

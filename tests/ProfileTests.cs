@@ -64,6 +64,8 @@ public class ProfileTests : GameTest {
 		ap.basicAttributes = Attributes(0, 100, 0, 1);
 		ap.armors = new[] { new Armor { attributes = Attributes(30, 0, 2, 0), equipState = EquipState.equipped } };
 		gs.AddComponent<AchievementPreferences>().achievementAtts.AddRange(achievements);
+		gs.AddComponent<LevelPreferences>();
+		gs.AddComponent<MissionsPreferences>();
 		PlayerPreferences pp = gs.AddComponent<PlayerPreferences>();
 		pp.playerPrefab = player.transform;
 		pp.settings = new PlayerState { bucksCount = 1000, OMCount = 20 };

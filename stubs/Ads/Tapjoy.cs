@@ -34,19 +34,15 @@ public static class TapjoyPlugin {
 }
 
 /// <summary>
-/// A placement whose content the SDK reports; Show records the request (there is no content).
+/// A placement whose content the SDK reports; Show shows nothing (there is no content).
 /// </summary>
 public class TapjoyEvent {
-	public int showRequests;
-
-	public void Show() { showRequests++; }
+	public void Show() { }
 }
 
 /// <summary>
 /// An action the content asks the app to do; the app reports it done.
 /// </summary>
 public class TapjoyEventRequest {
-	public bool completed;
-
-	public void EventRequestCompleted() { completed = true; }
+	public void EventRequestCompleted() { }
 }
