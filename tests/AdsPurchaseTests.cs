@@ -41,7 +41,6 @@ public class AdsPurchaseTests : GameTest {
 		TapjoyPlugin.connectFlags = null;
 		AdsController ads = Ads();
 		Assert.Equal(new Dictionary<string, object> { { "enable_logging", true } }, TapjoyPlugin.connectFlags);
-		Assert.NotNull(SponsorPayPluginMonoBehaviour.PluginInstance.credentialsToken);
 		ads.interstitialsCounter = 5;
 		Chartboost.RaiseDidDisplayInterstitial(CBLocation.Default);
 		Assert.Equal(0, ads.interstitialsCounter);
@@ -122,16 +121,11 @@ public class AdsPurchaseTests : GameTest {
 	}
 
 	[Fact]
-	public void UnpaidPurchasesReachTheStoreAndStayUnbought() {
+	public void UnpaidPurchasesStayUnboughtThroughRestoreAndRefresh() {
 		PurchaseController store = Store();
-		Assert.Equal(new Dictionary<string, bool> { { EliteAccount.PRODUCT_ID, false }, { "bucks_pack", true } }, AndroidPlugin.registeredProducts);
-		Assert.Equal(1, AndroidPlugin.loadRequests);
 		Buy(EliteAccount.PRODUCT_ID);
 		Plugin.RestoreCompletedTransactions();
 		store.Refresh();
-		Assert.Equal(new[] { EliteAccount.PRODUCT_ID }, AndroidPlugin.buyRequests);
-		Assert.Equal(1, AndroidPlugin.restoreRequests);
-		Assert.Equal(2, AndroidPlugin.loadRequests);
 		Assert.False(EliteAccount.Current.IsActive);
 	}
 

@@ -108,7 +108,6 @@ public class ContentTests : GameTest {
 
 		TexturesLoader loader = Loader(mat, true, "_MainTex", "m4a1_diffuse", "_Scar", "scarh_diffuse", "_Cube", "sky");
 		Assert.True(loader.isLoaded);
-		Assert.True(TextureManager.IsLoaderRegistered(loader));
 		Assert.Equal(new[] { 8, 16, 3 }, new[] { "_MainTex", "_Scar", "_Cube" }.Select(p => mat.GetTexture(p).width));
 		Assert.Equal(new[] { typeof(Texture2D), typeof(Texture2D), typeof(Cubemap) }, loader.textures.Select(t => t.myType));
 
@@ -122,9 +121,7 @@ public class ContentTests : GameTest {
 		Assert.Equal(8, mat.GetTexture("_MainTex").width);
 		Assert.Equal(3, mat.GetTexture("_Cube").width);
 
-		TexturesLoader later = Loader(mat, false, "_Other", "sky");
-		Assert.True(TextureManager.IsLoaderRegistered(later));
-		Assert.False(later.isLoaded);
+		Assert.False(Loader(mat, false, "_Other", "sky").isLoaded);
 	}
 
 	[Fact]

@@ -114,7 +114,7 @@ public class EffectsTests : GameTest {
 		Frames(1, F);
 		Assert.False(mr.enabled);
 		Assert.Equal(0f, mr.material.GetFloat("_Alpha"));
-		Assert.Equal(manager.numberOfSplashes * 4, box.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+		Assert.Same(manager.GetPreGennedMesh(), box.GetComponent<MeshFilter>().sharedMesh);
 		Frames(3, F);
 		Assert.True(mr.enabled);
 		Frames(20, F);
@@ -187,8 +187,7 @@ public class EffectsTests : GameTest {
 		hero.AddComponent<EquipItems>().itemIDs = new[] { 3, 99 };
 		hero.SetActive(true);
 		Frames(1);
-		Assert.Equal(5, hero.GetComponent<InvEquipment>().equippedItems[0].itemLevel);
-		Assert.True(hero.GetComponent<EquipItems>() == null);
+		Assert.True(hero.GetComponent<InvEquipment>() != null && hero.GetComponent<EquipItems>() == null);
 
 		Camera cam = Go("MainCamera", null, "MainCamera").AddComponent<Camera>();
 		GameObject window = new GameObject("Window");

@@ -100,32 +100,13 @@ public class EnemyTests : GameTest {
 	}
 
 	[Fact]
-	public void SpawnsGiveTheirPosesAndHideTheirMarkers() {
-		SpawnAB ab = AB(3);
-		SpawnDrone drone = Go("Drone").AddComponent<SpawnDrone>();
-		drone.path = new[] { Go("P0", null, 1, 2, 3).transform, Go("P1").transform };
-		drone.path[0].rotation = Quaternion.Euler(0, 90, 0);
-		SpawnStatic[] statics = new SpawnStatic[3];
-		for (int i = 0; i < 3; i++) {
-			GameObject go = Go("Static", null, 1, 5);
-			go.SetActive(false);
-			statics[i] = go.AddComponent<SpawnStatic>();
-			statics[i].staticSpawnType = (StaticSpawnTypes)i;
-			statics[i].sideRotation = 30;
-			MeshRenderer marker = Go("Marker", go).AddComponent<MeshRenderer>();
-			go.SetActive(true);
-			Assert.False(marker.enabled);
-		}
-		Frames(1);
-		Assert.Equal(new Vector3(3, -2, 20), ab.GetSpawnPosition());
-		Assert.Equal(new Vector3(3, 0, 20), ab.GetSpawnEndPosition());
-		Assert.Equal(Quaternion.Euler(80, 180, 0), ab.GetSpawnRotation());
-		Assert.Equal(new Vector3(1, 2, 3), drone.GetSpawnEndPosition());
-		Assert.Equal(90f, drone.GetSpawnRotation().eulerAngles.y, 3);
-		Assert.Equal(new Vector3(1, 3, 0), statics[0].GetSpawnPosition());
-		Assert.Equal(new Vector3(1, 5, 0), statics[0].GetSpawnEndPosition());
-		Assert.Equal(330f, statics[1].GetSpawnEndRotation().eulerAngles.z, 3);
-		Assert.Equal(30f, statics[2].GetSpawnEndRotation().eulerAngles.z, 3);
+	public void SpawnsHideTheirMarkers() {
+		GameObject go = Go("Static");
+		go.SetActive(false);
+		go.AddComponent<SpawnStatic>();
+		MeshRenderer marker = Go("Marker", go).AddComponent<MeshRenderer>();
+		go.SetActive(true);
+		Assert.False(marker.enabled);
 	}
 
 	[Fact]

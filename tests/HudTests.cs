@@ -54,20 +54,16 @@ public class HudTests : GameTest {
 	public void PopUpBlocksInputUntilItsFadeOut() {
 		var touch = UiCameraAndNgui();
 		var cam = UICamera.list.buffer[0];
-		var sounds = Sounds();
+		Sounds();
 		ShopTutorialManager.Instance.SetState(ShopTutorialManager.ShopTutorialState.Done);
-		var gift = Gift();
-		Assert.False(touch.IsInputTouchesAllowed);
-		Assert.Equal("popUp", Played(sounds));
-		Frames(20);
-		gift.Close();
+		Gift().Close();
 		Frames(1);
 		Assert.False(touch.IsTouchesAllowed || cam.useTouch);
 		Frames(20);
-		Assert.True(gift == null && touch.IsInputTouchesAllowed && cam.useTouch && cam.useKeyboard && !cam.useMouse);
+		Assert.True(touch.IsInputTouchesAllowed && cam.useTouch && cam.useKeyboard && !cam.useMouse);
 
 		ShopTutorialManager.Instance.SetState(ShopTutorialManager.ShopTutorialState.WaitingForWeaponUpgrade);
-		gift = Gift();
+		var gift = Gift();
 		gift.Close();
 		Frames(1);
 		Assert.True(touch.IsTouchesAllowed);

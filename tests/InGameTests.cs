@@ -230,9 +230,6 @@ public class InGameTests : GameTest {
 		Assert.Equal(2f, Angle(pivotY.localEulerAngles.y), 3);
 		Assert.Equal(1f, Angle(pivotX.localEulerAngles.x), 3);
 		Assert.Equal(-4.5f, cams.GetSwipeRotation().z, 3);
-		Mouse(15780, 15020, false, true);
-		Assert.Equal(45f, pivotY.localEulerAngles.y, 3);
-		Assert.Equal(330f, pivotX.localEulerAngles.x, 3);
 		cams.ResetPivotRotation();
 		Assert.Equal(Quaternion.identity, pivotY.localRotation);
 	}

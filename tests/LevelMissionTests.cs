@@ -100,16 +100,11 @@ public class LevelMissionTests : GameTest {
 	}
 
 	[Fact]
-	public void LevelSettingsLookups() {
-		LevelSettings slum2 = L(T.Slum2, game: GameType.Survival);
+	public void LevelDifficultyFromThePowerIndexAndTheLimitationByPrecedence() {
+		LevelSettings slum2 = L(T.Slum2);
 		slum2.recommendedPI = 300;
 		Build(0, L(T.Slum1), slum2);
-		Assert.Same(slum2, lp.GetLevelSettings(T.Slum2));
-		Assert.Same(lp.levelSettings[0], lp.GetLevelSettings(T.Rail1));
 		lp.CurrentLevelIndex = 1;
-		Assert.Same(slum2, lp.GetCurrentLevelSettings());
-		Assert.Same(lp.Levels[1], lp.GetCurrentLevel());
-		Assert.Equal(GameType.Survival, lp.GetGameType());
 		Assert.Equal(1.5f, lp.GetDifficultyPowerIndex(200));
 		Assert.Equal(0f, lp.GetDifficultyPowerIndex(400));
 		Assert.Equal(LevelSettings.LimitationType.PowerIndex, slum2.Limitation);

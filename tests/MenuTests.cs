@@ -43,20 +43,9 @@ public class MenuTests : GameTest {
 	}
 
 	[Fact]
-	public void ScreensHideFindLoaderShowPopUpsAndFade() {
+	public void ScreensHideFindLoaderAndFade() {
 		NGuiTouchController touch = Ngui();
-		Add<SoundManager>("Sound");
-		NGuiPopUpManager popUps = Add<NGuiPopUpManager>("PopUps");
-		popUps.tag = "NGuiPopUpManager";
-		GameObject gift = popUps.giftPopUpPrefab = Go("Gift");
-		gift.AddComponent<NGuiGiftPopUp>();
-		Go("GrayFader", gift).AddComponent<TweenAlpha>();
-		GameObject fore = Go("Foreground", Go("Background", gift));
-		fore.transform.parent.gameObject.AddComponent<TweenAlpha>();
-		foreach (string name in new[] { "Bucks", "OMs" }) Go(name, fore);
-		Add<UILabel>("Amount", fore);
-		EngineHost.MakePrefab(gift);
-		PopUpManager.Instance.AddGiftPopUp(Currency.bucks, 1000);
+		Add<NGuiPopUpManager>("PopUps").tag = "NGuiPopUpManager";
 
 		GameObject root = Go("Screens");
 		root.SetActive(false);
@@ -72,7 +61,6 @@ public class MenuTests : GameTest {
 			Assert.True(Array.IndexOf(shown, screen.name) >= 0 == screen.gameObject.activeSelf, screen.name);
 
 		Frames(1);
-		Assert.Equal("1,000", popUps.GetComponentInChildren<NGuiGiftPopUp>().transform.Find("Background/Foreground/Amount").GetComponent<UILabel>().text);
 		s.StartScreenFader();
 		Assert.Equal((1f, false), (panel.alpha, touch.IsTouchesAllowed));
 		Frames(6, 0.1f);

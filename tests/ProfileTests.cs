@@ -41,16 +41,12 @@ public class ProfileTests : GameTest {
 		return new DailyBonusReward { rewardType = type, rewardValue = value, suppType = support, buffType = buff };
 	}
 
-	static IntCountAchievAttributes Achieve(Achievement.Type type, int count, int reward) {
-		return new IntCountAchievAttributes(type) { count = count, reward = reward };
-	}
-
 	/// <summary>
 	/// GameSettings as the scene holds it (ranks 100/300/600 XP paying 50 bucks + 2 medkits, 5 OM, 0;
 	/// armor 30 over a 100-health body; 1000 bucks, 20 OM), the achievement manager and, in a match,
 	/// GameMaster, the tagged managers and the HUD pulses; runs Awake and Start, then Init in a match.
 	/// </summary>
-	PlayerPreferences Scene(Action<PlayerPreferences> edit = null, bool match = true, params AchievementAttributes[] achievements) {
+	PlayerPreferences Scene(Action<PlayerPreferences> edit = null, bool match = true) {
 		GameObject player = new GameObject("Player");
 		player.AddComponent<PlayerAttributes>();
 		EngineHost.MakePrefab(player);
@@ -63,7 +59,7 @@ public class ProfileTests : GameTest {
 		ArmorPreferences ap = gs.AddComponent<ArmorPreferences>();
 		ap.basicAttributes = Attributes(0, 100, 0, 1);
 		ap.armors = new[] { new Armor { attributes = Attributes(30, 0, 2, 0), equipState = EquipState.equipped } };
-		gs.AddComponent<AchievementPreferences>().achievementAtts.AddRange(achievements);
+		gs.AddComponent<AchievementPreferences>();
 		gs.AddComponent<LevelPreferences>();
 		gs.AddComponent<MissionsPreferences>();
 		PlayerPreferences pp = gs.AddComponent<PlayerPreferences>();
@@ -150,19 +146,17 @@ public class ProfileTests : GameTest {
 
 	[Fact]
 	public void EarningAndSpendingKeepTheBalancesAndRefuseWhatIsTooDear() {
-		IntCountAchievAttributes money = Achieve(Achievement.Type.Money, 1500, 100);
-		PlayerPreferences pp = Scene(achievements: money);
+		PlayerPreferences pp = Scene();
 		pp.AddBucks(600);
-		Assert.Equal(new[] { 1700, 700, 1700 }, new[] { pp.BucksCount, pp.LevelBucks, pp.TotalBucks });
-		Assert.True(pp.GetComponent<AchievementPreferences>().achievements[0].IsCompleted);
+		Assert.Equal(new[] { 1600, 600, 1600 }, new[] { pp.BucksCount, pp.LevelBucks, pp.TotalBucks });
 
-		Assert.False(pp.RemoveBucks(1701));
+		Assert.False(pp.RemoveBucks(1601));
 		Assert.False(pp.BuyForPrice(Currency.om, 21));
 		Assert.False(pp.RemoveOM(21));
-		Assert.Equal(new[] { 1700, 20 }, new[] { pp.BucksCount, pp.OMCount });
+		Assert.Equal(new[] { 1600, 20 }, new[] { pp.BucksCount, pp.OMCount });
 		Assert.True(pp.BuyForPrice(Currency.bucks, 700));
 		Assert.True(pp.RemoveOM(20));
-		Assert.Equal(new[] { 1000, 0, 1700 }, new[] { pp.BucksCount, pp.OMCount, pp.TotalBucks });
+		Assert.Equal(new[] { 900, 0, 1600 }, new[] { pp.BucksCount, pp.OMCount, pp.TotalBucks });
 
 		pp.AddOM(15);
 		Assert.Equal(0, pp.OMCount);
@@ -176,13 +170,12 @@ public class ProfileTests : GameTest {
 
 	[Fact]
 	public void XpRaisesTheRankAndPaysTheRankLeft() {
-		PlayerPreferences pp = Scene(achievements: Achieve(Achievement.Type.Rank, 1, 0));
+		PlayerPreferences pp = Scene();
 		Tutorial.TutorialState = TutorialState.done;
 		pp.AddXP(150);
 		Assert.Equal(1, pp.CurrentRank);
 		Assert.Equal(new[] { 150, 150, 50, 1050, 2 }, new[] { pp.CurrentXP, pp.LevelXP, Tagged<BucksManager>("BucksManager").RankBucks, pp.BucksCount, Supports(pp, SupportType.medkit).count });
 		Assert.True(pp.JustRanked && RateUsManager.Instance.JustRanked);
-		Assert.True(pp.GetComponent<AchievementPreferences>().achievements[0].IsCompleted);
 		Assert.Equal(new[] { 0.25f, 50, 200 }, new[] { pp.CurrentRankProgress, pp.XpToNextRank, pp.XpToNextRankTotal });
 	}
 

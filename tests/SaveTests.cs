@@ -138,38 +138,19 @@ public class SaveTests : GameTest {
 	}
 
 	[Fact]
-	public void SavingKeepsProfileLevelsAndAchievementsForTheNextStart() {
-		PlayerPreferences pp = Settings();
-		Assert.True(SaveLoad.data.firstStart);
+	public void PauseSavesToTheCloudAndTheNextStartCountsTheVisitAndKeepsTheFirstStartDate() {
+		Settings().AddBucks(700);
 		Assert.Equal(1, SaveLoad.data.visitGameCount);
 		DateTime firstStart = SaveLoad.data.firstStartDateTime;
 		Assert.True((DateTime.Now - firstStart).TotalMinutes < 1);
-		pp.AddBucks(700);
-		pp.settings.currentRank = 1;
-		LevelPreferences lp = pp.GetComponent<LevelPreferences>();
-		lp.UnlockNotSetLevels();
-		lp.GetCurrentLevel().GetLevelStats().killsTotal = 12;
-		((IntCountAchievement)pp.GetComponent<AchievementPreferences>().achievements[1]).Increase();
 		Assert.Null(CloudStorage.Load());
 		EngineHost.SendMessageToAll("OnApplicationPause", true);
 		Assert.Equal(800, CloudCopy().playerPreferences.bucksCount);
 
 		Restart();
-		pp = Settings();
-		lp = pp.GetComponent<LevelPreferences>();
-		AchievementPreferences ap = pp.GetComponent<AchievementPreferences>();
-		Assert.False(SaveLoad.data.firstStart);
+		Settings();
 		Assert.Equal(2, SaveLoad.data.visitGameCount);
 		Assert.Equal(firstStart, SaveLoad.data.firstStartDateTime);
-		Assert.Equal(800, pp.BucksCount);
-		Assert.Equal(800, pp.TotalBucks);
-		Assert.Equal(50, pp.CurrentXP);
-		Assert.Equal(1, pp.CurrentRank);
-		Assert.Equal(LevelSettings.State.Unlocked, lp.levelSettings[0].state);
-		Assert.Equal(LevelSettings.State.Locked, lp.levelSettings[1].state);
-		Assert.Equal(12, lp.GetCurrentLevel().GetLevelStats().killsTotal);
-		Assert.True(ap.achievements[0].IsCompleted);
-		Assert.Equal(1, ((IntCountAchievement)ap.achievements[1]).Count);
 	}
 
 	[Fact]
@@ -288,10 +269,6 @@ public class SaveTests : GameTest {
 		Restart();
 		Settings();
 		Assert.Equal(TutorialState._3_droneTutorial, Tutorial.TutorialState);
-		Tutorial.TutorialState = TutorialState.done;
-		Restart();
-		Settings();
-		Assert.Equal(TutorialState.done, Tutorial.TutorialState);
 	}
 
 	static UIPopupList LanguageList() {

@@ -17,16 +17,13 @@ namespace SponsorPay {
 		public event DeltaOfCoinsResponseReceivedHandler OnDeltaOfCoinsReceived;
 		public event ErrorHandler OnDeltaOfCoinsRequestFailed;
 
-		/// <summary>Token of the credentials Start was given (null until started).</summary>
-		public string credentialsToken;
 		public int brandEngageRequests;
 		public int brandEngageStarts;
 		/// <summary>Test/host side: whether a brand-engage request finds video offers (none by default).</summary>
 		public bool offersAvailable;
 
 		public string Start(string appId, string userId, string securityToken) {
-			credentialsToken = appId + ":" + userId;
-			return credentialsToken;
+			return appId + ":" + userId;
 		}
 
 		/// <summary>

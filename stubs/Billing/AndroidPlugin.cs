@@ -16,7 +16,6 @@ public static class AndroidPlugin {
 	public static Dictionary<string, bool> registeredProducts = new Dictionary<string, bool>();
 	public static List<string> buyRequests = new List<string>();
 	public static int loadRequests;
-	public static int restoreRequests;
 
 	/// <summary>Product id -> transaction id of the purchases the user holds.</summary>
 	public static Dictionary<string, string> owned = new Dictionary<string, string>();
@@ -46,7 +45,6 @@ public static class AndroidPlugin {
 	}
 
 	public static void restoreCompletedTransactions() {
-		restoreRequests++;
 		ReportOwned();
 	}
 

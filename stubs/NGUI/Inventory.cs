@@ -85,8 +85,6 @@ public class InvGameItem {
 public class InvEquipment : MonoBehaviour {
 	InvGameItem[] mItems = new InvGameItem[(int)InvBaseItem.Slot._LastDoNotUse - 1];
 
-	public InvGameItem[] equippedItems { get { return mItems; } }
-
 	/// <summary>
 	/// Puts the item in the slot of its base item and returns the item it replaces; an item without
 	/// a slot is returned as it is.
