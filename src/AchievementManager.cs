@@ -37,6 +37,7 @@ public class AchievementManager : MonoBehaviour {
 			if (reached < (achievement.AchievementAttributes as IntCountAchievAttributes).count) continue;
 
 			achievement.IsCompleted = true;
+			Social.ReportProgress(achievementPreferences.GetAchievementGCID(achievement), 100.0, success => { });
 			AchievementAttributes attributes = achievement.AchievementAttributes;
 			if (attributes.currency == Currency.bucks) {
 				playerPreferences.AddBucks(attributes.reward);

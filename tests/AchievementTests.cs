@@ -144,7 +144,7 @@ public class AchievementTests : GameTest {
 		AchievementPreferences ap = pp.GetComponent<AchievementPreferences>();
 		Assert.True(ap.achievements[0].IsCompleted);
 		Assert.Equal(47, pp.BucksCount);
-		Assert.Equal(new[] { ap.GetAchievementGCID(ap.achievements[1]) }, EngineHost.reportedAchievements.Keys);
-		Assert.Equal(100.0, EngineHost.reportedAchievements.Values.Single());
+		Assert.Equal(new[] { ap.GetAchievementGCID(ap.achievements[0]), ap.GetAchievementGCID(ap.achievements[1]) }, EngineHost.reportedAchievements.Keys);
+		Assert.Equal(new[] { 100.0, 100.0 }, EngineHost.reportedAchievements.Values);
 	}
 }
