@@ -1,17 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// One level tile of the level screen; its lock shows while the level is not unlocked.
+/// One level tile of the level screen; NGuiScreenLevels shows and hides it.
 /// </summary>
 public class NGuiLevel : MonoBehaviour {
 
-	public int levelIndex;
-	public GameObject lockIcon;
-
 	public void Activate() {
 		NGUITools.SetActive(gameObject, true);
-		Level level = GameObject.FindGameObjectWithTag("GameSettings").GetComponent<LevelPreferences>().Levels[levelIndex];
-		NGUITools.SetActive(lockIcon, !level.Unlocked);
 	}
 
 	public void Deactivate() {

@@ -98,16 +98,13 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void LevelScreenShowsLevelsAndRefreshesPurchasesWhenOnline() {
-		Settings(Arm(0, EquipState.equipped)).GetComponent<LevelPreferences>().UnlockLevel(0);
+		Settings(Arm(0, EquipState.equipped));
 		Ngui();
 		Add<Brarozo.InAppPurchase.PurchaseController>("BrarozoInAppPurchaseController");
 		NGuiScreenLevels screen = Add<NGuiScreenLevels>("ScreenLevels");
 		NGuiLevel[] levels = screen.nGuiLevels = new[] { Add<NGuiLevel>("Level0", screen.gameObject), Add<NGuiLevel>("Level1", screen.gameObject) };
-		for (int i = 0; i < 2; i++) {
-			levels[i].levelIndex = i;
-			levels[i].lockIcon = Go("Lock", levels[i].gameObject);
-			levels[i].gameObject.SetActive(false);
-		}
+		foreach (NGuiLevel level in levels)
+			level.gameObject.SetActive(false);
 		screen.loadingPanel = Go("Loading", screen.gameObject);
 		screen.loadingPanel.AddComponent<UIPanel>();
 		screen.loadingPanelTweenAlpha = Tween<TweenAlpha>(screen.loadingPanel, 1);
@@ -117,7 +114,7 @@ public class MenuTests : GameTest {
 		int loads = AndroidPlugin.loadRequests;
 
 		screen.Activate();
-		Assert.Equal((true, true, false, true), (levels[0].gameObject.activeSelf, levels[1].gameObject.activeSelf, levels[0].lockIcon.activeSelf, levels[1].lockIcon.activeSelf));
+		Assert.Equal((true, true), (levels[0].gameObject.activeSelf, levels[1].gameObject.activeSelf));
 		Frames(2);
 		Assert.Equal(loads + 1, AndroidPlugin.loadRequests);
 		string server = EngineHost.downloadServerPath;
