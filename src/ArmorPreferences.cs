@@ -21,17 +21,6 @@ public class ArmorPreferences : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// A delivering armor becomes delivered when its timer expires.
-	/// </summary>
-	void Update() {
-		foreach (Armor armor in armors) {
-			if (armor.EquipState == EquipState.delivering && armor.timer.HasTimerExpired) {
-				armor.EquipState = EquipState.delivered;
-			}
-		}
-	}
-
 	public Armor[] GetArmors {
 		get { return armors; }
 	}

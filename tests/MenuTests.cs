@@ -251,6 +251,11 @@ public class MenuTests : GameTest {
 		Assert.Equal(("Delivery", "01:29"), (view(), tile.deliveryTime.timeLabel.text));
 		EngineHost.SendMessageToAll("OnClick", null);
 		Assert.Null(GameObject.Find("SubPreview"));
+		armor.timer.CancelTimer();
+		armor.timer.StartTimer(0);
+		Frames(1);
+		tile.SetVisualData();
+		Assert.Equal("Delivery", view());
 
 		armor.EquipState = EquipState.bought;
 		tile.SetVisualData();
