@@ -26,7 +26,7 @@ public abstract class GameTest : IDisposable {
 		}
 	}
 
-	protected GameTest() {
+	static void FreshStatics() {
 		foreach (KeyValuePair<FieldInfo, object> start in startValues) {
 			object value = start.Value;
 			if (value != null && !(value is string) && !value.GetType().IsValueType) {
@@ -42,6 +42,10 @@ public abstract class GameTest : IDisposable {
 			if (!start.Key.IsInitOnly)
 				start.Key.SetValue(null, value);
 		}
+	}
+
+	protected GameTest() {
+		FreshStatics();
 		EngineHost.persistentDataPath = Directory.CreateDirectory(Path.Combine(dir, "persistent")).FullName;
 		EngineHost.resourcesPath = Directory.CreateDirectory(Path.Combine(dir, "Resources")).FullName;
 		EngineHost.downloadServerPath = Directory.CreateDirectory(Path.Combine(dir, "server")).FullName;
@@ -113,10 +117,11 @@ public abstract class GameTest : IDisposable {
 		return pp;
 	}
 
-	/// <summary>The program quits (the save is written) and the engine starts anew.</summary>
+	/// <summary>The program quits (the save is written) and starts anew: a fresh engine and the game's statics.</summary>
 	protected static void Quit() {
 		EngineHost.SendMessageToAll("OnApplicationQuit", null);
 		EngineHost.Reset();
+		FreshStatics();
 	}
 
 	/// <summary>The "NGUI" object: the screen loader with its touch controller.</summary>

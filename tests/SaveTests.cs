@@ -306,14 +306,16 @@ public class SaveTests : GameTest {
 
 	[Fact]
 	public void LanguageChosenInThePopupListIsSetAndShownAgainAfterARestart() {
+		File.WriteAllText(Path.Combine(EngineHost.resourcesPath, "Localization.txt"), "KEY,English,Spanish\nplay,Play,Jugar");
 		Settings();
 		UIPopupList list = LanguageList();
 		Assert.Equal("ENGLISH", list.value);
-		list.value = "DEUTSCH";
-		Assert.Equal("German", Localization.language);
-		Assert.Equal(SystemLanguage.German, SaveLoad.data.language);
+		list.value = "ESPAÑOL";
+		Assert.Equal("Spanish", Localization.language);
+		Assert.Equal(SystemLanguage.Spanish, SaveLoad.data.language);
 		Restart();
 		Settings();
-		Assert.Equal("DEUTSCH", LanguageList().value);
+		Assert.Equal("ESPAÑOL", LanguageList().value);
+		Assert.Equal("Jugar", Localization.Get("play"));
 	}
 }

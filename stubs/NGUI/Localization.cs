@@ -1,6 +1,8 @@
-// Stands in for NGUI's Localization: texts by key from a "Localization" CSV TextAsset in Resources (none is shipped).
+// Stands in for NGUI's Localization: texts by key from a "Localization" CSV TextAsset in Resources (none is shipped);
+// the language set is remembered for the next start in a small file under persistentDataPath.
 using UnityEngine;
 using System.Collections.Generic;
+using System.IO;
 
 /// <summary>
 /// The file's first row is "KEY,English,German,..."; each further row is a key and its text in
@@ -11,12 +13,23 @@ public static class Localization {
 	static Dictionary<string, string[]> mDictionary;
 	static string mLanguage;
 
+	/// <summary>
+	/// The language set last, also on an earlier start; else the file's first language.
+	/// </summary>
 	public static string language {
 		get {
+			if (mLanguage == null && File.Exists(LanguageFile)) mLanguage = File.ReadAllText(LanguageFile);
 			if (mLanguage == null && Load()) mLanguage = mLanguages[0];
 			return mLanguage;
 		}
-		set { mLanguage = value; }
+		set {
+			mLanguage = value;
+			File.WriteAllText(LanguageFile, value);
+		}
+	}
+
+	static string LanguageFile {
+		get { return Path.Combine(Application.persistentDataPath, "Language.txt"); }
 	}
 
 	public static string Get(string key) {
