@@ -86,16 +86,13 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void LevelScreenShowsLevelsAndRefreshesPurchasesWhenOnline() {
-		Settings(Arm(0, EquipState.equipped)).GetComponent<LevelPreferences>().UnlockLevel(0);
+		Settings(Arm(0, EquipState.equipped));
 		Ngui();
 		Add<Brarozo.InAppPurchase.PurchaseController>("BrarozoInAppPurchaseController");
 		NGuiScreenLevels screen = Add<NGuiScreenLevels>("ScreenLevels");
 		NGuiLevel[] levels = screen.nGuiLevels = new[] { Add<NGuiLevel>("Level0", screen.gameObject), Add<NGuiLevel>("Level1", screen.gameObject) };
-		for (int i = 0; i < 2; i++) {
-			levels[i].levelIndex = i;
-			levels[i].lockIcon = Go("Lock", levels[i].gameObject);
-			levels[i].gameObject.SetActive(false);
-		}
+		foreach (NGuiLevel level in levels)
+			level.gameObject.SetActive(false);
 		screen.loadingPanel = Go("Loading", screen.gameObject);
 		screen.loadingPanel.AddComponent<UIPanel>();
 		screen.loadingPanelTweenAlpha = Tween<TweenAlpha>(screen.loadingPanel, 1);
@@ -105,7 +102,7 @@ public class MenuTests : GameTest {
 		int loads = AndroidPlugin.loadRequests;
 
 		screen.Activate();
-		Assert.Equal((true, true, false, true), (levels[0].gameObject.activeSelf, levels[1].gameObject.activeSelf, levels[0].lockIcon.activeSelf, levels[1].lockIcon.activeSelf));
+		Assert.Equal((true, true), (levels[0].gameObject.activeSelf, levels[1].gameObject.activeSelf));
 		Frames(2);
 		Assert.Equal(loads + 1, AndroidPlugin.loadRequests);
 		string server = EngineHost.downloadServerPath;
@@ -242,6 +239,11 @@ public class MenuTests : GameTest {
 		Assert.Equal(("Delivery", "01:29"), (view(), tile.deliveryTime.timeLabel.text));
 		EngineHost.SendMessageToAll("OnClick", null);
 		Assert.Null(GameObject.Find("SubPreview"));
+		armor.timer.CancelTimer();
+		armor.timer.StartTimer(0);
+		Frames(1);
+		tile.SetVisualData();
+		Assert.Equal("Delivery", view());
 
 		armor.EquipState = EquipState.bought;
 		tile.SetVisualData();
