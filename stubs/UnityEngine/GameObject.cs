@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: GameObject (components, active state, tag and name look-ups over the scene).
+// Stand-in for the Unity engine: GameObject (components, active state, SendMessage, tag and name look-ups over the scene).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine {
 	public sealed class GameObject : Object {
@@ -109,6 +110,13 @@ namespace UnityEngine {
 			List<T> found = new List<T>();
 			Collect(found, includeInactive);
 			return found.ToArray();
+		}
+
+		/// <summary>Calls the method of that name (public or not) on every MonoBehaviour of the object.</summary>
+		public void SendMessage(string methodName) {
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour m && EngineHost.FindMethod(m.GetType(), methodName) is MethodInfo method)
+					EngineHost.Call(m, method, null);
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }

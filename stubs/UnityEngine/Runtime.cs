@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Time, Input, Screen, SystemInfo, Application, settings, Social, Gizmos, Physics, enums, attributes.
+// Stand-in for the Unity engine: Time, Input, Screen, SystemInfo, Application, settings, Social, Gizmos, Physics (rays against the box
+// colliders of active objects), enums, attributes.
 using System;
 using System.IO;
 
@@ -108,13 +109,30 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Vector3 point { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	/// <summary>There is no physics world: rays hit nothing.</summary>
+	/// <summary>There is no physics world: a ray is tested against the box colliders of the active objects.</summary>
 	public static class Physics {
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {
+		/// <summary>Every layer but Ignore Raycast (2).</summary>
+		public const int DefaultRaycastLayers = ~(1 << 2);
+
+		/// <summary>The nearest enabled collider the ray enters within maxDistance, on an active object of a layer in the mask.</summary>
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
 			hitInfo = new RaycastHit();
-			return false;
+			direction.Normalize();
+			foreach (GameObject go in EngineHost.scene) {
+				if (!go.activeInHierarchy || (layerMask & 1 << go.layer) == 0)
+					continue;
+				foreach (BoxCollider box in go.GetComponents<BoxCollider>()) {
+					float distance = box.Enter(origin, direction);
+					if (box.enabled && distance >= 0f && distance <= maxDistance && (hitInfo.collider == null || distance < hitInfo.distance))
+						hitInfo = new RaycastHit { point = origin + direction * distance, distance = distance, collider = box };
+				}
+			}
+			return hitInfo.collider != null;
 		}
 	}
 
