@@ -24,7 +24,7 @@ public static class Scenes {
 		Root("AchievementManager", "AchievementManager").AddComponent<AchievementManager>();
 		Root("InGameNotificationManager", "InGameNotificationManager").AddComponent<InGameNotificationManager>();
 		Root("SoundManager", null).AddComponent<SoundManager>();
-		GameObject gameMaster = GameMaster(Spawns(), EnemyScarecrow());
+		GameObject gameMaster = GameMaster(Spawns(), EnemyScarecrow(), EnemyDrone());
 		NGuiGame();
 
 		foreach (GameObject go in roots)
@@ -95,11 +95,35 @@ public static class Scenes {
 			new Armor { attributes = ArmorPart(armory, "Plate", Armor.Type.armor_2, 120, 20, false) }
 		};
 
-		go.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
+		WeaponPreferences weapons = go.AddComponent<WeaponPreferences>();
+		weapons.weaponsPrefabs = new[] { Weapon() };
+		weapons.settings.Add(new WeaponState { weaponState = EquipState.equipped, slot = 0 });
+		go.AddComponent<AccuracyPerk>().type = PerkType.Accuracy;
+		go.AddComponent<FireRatePerk>().type = PerkType.FireRate;
+		go.AddComponent<ReloadingPerk>().type = PerkType.Reloading;
 		go.AddComponent<PerkPreferences>();
 		go.AddComponent<TryWeaponManager>();
 		go.AddComponent<GamePreferences>();
 		return player;
+	}
+
+	/// <summary>
+	/// The weapon equipped in slot 0, with its shop prefab: ten shots a second, two hits take a part down.
+	/// </summary>
+	static Transform Weapon() {
+		GameObject shop = new GameObject("Shop AK47");
+		WeaponShopAttributes attributes = shop.AddComponent<WeaponShopAttributes>();
+		attributes.weaponID = WeaponID.AK47;
+		attributes.weaponName = "AK47";
+		attributes.firerate = 10f;
+		attributes.damage = 50f;
+		attributes.push = 0.5f;
+		attributes.recoil = 2f;
+		GameObject weapon = new GameObject("AK47");
+		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
+		EngineHost.MakePrefab(shop);
+		EngineHost.MakePrefab(weapon);
+		return weapon.transform;
 	}
 
 	static RankPreferences.RankSettings Rank(int requiredXP, Currency currency, int reward, params RankPreferences.RankSettings.SupportsForRank[] supports) {
@@ -151,6 +175,7 @@ public static class Scenes {
 
 	/// <summary>
 	/// Three spawns 20 m in front of the player: two rise from the ground, one slides in from the side and loops.
+	/// A drone's path crosses the view 25 m ahead and 4 m up, back and forth.
 	/// </summary>
 	static GameObject Spawns() {
 		GameObject go = Root("Spawns", null);
@@ -164,20 +189,25 @@ public static class Scenes {
 			spawn.endPosition = Child(s, "End", Vector3.zero).transform;
 			spawn.endPosition.localRotation = Quaternion.Euler(0f, 180f, 0f);
 		}
+		SpawnDrone drone = Child(go, "SpawnDrone", new Vector3(0f, 4f, 25f)).AddComponent<SpawnDrone>();
+		drone.availableType = EnemyTypes.flying;
+		drone.path = new[] { Child(drone.gameObject, "P0", new Vector3(-12f, 0f, 0f)).transform,
+			Child(drone.gameObject, "P1", new Vector3(12f, 0f, 0f)).transform, Child(drone.gameObject, "P2", new Vector3(-12f, 0f, 0f)).transform };
+		drone.path[0].localRotation = Quaternion.Euler(0f, 90f, 0f);
 		return go;
 	}
 
 	/// <summary>
-	/// The target prefab: a body with loose parts that sway as it moves.
+	/// The target prefab: a body with loose parts that sway as it moves, each a box to shoot with its health.
 	/// </summary>
 	static GameObject EnemyScarecrow() {
 		GameObject go = new GameObject("EnemyScarecrow");
 		go.SetActive(false);
 		List<EnemyPart> parts = new List<EnemyPart>();
-		parts.Add(Child(go, "Body", new Vector3(0f, 1f, 0f)).AddComponent<EnemyPart>());
-		parts.Add(Child(go, "Head", new Vector3(0f, 1.9f, 0f)).AddComponent<EnemyPart>());
-		parts.Add(Child(go, "ArmL", new Vector3(-0.5f, 1.4f, 0f)).AddComponent<EnemyPart>());
-		parts.Add(Child(go, "ArmR", new Vector3(0.5f, 1.4f, 0f)).AddComponent<EnemyPart>());
+		parts.Add(Part(go, "Body", new Vector3(0f, 1f, 0f), new Vector3(0.8f, 1f, 0.3f)));
+		parts.Add(Part(go, "Head", new Vector3(0f, 1.9f, 0f), new Vector3(0.5f, 0.5f, 0.3f)));
+		parts.Add(Part(go, "ArmL", new Vector3(-0.5f, 1.4f, 0f), new Vector3(0.2f, 0.8f, 0.2f)));
+		parts.Add(Part(go, "ArmR", new Vector3(0.5f, 1.4f, 0f), new Vector3(0.2f, 0.8f, 0.2f)));
 
 		EnemyScarecrow enemy = go.AddComponent<EnemyScarecrow>();
 		enemy.myType = EnemyTypes.ground;
@@ -193,13 +223,42 @@ public static class Scenes {
 		return go;
 	}
 
-	static GameObject GameMaster(GameObject spawns, GameObject enemyPrefab) {
+	/// <summary>
+	/// A part of an enemy: a box to shoot, with its health.
+	/// </summary>
+	static EnemyPart Part(GameObject enemy, string name, Vector3 localPosition, Vector3 size) {
+		GameObject go = Child(enemy, name, localPosition);
+		go.AddComponent<BoxCollider>().size = size;
+		go.AddComponent<EnemyPartAttributes>();
+		return go.AddComponent<EnemyPart>();
+	}
+
+	/// <summary>
+	/// The drone prefab: a flat box with its health; a bonus enemy, so its spawn cooldown is not the targets'.
+	/// </summary>
+	static GameObject EnemyDrone() {
+		GameObject go = new GameObject("EnemyDrone");
+		go.SetActive(false);
+		go.AddComponent<BoxCollider>().size = new Vector3(1.5f, 0.5f, 1.5f);
+		EnemyDrone drone = go.AddComponent<EnemyDrone>();
+		drone.myAttributes = go.AddComponent<EnemyPartAttributes>();
+		drone.myType = EnemyTypes.flying;
+		drone.category = EnemyCategory.bonus;
+		drone.spawnTimeoutMin = 10f;
+		drone.spawnTimeoutMax = 15f;
+		drone.moveSpeed = 4f;
+		drone.rotateSpeed = 2f;
+		EngineHost.MakePrefab(go);
+		return go;
+	}
+
+	static GameObject GameMaster(GameObject spawns, GameObject enemyPrefab, GameObject dronePrefab) {
 		GameObject go = Root("GameMaster", "GameMaster");
 		go.AddComponent<GameMaster>();
 		WaveManager waves = go.AddComponent<WaveManager>();
-		waves.enemies = new[] { enemyPrefab.transform };
+		waves.enemies = new[] { enemyPrefab.transform, dronePrefab.transform };
 		waves.spawnParent = spawns.transform;
-		waves.maxActiveEnemies = 3;
+		waves.maxActiveEnemies = 4;
 		go.AddComponent<BuffManager>();
 		go.AddComponent<SlowMotionManager>();
 		go.AddComponent<MissionsManager>();

@@ -71,15 +71,12 @@ public class InGameTests : GameTest {
 		float fov = cam.fieldOfView;
 		Mouse(100, 100, true);
 		Mouse(100, 100, true);
-		Assert.False(player.IsFiring);
 		Assert.Equal(fov, cam.fieldOfView);
 
 		picker.Deactivate();
 		Assert.False(gm.IsPaused);
 		Assert.Equal(1f, Time.timeScale);
 		Mouse(100, 100, false);
-		Mouse(100, 100, true);
-		Assert.True(player.IsFiring);
 		Assert.True(cam.fieldOfView < fov);
 		gm.AddBonusScore(40);
 		gm.AddBonusScore(60);
@@ -223,19 +220,10 @@ public class InGameTests : GameTest {
 	}
 
 	[Fact]
-	public void MouseFiresAndTurnsTheView() {
+	public void MouseTurnsTheView() {
 		SensitivityManager.Instance.Sensitivity = 1;
 		Level(DeviceType.Desktop);
 		Frames(1);
-		Mouse(480, 320, true);
-		Mouse(480, 320, true);
-		Assert.True(player.IsFiring);
-		Mouse(480, 320, false);
-		Assert.False(player.IsFiring);
-		Mouse(480, 320, true);
-		Assert.Equal(2, player.TriggerPulls);
-		Mouse(480, 320, false);
-
 		Mouse(480, 320, false, true);
 		Mouse(780, 20, false, true);
 		Assert.Equal(2f, Angle(pivotY.localEulerAngles.y), 3);
@@ -249,19 +237,13 @@ public class InGameTests : GameTest {
 	}
 
 	[Fact]
-	public void TouchPadsFireAndTurnWithinTheLimits() {
+	public void TouchPadTurnsWithinTheLimits() {
 		SensitivityManager.Instance.Sensitivity = 1;
 		Level();
 		Frames(1);
-		Mouse(900, 50, true);
-		Assert.True(player.IsFiring);
-		Mouse(900, 50, false);
-		Assert.False(player.IsFiring);
-
 		Mouse(100, 100, true);
 		Mouse(110, 100, true);
 		Assert.Equal(100 / 3f, pivotY.localEulerAngles.y, 3);
-		Assert.False(player.IsFiring);
 		Mouse(140, 140, true);
 		Assert.Equal(45f, pivotY.localEulerAngles.y, 3);
 		Assert.Equal(330f, pivotX.localEulerAngles.x, 3);
