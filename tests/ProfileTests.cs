@@ -44,7 +44,8 @@ public class ProfileTests : GameTest {
 	/// <summary>
 	/// GameSettings as the scene holds it (ranks 100/300/600 XP paying 50 bucks + 2 medkits, 5 OM, 0;
 	/// armor 30 over a 100-health body; 1000 bucks, 20 OM), the achievement manager and, in a match,
-	/// GameMaster, the tagged managers and the HUD pulses; runs Awake and Start, then Init in a match.
+	/// GameMaster, the tagged managers and the HUD pulses; runs Awake and Start, and in a match the frame on which
+	/// GameManager.Start runs Init.
 	/// </summary>
 	PlayerPreferences Scene(Action<PlayerPreferences> edit = null, bool match = true) {
 		GameObject player = new GameObject("Player");
@@ -84,8 +85,7 @@ public class ProfileTests : GameTest {
 		foreach (GameObject go in made)
 			if (go.name != "Armor") go.SetActive(true);
 		made.Clear();
-		Frames(1);
-		if (match) pp.Init();
+		Frames(match ? 2 : 1);
 		return pp;
 	}
 
