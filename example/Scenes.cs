@@ -95,7 +95,16 @@ public static class Scenes {
 			new Armor { attributes = ArmorPart(armory, "Plate", Armor.Type.armor_2, 120, 20, false) }
 		};
 
-		go.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
+		go.AddComponent<AccuracyPerk>().type = PerkType.Accuracy;
+		go.AddComponent<FireRatePerk>().type = PerkType.FireRate;
+		go.AddComponent<ReloadingPerk>().type = PerkType.Reloading;
+		WeaponPreferences weapons = go.AddComponent<WeaponPreferences>();
+		weapons.weaponsPrefabs = new[] {
+			WeaponPrefab(WeaponID.AK47, "AK-47"), WeaponPrefab(WeaponID.M4A1, "M4A1"), WeaponPrefab(WeaponID.AS50, "AS50")
+		};
+		weapons.settings.Add(new WeaponState { weaponState = EquipState.equipped, slot = 0 });
+		weapons.settings.Add(new WeaponState { weaponState = EquipState.delivered });
+		weapons.settings.Add(new WeaponState { weaponState = EquipState.locked });
 		go.AddComponent<PerkPreferences>();
 		go.AddComponent<TryWeaponManager>();
 		go.AddComponent<GamePreferences>();
@@ -111,6 +120,21 @@ public static class Scenes {
 		level.availableSupportTypes = AvailableSupportType.all;
 		level.missionAtts.AddRange(missions);
 		return level;
+	}
+
+	/// <summary>
+	/// A weapon prefab with its shop prefab, as WeaponPreferences.weaponsPrefabs holds them.
+	/// </summary>
+	public static Transform WeaponPrefab(WeaponID id, string weaponName) {
+		GameObject shop = new GameObject("Shop " + id);
+		WeaponShopAttributes attributes = shop.AddComponent<WeaponShopAttributes>();
+		attributes.weaponID = id;
+		attributes.weaponName = weaponName;
+		GameObject weapon = new GameObject(id.ToString());
+		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
+		EngineHost.MakePrefab(shop);
+		EngineHost.MakePrefab(weapon);
+		return weapon.transform;
 	}
 
 	static ArmorAttributes ArmorPart(GameObject armory, string name, Armor.Type type, float armor, float health, bool defaultBought) {
@@ -207,9 +231,12 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// The in-game HUD: support buttons with their pulses, the aim button and the notification pop-up.
+	/// The in-game HUD: support buttons with their pulses, the aim button, the notification pop-up and the widgets
+	/// of HudWidgets; and the "NGUI" loader whose touch controller its pop-up windows block.
 	/// </summary>
 	static void NGuiGame() {
+		NGuiLoader loader = Root("NGUI", "NGui").AddComponent<NGuiLoader>();
+		loader.nGuiTouchController = loader.gameObject.AddComponent<NGuiTouchController>();
 		GameObject go = Root("NGUI_Game", "NGuiGame");
 		go.AddComponent<UIRoot>().manualHeight = 640;
 
@@ -246,6 +273,63 @@ public static class Scenes {
 		manager.guiElements = new[] { hud };
 		manager.aimButton = aim;
 		manager.nguiInGameNotification = notification;
+		HudWidgets(manager);
+	}
+
+	/// <summary>
+	/// The widgets NGuiGameManager sets up when the level starts, in their plainest form, under its object (built
+	/// inactive), which gets the weapon preview loader: the weapon picker with its entry prefab and the change-weapon
+	/// button that opens it, the fader, the bullets count, the kills combo and the tutorial overlay.
+	/// </summary>
+	public static void HudWidgets(NGuiGameManager manager) {
+		GameObject go = manager.gameObject;
+		go.AddComponent<WeaponPrerenderLoader>();
+
+		GameObject window = Child(go, "SelectWeapons", Vector3.zero);
+		window.SetActive(false);
+		GameObject background = Child(window, "Background", Vector3.zero);
+		background.AddComponent<UISprite>();
+		Tween<TweenAlpha>(background, 0.3f).from = 0f;
+		Child(Child(background, "ScrollView", Vector3.zero), "Grid", Vector3.zero).AddComponent<UIGrid>();
+		NGuiSelectWeapons picker = window.AddComponent<NGuiSelectWeapons>();
+		GameObject entry = new GameObject("SelectWeapon");
+		entry.SetActive(false);
+		NGuiSelectWeapon selectWeapon = entry.AddComponent<NGuiSelectWeapon>();
+		selectWeapon.weaponName = Child(entry, "Name", Vector3.zero).AddComponent<UILabel>();
+		selectWeapon.selectedMark = Child(entry, "Selected", Vector3.zero);
+		EngineHost.MakePrefab(entry);
+		picker.selectWeaponPrefab = entry;
+
+		GameObject change = Child(go, "ChangeWeapon", new Vector3(-400f, 250f, 0f));
+		Child(Child(change, "Background", Vector3.zero), "WeaponSilhouette", Vector3.zero).AddComponent<UISprite>();
+		manager.nGuiChangeWeapon = change.AddComponent<NGuiChangeWeapon>();
+		manager.nGuiChangeWeapon.selectWeapons = picker;
+
+		GameObject fader = Child(go, "Fader", Vector3.zero);
+		fader.SetActive(false);
+		GameObject fade = Child(fader, "Background", Vector3.zero);
+		fade.AddComponent<UISprite>();
+		Tween<TweenAlpha>(fade, 1f);
+		Child(fade, "TimeOut", Vector3.zero);
+		manager.nGuiFader = fader.AddComponent<NGuiFader>();
+
+		GameObject bullets = Child(go, "BulletsCount", new Vector3(400f, 250f, 0f));
+		Child(bullets, "Bullets", Vector3.zero).AddComponent<UILabel>();
+		manager.nGuiBulletsCount = bullets.AddComponent<NGuiBulletsCount>();
+
+		GameObject combo = Child(go, "KillsCombo", new Vector3(0f, 100f, 0f));
+		combo.SetActive(false);
+		GameObject comboBackground = Child(combo, "Background", Vector3.zero);
+		Child(Child(comboBackground, "Foreground", Vector3.zero), "Glow", Vector3.zero);
+		Child(Child(comboBackground, "ComboText", Vector3.zero), "ComboTextLbl", Vector3.zero).AddComponent<UILabel>();
+		Child(Child(comboBackground, "Reward", Vector3.zero), "BucksReward", Vector3.zero).AddComponent<UILabel>();
+		manager.nGuiKillsCombo = combo.AddComponent<NGuiKillsCombo>();
+
+		GameObject tutorial = Child(go, "InGameTutorial", Vector3.zero);
+		tutorial.SetActive(false);
+		manager.nGuiInGameTutorial = tutorial.AddComponent<NGuiInGameTutorial>();
+		manager.nGuiInGameTutorial.tutorialtext = Child(tutorial, "Text", Vector3.zero);
+		manager.nGuiInGameTutorial.tutorialtext.AddComponent<UILabel>();
 	}
 
 	static UITweener Pulse(GameObject button) {

@@ -2,8 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The in-game HUD root, on the object "NGUI_Game" next to its UIRoot. It creates the enemy locators
-/// under itself and keeps them on their enemies, places health bars and shows or hides the HUD.
+/// The in-game HUD root, on the object "NGUI_Game" next to its UIRoot. It sets up its widgets when the
+/// level starts, creates the enemy locators under itself and keeps them on their enemies, places health
+/// bars and shows or hides the HUD.
 /// </summary>
 public class NGuiGameManager : MonoBehaviour {
 
@@ -19,6 +20,13 @@ public class NGuiGameManager : MonoBehaviour {
 
 	public NGuiInGameNotification nguiInGameNotification;
 	public NGuiKillsCombo nGuiKillsCombo;
+	/// <summary>
+	/// The change-weapon button; its selectWeapons is the weapon picker it opens.
+	/// </summary>
+	public NGuiChangeWeapon nGuiChangeWeapon;
+	public NGuiFader nGuiFader;
+	public NGuiBulletsCount nGuiBulletsCount;
+	public NGuiInGameTutorial nGuiInGameTutorial;
 
 	/// <summary>
 	/// Carries NGuiEnemyLocator with its pointer and airstrike pointer objects.
@@ -46,6 +54,19 @@ public class NGuiGameManager : MonoBehaviour {
 	void Awake() {
 		root = GetComponent<UIRoot>();
 		aimButtonVisible = aimButton.activeSelf;
+	}
+
+	/// <summary>
+	/// The level starts: each widget finds its parts once, the weapon picker before the button that opens it
+	/// (no widget's Init reads another's state).
+	/// </summary>
+	void Start() {
+		nGuiChangeWeapon.selectWeapons.Init();
+		nGuiChangeWeapon.Init();
+		nGuiFader.Init();
+		nGuiBulletsCount.Init();
+		nGuiKillsCombo.Init();
+		nGuiInGameTutorial.Init();
 	}
 
 	public GameObject CreateEnemyLocator(EnemyLocator enemyLocator, Transform target, Camera cam) {

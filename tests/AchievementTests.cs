@@ -70,14 +70,12 @@ public class AchievementTests : GameTest {
 
 	[Fact]
 	public void ReachedAchievementsCompleteOncePayAndAreAnnounced() {
-		PlayerPreferences pp = Profile(null, Att(Achievement.Type.Money, 1000, 500), Att(Achievement.Type.Money, 5000, 9),
-			Att(Achievement.Type.CollectStars, 2, 3, Currency.om, 20), Att(Achievement.Type.Rank, 3));
-		GameObject hud = new GameObject("NGUI_Game");
-		hud.SetActive(false);
-		NGuiGameManager ngm = hud.AddComponent<NGuiGameManager>();
-		ngm.aimButton = new GameObject("Aim");
-		ngm.nguiInGameNotification = Notification(hud.transform);
-		hud.SetActive(true);
+		PlayerPreferences pp = Profile(gs => gs.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0], Att(Achievement.Type.Money, 1000, 500),
+			Att(Achievement.Type.Money, 5000, 9), Att(Achievement.Type.CollectStars, 2, 3, Currency.om, 20), Att(Achievement.Type.Rank, 3));
+		Go("GameMaster", null, "GameMaster").AddComponent<GameMaster>();
+		NGuiGameManager ngm = NGuiGame();
+		ngm.nguiInGameNotification = Notification(ngm.transform);
+		ngm.gameObject.SetActive(true);
 		AchievementPreferences ap = pp.GetComponent<AchievementPreferences>();
 
 		pp.AddBucks(999);
@@ -129,7 +127,7 @@ public class AchievementTests : GameTest {
 		aa.weapon = WeaponID.AA12;
 		PlayerPreferences pp = Profile(gs => {
 			WeaponPreferences wp = gs.AddComponent<WeaponPreferences>();
-			wp.weaponsPrefabs = new[] { WeaponPrefab(WeaponID.AK47), WeaponPrefab(WeaponID.AA12) };
+			wp.weaponsPrefabs = new[] { Scenes.WeaponPrefab(WeaponID.AK47, null), Scenes.WeaponPrefab(WeaponID.AA12, null) };
 			wp.settings.Add(new WeaponState { weaponState = EquipState.delivered });
 			wp.settings.Add(new WeaponState { weaponState = EquipState.unlocked });
 		}, Att(Achievement.Type.Rank, 1, 7), ak, aa);

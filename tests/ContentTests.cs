@@ -129,19 +129,10 @@ public class ContentTests : GameTest {
 
 	[Fact]
 	public void WeaponPreviews_PngFromPersistentDataElseResourcesCachedRefreshedAndDestroyed() {
-		GameObject settings = new GameObject("GameSettings");
-		settings.tag = "GameSettings";
-		settings.SetActive(false);
-		WeaponPreferences wp = settings.AddComponent<WeaponPreferences>();
-		wp.weaponsPrefabs = new[] { WeaponID.AK47, WeaponID.M4A1 }.Select(id => WeaponPrefab(id)).ToArray();
-		settings.SetActive(true);
-		GameObject nGui = new GameObject("NGUI_Game");
-		nGui.tag = "NGuiGame";
-		WeaponPrerenderLoader loader = nGui.AddComponent<WeaponPrerenderLoader>();
-		UISprite silhouette = new GameObject("WeaponSilhouette").AddComponent<UISprite>();
-		silhouette.transform.parent = new GameObject("Background").transform;
-		silhouette.transform.parent.parent = new GameObject("ChangeWeapon").transform;
-		silhouette.transform.parent.parent.gameObject.AddComponent<NGuiChangeWeapon>().Init();
+		Scenes.BuildLevel();
+		GameObject nGui = GameObject.Find("NGUI_Game");
+		WeaponPrerenderLoader loader = nGui.GetComponent<WeaponPrerenderLoader>();
+		Frames(1);
 
 		string png = Path.Combine(EngineHost.persistentDataPath, "WeaponPrerender_" + (int)WeaponID.AK47 + ".png");
 		File.WriteAllBytes(png, Png(8));

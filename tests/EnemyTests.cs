@@ -252,14 +252,19 @@ public class EnemyTests : GameTest {
 		Assert.Equal(sharkTarget.position, sharkTrail.Trails[0].end);
 	}
 
-	/// <summary>Main camera at the origin looking ahead; the HUD "NGUI_Game" (640 units high) with its locator prefab.</summary>
+	/// <summary>
+	/// Main camera at the origin looking ahead; the HUD "NGUI_Game" (640 units high) with its locator prefab, and the
+	/// GameMaster and GameSettings (no weapons) its start looks up.
+	/// </summary>
 	static NGuiGameManager Hud() {
 		Go("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-		GameObject go = Go("NGUI_Game");
-		go.SetActive(false);
+		Go("GameMaster", null, "GameMaster").AddComponent<GameMaster>();
+		GameObject settings = Go("GameSettings", null, "GameSettings", false);
+		settings.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
+		settings.SetActive(true);
+		NGuiGameManager hud = NGuiGame();
+		GameObject go = hud.gameObject;
 		go.AddComponent<UIRoot>().manualHeight = 640;
-		NGuiGameManager hud = go.AddComponent<NGuiGameManager>();
-		hud.aimButton = Go("Aim", go);
 		GameObject prefab = Go("Locator");
 		NGuiEnemyLocator view = prefab.AddComponent<NGuiEnemyLocator>();
 		view.pointer = Go("Pointer", prefab);

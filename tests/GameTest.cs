@@ -71,19 +71,6 @@ public abstract class GameTest : IDisposable {
 		return Scenes.Tween<T>(go, duration);
 	}
 
-	/// <summary>A weapon prefab with its shop prefab, as WeaponPreferences.weaponsPrefabs holds them.</summary>
-	protected static Transform WeaponPrefab(WeaponID id, string weaponName = null) {
-		GameObject shop = new GameObject("Shop " + id);
-		WeaponShopAttributes attributes = shop.AddComponent<WeaponShopAttributes>();
-		attributes.weaponID = id;
-		attributes.weaponName = weaponName;
-		GameObject weapon = new GameObject(id.ToString());
-		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
-		EngineHost.MakePrefab(shop);
-		EngineHost.MakePrefab(weapon);
-		return weapon.transform;
-	}
-
 	/// <summary>
 	/// GameSettings with the profile components, and the achievement and notification managers: rank 0 is left
 	/// at 100 XP and pays 40 bucks; the tutorial is done. setUp adds to GameSettings before it wakes.
@@ -123,6 +110,18 @@ public abstract class GameTest : IDisposable {
 	protected static NGuiTouchController Ngui() {
 		NGuiLoader loader = Go("NGUI", null, "NGui").AddComponent<NGuiLoader>();
 		return loader.nGuiTouchController = loader.gameObject.AddComponent<NGuiTouchController>();
+	}
+
+	/// <summary>
+	/// "NGUI_Game" as the level holds it (Scenes.HudWidgets and an aim button), inactive for the test to add to, and
+	/// the "NGUI" loader. The GameMaster and GameSettings (with WeaponPreferences) that its start looks up are the test's.
+	/// </summary>
+	protected static NGuiGameManager NGuiGame() {
+		Ngui();
+		NGuiGameManager hud = Go("NGUI_Game", null, "NGuiGame", false).AddComponent<NGuiGameManager>();
+		hud.aimButton = Go("AimButton", hud.gameObject, null, false);
+		Scenes.HudWidgets(hud);
+		return hud;
 	}
 
 	/// <summary>Runs n frames of the given real duration.</summary>

@@ -75,11 +75,10 @@ public class HudTests : GameTest {
 		Assert.True(gift == null && !touch.IsInputTouchesAllowed);
 	}
 
-	/// <summary>NGUI_Game: a HUD part, aim button, notification, kills combo.</summary>
+	/// <summary>NGUI_Game: a HUD part, notification, kills combo with its tweens; one frame starts the level.</summary>
 	static NGuiGameManager Hud() {
-		var root = Go("NGUI_Game", null, null, false);
-		var hud = root.AddComponent<NGuiGameManager>();
-		hud.aimButton = Go("AimButton", root, null, false);
+		var hud = NGuiGame();
+		var root = hud.gameObject;
 		hud.guiElements = new[] { Go("Ammo", root) };
 
 		var n = Go("Notification", root);
@@ -92,15 +91,13 @@ public class HudTests : GameTest {
 		view.notificationRank = Add<UILabel>("Rank", bcg).gameObject;
 		n.SetActive(false);
 
-		var k = Go("KillsCombo", root);
-		Tween<TweenScale>(k);
-		var combo = hud.nGuiKillsCombo = k.AddComponent<NGuiKillsCombo>();
-		var kb = Tween<TweenScale>(Go("Background", k)).gameObject;
-		var fg = Go("Foreground", kb);
-		Tween<TweenScale>(fg).onFinished.Add(new EventDelegate(combo.ActivateText));
-		Tween<TweenScale>(Go("Glow", fg));
-		Add<UILabel>("ComboTextLbl", Go("ComboText", kb)); Add<UILabel>("BucksReward", Go("Reward", kb));
-		combo.Init(); k.SetActive(false); root.SetActive(true);
+		var combo = hud.nGuiKillsCombo;
+		Tween<TweenScale>(combo.gameObject);
+		var kb = Tween<TweenScale>(combo.transform.Find("Background").gameObject).transform;
+		Tween<TweenScale>(kb.Find("Foreground").gameObject).onFinished.Add(new EventDelegate(combo.ActivateText));
+		Tween<TweenScale>(kb.Find("Foreground/Glow").gameObject);
+		root.SetActive(true);
+		Frames(1);
 		return hud;
 	}
 
@@ -109,15 +106,7 @@ public class HudTests : GameTest {
 		Tween<TweenScale>(glow); Tween<TweenAlpha>(glow);
 	}
 
-	static Transform Weapon(WeaponID id) {
-		var shop = Go("Shop").AddComponent<WeaponShopAttributes>();
-		shop.weaponID = id; shop.weaponName = id.ToString();
-		var w = Add<WeaponBasic>(id.ToString(), null);
-		w.shopPrefab = shop.transform;
-		return w.transform;
-	}
-
-	/// <summary>GameSettings: AK47 equipped, M4A1 delivered, AS50 locked; one level.</summary>
+	/// <summary>GameSettings: no weapons; one level.</summary>
 	static GameObject Settings(params MissionAttributes[] missions) {
 		SaveLoad.data.firstStart = false; SaveLoad.data.levels = new SL_Level[0];
 		SaveLoad.data.missions = new[] { new SL_Mission[MissionsPreferences.SIZE] };
@@ -125,12 +114,7 @@ public class HudTests : GameTest {
 		var level = new LevelSettings();
 		level.missionAtts.AddRange(missions);
 		gs.AddComponent<LevelPreferences>().levelSettings.Add(level); gs.AddComponent<MissionsPreferences>();
-		gs.AddComponent<AccuracyPerk>().type = PerkType.Accuracy; gs.AddComponent<FireRatePerk>().type = PerkType.FireRate;
-		gs.AddComponent<ReloadingPerk>().type = PerkType.Reloading; gs.AddComponent<PerkPreferences>();
-		var wp = gs.AddComponent<WeaponPreferences>();
-		wp.weaponsPrefabs = new[] { Weapon(WeaponID.AK47), Weapon(WeaponID.M4A1), Weapon(WeaponID.AS50) };
-		foreach (EquipState state in new[] { EquipState.equipped, EquipState.delivered, EquipState.locked })
-			wp.settings.Add(new WeaponState { weaponState = state, slot = state == EquipState.equipped ? 0 : -1 });
+		gs.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
 		gs.SetActive(true);
 		return gs;
 	}
@@ -144,6 +128,7 @@ public class HudTests : GameTest {
 		Texts("miss_fin_Headshots,Make {0} headshots\nlevel_up,Level up!");
 		var sounds = Sounds();
 		Settings(new IntCountMissionAttributes(MissionType.Headshots) { count = 15 });
+		Master();
 		var view = Hud().nguiInGameNotification;
 		var text = view.notificationText.GetComponent<UILabel>();
 		var icon = view.notificationIcon.GetComponent<UISprite>();
@@ -166,6 +151,7 @@ public class HudTests : GameTest {
 	[Fact]
 	public void KillsComboKeepsTheLargerUntilHidden() {
 		Texts("kill_combo,{0} KILLS\nkill_combo_max,MAX COMBO");
+		Settings(); Master();
 		var combo = Hud().nGuiKillsCombo;
 		var shown = () => Text(combo, "Background/ComboText/ComboTextLbl") + " " + Text(combo, "Background/Reward/BucksReward");
 		combo.showingTime = 1;
@@ -236,11 +222,9 @@ public class HudTests : GameTest {
 		Frames(80);
 		Assert.False(ammo.activeSelf);
 
-		var f = Go("Fader", hud.gameObject);
-		var fade = Add<UISprite>("Background", f);
-		Tween<TweenAlpha>(fade.gameObject); Go("TimeOut", fade.gameObject);
-		var fader = f.AddComponent<NGuiFader>();
-		fader.Init(); fader.Fade(0, 1, 0.3f, 0.1f);
+		var fader = hud.nGuiFader;
+		var fade = fader.transform.Find("Background").GetComponent<UISprite>();
+		fader.Fade(0, 1, 0.3f, 0.1f);
 		Assert.True(fader.IsFading && fade.alpha == 0);
 		Frames(14);
 		Assert.True(!fader.IsFading && fade.alpha == 1);
@@ -261,14 +245,13 @@ public class HudTests : GameTest {
 
 	[Fact]
 	public void TutorialStepHighlightsItsButton() {
-		Master();
+		Settings(); Master();
 		var pads = Player().GetComponentInChildren<CameraManager>();
 		var g = Hud().gameObject;
-		var t = Go("InGameTutorial", g, null, false);
+		var tut = g.GetComponent<NGuiGameManager>().nGuiInGameTutorial;
+		var t = tut.gameObject;
 		Tween<TweenScale>(t);
 		Glow(Tween<TweenScale>(Go("InGameTutorial bcg", t)).gameObject);
-		var tut = t.AddComponent<NGuiInGameTutorial>();
-		tut.tutorialtext = Add<UILabel>("Text", t).gameObject;
 		tut.movementIcon = Icon(g, "InnerMovementIcon");
 		tut.shootIcon = Icon(g, "ShootIcon");
 		tut.ammoIcon = Icon(g, "Ammo");
@@ -284,7 +267,6 @@ public class HudTests : GameTest {
 		t.SetActive(true);
 		Func<GameObject, string, bool> on = (icon, b) => icon.transform.Find(b).GetComponent<BoxCollider>().enabled;
 
-		tut.Init();
 		tut.SetTutorial(TutorialState._1_fireTutorial);
 		Assert.Equal("game_tutor_2", Text(t.transform, "Text"));
 		tut.SetActive(true);
@@ -305,39 +287,41 @@ public class HudTests : GameTest {
 		Assert.False(pads.IsRightTouchPadEnabled || on(tut.shootIcon, "ShootIcon"));
 	}
 
-	[Fact]
-	public void WeaponPickerEquipsAndClosesOnlyWithASelection() {
-		UiCameraAndNgui(); Sounds();
-		var wp = Settings().GetComponent<WeaponPreferences>();
-		var master = Master();
-		var g = Hud().gameObject;
-		g.tag = "NGuiGame"; g.AddComponent<WeaponPrerenderLoader>();
-		var win = Window("SelectWeapons", g);
-		Go("Grid", Go("ScrollView", win.transform.Find("Background").gameObject)).AddComponent<UIGrid>();
-		var e = Go("Entry").AddComponent<NGuiSelectWeapon>();
-		e.weaponName = Add<UILabel>("Name", e.gameObject); e.selectedMark = Go("Mark", e.gameObject);
-		EngineHost.MakePrefab(e.gameObject);
-		var picker = win.AddComponent<NGuiSelectWeapons>();
-		picker.selectWeaponPrefab = e.gameObject; picker.Init();
-		var change = Go("ChangeWeapon", g).AddComponent<NGuiChangeWeapon>();
-		var silhouette = Add<UISprite>("WeaponSilhouette", Go("Background", change.gameObject));
-		change.selectWeapons = picker; change.Init();
-		var entries = win.GetComponentsInChildren<NGuiSelectWeapon>(true);
-		Assert.Equal(new[] { "AK47", "M4A1" }, Array.ConvertAll(entries, x => x.weaponName.text));
+	static void Mouse(bool left) {
+		EngineHost.SetMouse(new Vector3(100, 100, 0), left, false);
+		Frames(1);
+	}
 
+	[Fact]
+	public void ChangeWeaponButtonPausesTheLevelUntilAWeaponIsChosen() {
+		EngineHost.deviceType = DeviceType.Desktop;
+		var game = Scenes.BuildLevel().GetComponent<GameManager>();
+		var wp = GameObject.FindWithTag("GameSettings").GetComponent<WeaponPreferences>();
+		var change = GameObject.Find("NGUI_Game").GetComponent<NGuiGameManager>().nGuiChangeWeapon;
+		var picker = change.selectWeapons;
+		Frames(1);
+		var entries = picker.GetComponentsInChildren<NGuiSelectWeapon>(true);
+		Assert.Equal(new[] { "AK-47", "M4A1" }, Array.ConvertAll(entries, x => x.weaponName.text));
+
+		float fov = Camera.main.fieldOfView;
 		change.ExecuteChangeWeapon();
-		Assert.True(picker.IsActive && master.IsPaused && Time.timeScale == 0);
+		Assert.True(picker.IsActive && game.IsPaused && Time.timeScale == 0);
+		Mouse(true); Mouse(true);
+		Assert.False(game.PlayerManager.IsFiring);
 		picker.DeactiveSelectedWeapon();
 		Frames(20);
-		Assert.True(win.activeSelf && master.IsPaused);
+		Assert.True(picker.gameObject.activeSelf && game.IsPaused && Camera.main.fieldOfView == fov);
 		typeof(NGuiSelectWeapon).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(entries[1], null);
 		Assert.True(entries[1].selectedMark.activeSelf);
 		Assert.Equal(new[] { EquipState.delivered, EquipState.equipped }, new[] { wp.GetWeaponState(WeaponID.AK47), wp.GetWeaponState(WeaponID.M4A1) });
 		picker.DeactiveSelectedWeapon();
-		Assert.False(entries[1].selectedMark.activeSelf || master.IsPaused || Time.timeScale == 0);
+		Assert.False(entries[1].selectedMark.activeSelf || game.IsPaused || Time.timeScale == 0);
 		Frames(20);
-		Assert.False(win.activeSelf || picker.IsActive);
+		Assert.False(picker.gameObject.activeSelf || picker.IsActive);
+		Mouse(false); Mouse(true);
+		Assert.True(game.PlayerManager.IsFiring && Camera.main.fieldOfView < fov);
 
+		var silhouette = change.GetComponentInChildren<UISprite>();
 		silhouette.sourceWidth = silhouette.sourceHeight = 630;
 		change.ChangeSilhouette(WeaponID.M4A1);
 		Assert.Equal("m4a1_s", silhouette.spriteName);

@@ -48,45 +48,6 @@ public class InGameTests : GameTest {
 	}
 
 	[Fact]
-	public void WeaponPickerPausesAndResumesTheLevel() {
-		Level(DeviceType.Desktop);
-		GameObject ngui = Ngui().gameObject;
-		ngui.AddComponent<SoundManager>();
-		GameObject settings = Go("GameSettings", null, "GameSettings", false);
-		settings.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0];
-		settings.SetActive(true);
-		GameObject window = Go("SelectWeapons", ngui);
-		GameObject background = Go("Background", window);
-		background.AddComponent<TweenAlpha>().enabled = false;
-		Go("Grid", Go("ScrollView", background)).AddComponent<UIGrid>();
-		NGuiSelectWeapons picker = window.AddComponent<NGuiSelectWeapons>();
-
-		Assert.False(gm.IsGame);
-		Frames(1);
-		Assert.True(gm.IsGame);
-		picker.Init();
-		picker.Activate();
-		Assert.True(gm.IsPaused);
-		Assert.Equal(0f, Time.timeScale);
-		float fov = cam.fieldOfView;
-		Mouse(100, 100, true);
-		Mouse(100, 100, true);
-		Assert.False(player.IsFiring);
-		Assert.Equal(fov, cam.fieldOfView);
-
-		picker.Deactivate();
-		Assert.False(gm.IsPaused);
-		Assert.Equal(1f, Time.timeScale);
-		Mouse(100, 100, false);
-		Mouse(100, 100, true);
-		Assert.True(player.IsFiring);
-		Assert.True(cam.fieldOfView < fov);
-		gm.AddBonusScore(40);
-		gm.AddBonusScore(60);
-		Assert.Equal(100, gm.Score);
-	}
-
-	[Fact]
 	public void BuffCountsDownInScaledTimeThenEnds() {
 		Level();
 		Frames(1);

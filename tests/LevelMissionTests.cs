@@ -16,7 +16,7 @@ public class LevelMissionTests : GameTest {
 		GameObject player = new GameObject("Player");
 		player.AddComponent<PlayerAttributes>();
 		EngineHost.MakePrefab(player);
-		Transform weapon = WeaponPrefab(WeaponID.AK47, "AK");
+		Transform weapon = Scenes.WeaponPrefab(WeaponID.AK47, "AK");
 
 		GameObject go = new GameObject("GameSettings");
 		go.tag = "GameSettings";
