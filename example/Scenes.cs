@@ -95,35 +95,25 @@ public static class Scenes {
 			new Armor { attributes = ArmorPart(armory, "Plate", Armor.Type.armor_2, 120, 20, false) }
 		};
 
-		WeaponPreferences weapons = go.AddComponent<WeaponPreferences>();
-		weapons.weaponsPrefabs = new[] { Weapon() };
-		weapons.settings.Add(new WeaponState { weaponState = EquipState.equipped, slot = 0 });
 		go.AddComponent<AccuracyPerk>().type = PerkType.Accuracy;
 		go.AddComponent<FireRatePerk>().type = PerkType.FireRate;
 		go.AddComponent<ReloadingPerk>().type = PerkType.Reloading;
+		WeaponPreferences weapons = go.AddComponent<WeaponPreferences>();
+		Transform ak47 = WeaponPrefab(WeaponID.AK47, "AK-47");
+		weapons.weaponsPrefabs = new[] { ak47, WeaponPrefab(WeaponID.M4A1, "M4A1"), WeaponPrefab(WeaponID.AS50, "AS50") };
+		// The equipped AK-47 shoots ten times a second; two hits take a part down.
+		WeaponShopAttributes stats = ak47.GetComponent<WeaponBasic>().shopPrefab.GetComponent<WeaponShopAttributes>();
+		stats.firerate = 10f;
+		stats.damage = 50f;
+		stats.push = 0.5f;
+		stats.recoil = 2f;
+		weapons.settings.Add(new WeaponState { weaponState = EquipState.equipped, slot = 0 });
+		weapons.settings.Add(new WeaponState { weaponState = EquipState.delivered });
+		weapons.settings.Add(new WeaponState { weaponState = EquipState.locked });
 		go.AddComponent<PerkPreferences>();
 		go.AddComponent<TryWeaponManager>();
 		go.AddComponent<GamePreferences>();
 		return player;
-	}
-
-	/// <summary>
-	/// The weapon equipped in slot 0, with its shop prefab: ten shots a second, two hits take a part down.
-	/// </summary>
-	static Transform Weapon() {
-		GameObject shop = new GameObject("Shop AK47");
-		WeaponShopAttributes attributes = shop.AddComponent<WeaponShopAttributes>();
-		attributes.weaponID = WeaponID.AK47;
-		attributes.weaponName = "AK47";
-		attributes.firerate = 10f;
-		attributes.damage = 50f;
-		attributes.push = 0.5f;
-		attributes.recoil = 2f;
-		GameObject weapon = new GameObject("AK47");
-		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
-		EngineHost.MakePrefab(shop);
-		EngineHost.MakePrefab(weapon);
-		return weapon.transform;
 	}
 
 	static RankPreferences.RankSettings Rank(int requiredXP, Currency currency, int reward, params RankPreferences.RankSettings.SupportsForRank[] supports) {
@@ -135,6 +125,21 @@ public static class Scenes {
 		level.availableSupportTypes = AvailableSupportType.all;
 		level.missionAtts.AddRange(missions);
 		return level;
+	}
+
+	/// <summary>
+	/// A weapon prefab with its shop prefab, as WeaponPreferences.weaponsPrefabs holds them.
+	/// </summary>
+	public static Transform WeaponPrefab(WeaponID id, string weaponName) {
+		GameObject shop = new GameObject("Shop " + id);
+		WeaponShopAttributes attributes = shop.AddComponent<WeaponShopAttributes>();
+		attributes.weaponID = id;
+		attributes.weaponName = weaponName;
+		GameObject weapon = new GameObject(id.ToString());
+		weapon.AddComponent<WeaponBasic>().shopPrefab = shop.transform;
+		EngineHost.MakePrefab(shop);
+		EngineHost.MakePrefab(weapon);
+		return weapon.transform;
 	}
 
 	static ArmorAttributes ArmorPart(GameObject armory, string name, Armor.Type type, float armor, float health, bool defaultBought) {
@@ -266,9 +271,12 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// The in-game HUD: support buttons with their pulses, the aim button and the notification pop-up.
+	/// The in-game HUD: support buttons with their pulses, the aim button, the notification pop-up and the widgets
+	/// of HudWidgets; and the "NGUI" loader whose touch controller its pop-up windows block.
 	/// </summary>
 	static void NGuiGame() {
+		NGuiLoader loader = Root("NGUI", "NGui").AddComponent<NGuiLoader>();
+		loader.nGuiTouchController = loader.gameObject.AddComponent<NGuiTouchController>();
 		GameObject go = Root("NGUI_Game", "NGuiGame");
 		go.AddComponent<UIRoot>().manualHeight = 640;
 
@@ -305,6 +313,63 @@ public static class Scenes {
 		manager.guiElements = new[] { hud };
 		manager.aimButton = aim;
 		manager.nguiInGameNotification = notification;
+		HudWidgets(manager);
+	}
+
+	/// <summary>
+	/// The widgets NGuiGameManager sets up when the level starts, in their plainest form, under its object (built
+	/// inactive), which gets the weapon preview loader: the weapon picker with its entry prefab and the change-weapon
+	/// button that opens it, the fader, the bullets count, the kills combo and the tutorial overlay.
+	/// </summary>
+	public static void HudWidgets(NGuiGameManager manager) {
+		GameObject go = manager.gameObject;
+		go.AddComponent<WeaponPrerenderLoader>();
+
+		GameObject window = Child(go, "SelectWeapons", Vector3.zero);
+		window.SetActive(false);
+		GameObject background = Child(window, "Background", Vector3.zero);
+		background.AddComponent<UISprite>();
+		Tween<TweenAlpha>(background, 0.3f).from = 0f;
+		Child(Child(background, "ScrollView", Vector3.zero), "Grid", Vector3.zero).AddComponent<UIGrid>();
+		NGuiSelectWeapons picker = window.AddComponent<NGuiSelectWeapons>();
+		GameObject entry = new GameObject("SelectWeapon");
+		entry.SetActive(false);
+		NGuiSelectWeapon selectWeapon = entry.AddComponent<NGuiSelectWeapon>();
+		selectWeapon.weaponName = Child(entry, "Name", Vector3.zero).AddComponent<UILabel>();
+		selectWeapon.selectedMark = Child(entry, "Selected", Vector3.zero);
+		EngineHost.MakePrefab(entry);
+		picker.selectWeaponPrefab = entry;
+
+		GameObject change = Child(go, "ChangeWeapon", new Vector3(-400f, 250f, 0f));
+		Child(Child(change, "Background", Vector3.zero), "WeaponSilhouette", Vector3.zero).AddComponent<UISprite>();
+		manager.nGuiChangeWeapon = change.AddComponent<NGuiChangeWeapon>();
+		manager.nGuiChangeWeapon.selectWeapons = picker;
+
+		GameObject fader = Child(go, "Fader", Vector3.zero);
+		fader.SetActive(false);
+		GameObject fade = Child(fader, "Background", Vector3.zero);
+		fade.AddComponent<UISprite>();
+		Tween<TweenAlpha>(fade, 1f);
+		Child(fade, "TimeOut", Vector3.zero);
+		manager.nGuiFader = fader.AddComponent<NGuiFader>();
+
+		GameObject bullets = Child(go, "BulletsCount", new Vector3(400f, 250f, 0f));
+		Child(bullets, "Bullets", Vector3.zero).AddComponent<UILabel>();
+		manager.nGuiBulletsCount = bullets.AddComponent<NGuiBulletsCount>();
+
+		GameObject combo = Child(go, "KillsCombo", new Vector3(0f, 100f, 0f));
+		combo.SetActive(false);
+		GameObject comboBackground = Child(combo, "Background", Vector3.zero);
+		Child(Child(comboBackground, "Foreground", Vector3.zero), "Glow", Vector3.zero);
+		Child(Child(comboBackground, "ComboText", Vector3.zero), "ComboTextLbl", Vector3.zero).AddComponent<UILabel>();
+		Child(Child(comboBackground, "Reward", Vector3.zero), "BucksReward", Vector3.zero).AddComponent<UILabel>();
+		manager.nGuiKillsCombo = combo.AddComponent<NGuiKillsCombo>();
+
+		GameObject tutorial = Child(go, "InGameTutorial", Vector3.zero);
+		tutorial.SetActive(false);
+		manager.nGuiInGameTutorial = tutorial.AddComponent<NGuiInGameTutorial>();
+		manager.nGuiInGameTutorial.tutorialtext = Child(tutorial, "Text", Vector3.zero);
+		manager.nGuiInGameTutorial.tutorialtext.AddComponent<UILabel>();
 	}
 
 	static UITweener Pulse(GameObject button) {

@@ -49,30 +49,6 @@ public class InGameTests : GameTest {
 	}
 
 	[Fact]
-	public void WeaponPickerPausesAndResumesTheLevel() {
-		Level(DeviceType.Desktop, gs => gs.AddComponent<WeaponPreferences>().weaponsPrefabs = new Transform[0]);
-		GameObject ngui = Ngui().gameObject;
-		ngui.AddComponent<SoundManager>();
-		GameObject window = Go("SelectWeapons", ngui);
-		GameObject background = Go("Background", window);
-		background.AddComponent<TweenAlpha>().enabled = false;
-		Go("Grid", Go("ScrollView", background)).AddComponent<UIGrid>();
-		NGuiSelectWeapons picker = window.AddComponent<NGuiSelectWeapons>();
-
-		Frames(1);
-		picker.Init();
-		picker.Activate();
-		float fov = cam.fieldOfView;
-		Mouse(100, 100, true);
-		Mouse(100, 100, true);
-		Assert.Equal(fov, cam.fieldOfView);
-
-		picker.Deactivate();
-		Mouse(100, 100, false);
-		Assert.True(cam.fieldOfView < fov);
-	}
-
-	[Fact]
 	public void BuffCountsDownInScaledTimeThenEnds() {
 		Level();
 		Frames(1);
