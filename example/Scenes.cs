@@ -99,14 +99,15 @@ public static class Scenes {
 		go.AddComponent<FireRatePerk>().type = PerkType.FireRate;
 		go.AddComponent<ReloadingPerk>().type = PerkType.Reloading;
 		WeaponPreferences weapons = go.AddComponent<WeaponPreferences>();
-		Transform ak47 = WeaponPrefab(WeaponID.AK47, "AK-47");
-		weapons.weaponsPrefabs = new[] { ak47, WeaponPrefab(WeaponID.M4A1, "M4A1"), WeaponPrefab(WeaponID.AS50, "AS50") };
-		// The equipped AK-47 shoots ten times a second; two hits take a part down.
-		WeaponShopAttributes stats = ak47.GetComponent<WeaponBasic>().shopPrefab.GetComponent<WeaponShopAttributes>();
-		stats.firerate = 10f;
-		stats.damage = 50f;
-		stats.push = 0.5f;
-		stats.recoil = 2f;
+		weapons.weaponsPrefabs = new[] { WeaponPrefab(WeaponID.AK47, "AK-47"), WeaponPrefab(WeaponID.M4A1, "M4A1"), WeaponPrefab(WeaponID.AS50, "AS50") };
+		// Each weapon shoots ten times a second; two hits take a part down.
+		foreach (Transform weapon in weapons.weaponsPrefabs) {
+			WeaponShopAttributes stats = weapon.GetComponent<WeaponBasic>().shopPrefab.GetComponent<WeaponShopAttributes>();
+			stats.firerate = 10f;
+			stats.damage = 50f;
+			stats.push = 0.5f;
+			stats.recoil = 2f;
+		}
 		weapons.settings.Add(new WeaponState { weaponState = EquipState.equipped, slot = 0 });
 		weapons.settings.Add(new WeaponState { weaponState = EquipState.delivered });
 		weapons.settings.Add(new WeaponState { weaponState = EquipState.locked });
