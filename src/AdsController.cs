@@ -37,9 +37,9 @@ public class AdsController : MonoBehaviour {
 
 	}
 	
-	void Awake() {
-		// These handlers are attached in Awake, so they are in place before Start connects the
-		// services.
+	void OnEnable() {
+		// These handlers are attached in OnEnable, so they are in place before Start connects the
+		// services and again after OnDisable removed them.
 		TapjoyPlugin.viewOpened += HandleViewOpened;
 		TapjoyPlugin.viewClosed += HandleViewClosed;
 		Chartboost.didFailToLoadInterstitial += didFailToLoadInterstitial;

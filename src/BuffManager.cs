@@ -124,6 +124,9 @@ public class BuffManager : MonoBehaviour
             case SupportBoxType.reload:
                 percent = GetPercentTime(maxTimeReload, remainingTimeReload);
                 break;
+            case SupportBoxType.score:
+                percent = GetPercentTime(maxTimeScore, remainingTimeScore);
+                break;
             default:
                 percent = -1;
                 break;

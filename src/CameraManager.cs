@@ -236,11 +236,6 @@ public class CameraManager : MonoBehaviour
 			}
 			else
 			{
-				if (isRightFingerUp)
-				{
-					isRightFingerUp = false;
-				}
-				
 				SetRightFingerUp();
 			}
 		}

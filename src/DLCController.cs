@@ -135,10 +135,10 @@ public class DLCController : MonoBehaviour
 			if(www.error != null)
 			{
 			}
-			else
+			else if(www.assetBundle != null)
 			{
 				// The bundle is unloaded at once; this coroutine only fills the cache, and
-				// GetAssetBundle loads it again later.
+				// GetAssetBundle loads it again later. It is null while GetAssetBundle holds it.
 				www.assetBundle.Unload(true);
 			}
 		}
@@ -182,13 +182,14 @@ public class DLCController : MonoBehaviour
 			if(!IsDownloaded(name))
 				return null;
 			
-			WWW bundle = WWW.LoadFromCacheOrDownload(GetURL(name), version);
+			using(WWW bundle = WWW.LoadFromCacheOrDownload(GetURL(name), version))
+			{
+				// A null bundle is not stored, so the next call tries again.
+				if(bundle.assetBundle == null)
+					return null;
 
-			// A null bundle is not stored, so the next call tries again.
-			if(bundle.assetBundle == null)
-				return null;
-
-			assetBundles.Add(name, bundle.assetBundle);
+				assetBundles.Add(name, bundle.assetBundle);
+			}
 		}
 
 		return assetBundles[name];

@@ -49,7 +49,7 @@ public class Lightning : MonoBehaviour
 		myRefPosition = myTransform.position;
 		playerTransform = GameObject.FindGameObjectWithTag( "Player" ).transform;
 		
-		distanceToPlayer = Vector3.Distance( new Vector3( myTransform.position.x, 0.0f, myTransform.position.y ), playerTransform.position );
+		distanceToPlayer = Vector3.Distance( new Vector3( myTransform.position.x, 0.0f, myTransform.position.z ), playerTransform.position );
 		
 		// Save reference color
 		myCurrentColor = myReferenceColor = GetComponent< MeshRenderer >().material.GetColor( colorName );

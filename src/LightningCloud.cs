@@ -49,14 +49,14 @@ public class LightningCloud : MonoBehaviour
 
 		myAudio = GetComponent< AudioSource >();
 		myRenderer = GetComponent< MeshRenderer >();
-		myHalo = GetComponentInChildren< MeshRenderer >();
+		myHalo = GetComponentsInChildren< MeshRenderer >()[1];
 		myHalo.enabled = false;
 		
 		myTransform = transform;
 		myRefPosition = myTransform.position;
 		playerTransform = GameObject.FindGameObjectWithTag( "Player" ).transform;
 		
-		distanceToPlayer = Vector3.Distance( new Vector3( myTransform.position.x, 0.0f, myTransform.position.y ), playerTransform.position );
+		distanceToPlayer = Vector3.Distance( new Vector3( myTransform.position.x, 0.0f, myTransform.position.z ), playerTransform.position );
 		
 		// Save reference color
 		myCurrentColor = myReferenceColor = GetComponent< MeshRenderer >().material.GetColor( colorName );

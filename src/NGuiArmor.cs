@@ -463,9 +463,9 @@ public class NGuiArmor : MonoBehaviour
     }
     IEnumerator IE_LerpRotationToOrigin(Quaternion originRotation)
     {
-        // Each frame closes 10% of the remaining rotation, until the Euler angles are within 1
-        // unit of the target.
-        while (Mathf.Abs(Vector3.Distance(armorObject.rotation.eulerAngles, originRotation.eulerAngles)) > 1)
+        // Each frame closes 10% of the remaining rotation, until it is within 1 degree of the
+        // target.
+        while (Quaternion.Angle(armorObject.rotation, originRotation) > 1)
         {
             armorObject.rotation = Quaternion.Lerp(armorObject.rotation, originRotation, 0.1f);
             yield return new WaitForEndOfFrame();

@@ -52,7 +52,7 @@ public class NGuiCircleNotification : MonoBehaviour {
 	/// sprite at (10,0) under a parent at (100,50) directly under NGUI_Game gives (110,50).
 	/// </summary>
 	Vector3 GetPosition(Transform trans, Vector3 position){
-		if(trans==nguiGameTrans){
+		if(trans.parent==nguiGameTrans){
 			return position;
 		}
 		

@@ -92,8 +92,8 @@ public class NGuiCrosshair : MonoBehaviour {
 					directionTypeCross.Add(new Vector3(1,0,0));
 					directionTypeCross.Add(new Vector3(0,-1,0));
 					
-					NGUITools.SetActive(staticDot, false);
 				}
+				NGUITools.SetActive(staticDot, false);
 				break;
 			case WeaponCategory.grenade:
 				if(crosshairType!=CrosshairType.GrenadeLauncher){
@@ -101,8 +101,8 @@ public class NGuiCrosshair : MonoBehaviour {
 					SaveOriginalPositions();
 					directionTypeCross.Clear();
 					directionTypeCross.Add(Vector3.zero);					
-					NGUITools.SetActive(staticDot, false);
 				}
+				NGUITools.SetActive(staticDot, false);
 				break;
 			default:				
 				ChangeToNormalCrossHair();
@@ -163,8 +163,8 @@ public class NGuiCrosshair : MonoBehaviour {
 	/// </summary>
 	public void RocketLauncherCrosshairEffect(){
 		TweenRotation tweenRotation = crosshairSegmentParent.GetComponent<TweenRotation>();
-		tweenRotation.ResetToBeginning();
 		tweenRotation.from=crosshairSegmentParent.localEulerAngles;
+		tweenRotation.ResetToBeginning();
 		tweenRotation.to=tweenRotation.from+new Vector3(0,0,120);
 		tweenRotation.PlayForward();
 	}

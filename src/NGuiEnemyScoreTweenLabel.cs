@@ -107,7 +107,7 @@ public class NGuiEnemyScoreTweenLabel : UnityEngine.MonoBehaviour {
 			this.GetComponent<TweenAlpha>().delay = 0.3f;
 			
 			this.GetComponent<TweenPosition>().duration = 0.7f;
-			this.tweenY.GetComponent<TweenPosition>().duration = 0.7f;
+			this.tweenY.GetComponents<TweenPosition>()[1].duration = 0.7f;
 			
 			this.SetTweenMultipleScale( this.scale, this.scale );
 		}

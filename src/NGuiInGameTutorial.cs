@@ -84,6 +84,7 @@ public class NGuiInGameTutorial : MonoBehaviour {
 	}
 	private void Activate()
 	{
+		StopCoroutine("AfterReverse");
 		IsShowingTutorial = true;
 		
 		//MAIN ACTIVATION

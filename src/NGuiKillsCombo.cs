@@ -35,8 +35,8 @@ public class NGuiKillsCombo : MonoBehaviour {
 	public bool IsMaximized {get; private set;}
 	
 	/// <summary>
-	/// Activate runs even when the incoming combo is smaller. The banner replays and another hide
-	/// timer starts, but the text keeps the larger combo.
+	/// Activate runs even when the incoming combo is smaller. The banner replays and its hide timer
+	/// starts again, but the text keeps the larger combo.
 	/// </summary>
 	public void ShowKillsCombo(KillsComboGameNotification killsCombo){
 		//if first or incomming bigger then display
@@ -47,7 +47,8 @@ public class NGuiKillsCombo : MonoBehaviour {
 	
 	private void Activate() {
 		NGUITools.SetActive(gameObject, true);
-		// Earlier HideKillsCombo timers keep running here. Only ChangeCombo stops them.
+		// An earlier HideKillsCombo timer is stopped, so the replayed banner stays the full showingTime.
+		StopAllCoroutines();
 		IsShowingKillsCombo=IsMaximized=true;
 		TweenScale tweenForegroundScale = background.GetComponent<TweenScale>();
 		// Same order as the notification pop-up: clear the leftover AfterDeactivate, set the

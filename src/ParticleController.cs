@@ -38,7 +38,8 @@ public class ParticleController : MonoBehaviour {
 	{
 		// previousPosition starts at zero, so the first frame reads the whole world position as
 		// movement.
-		deltaPosition = tr.rotation * (tr.position-previousPosition);
+		deltaPosition = Quaternion.Inverse(tr.rotation) * (tr.position-previousPosition);
+		left = right = down = back = 0;
 		
 		// down and back read the same value, so both sets fire together.
 		if (deltaPosition.normalized.z < 0)

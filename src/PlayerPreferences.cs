@@ -1089,7 +1089,6 @@ public class PlayerPreferences : MonoBehaviour
             else if (db.rewardType == RewardType.xp)
             {
                 AddXP((int)db.rewardValue);
-                LevelXP += (int)db.rewardValue;
             }
             else if (db.rewardType == RewardType.buff)
             {

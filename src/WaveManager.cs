@@ -76,7 +76,7 @@ public class WaveManager : MonoBehaviour {
 		int safe = 0;
 		// Up to 20 random picks, then a linear scan, so a free spawn is always found if one
 		// exists; an empty pool returns null.
-		while(safe++<20)
+		while(spawnPool.Length > 0 && safe++<20)
 		{
 			int choose = Random.Range(0, spawnPool.Length);
 			

@@ -61,6 +61,9 @@ public class ContentTests : GameTest {
 		Assert.Same(bundle, DLCController.GetAssetBundle("weapons/M4A1"));
 		DLCController.UnloadAssetBundle("weapons/M4A1");
 		Assert.NotSame(bundle, DLCController.GetAssetBundle("weapons/M4A1"));
+		DLCController.StartDownload("weapons/M4A1");
+		Frames(2);
+		Assert.False(DLCController.IsDownloading());
 	}
 
 	[Fact]

@@ -77,10 +77,11 @@ public class EffectsTests : GameTest {
 		cloud.timers = new[] { new Vector2(0.1f, 0.1f) };
 		cloud.delay = 1f;
 		cloud.minDelay = cloud.maxDelay = 0.5f;
+		MeshRenderer flash = Child(cloud, "Halo");
 		cloud.gameObject.SetActive(true);
-		MeshRenderer flash = cloud.GetComponent<MeshRenderer>();
 		Frames(4, F);
 		Assert.False(flash.enabled);
+		Assert.True(cloud.GetComponent<MeshRenderer>().enabled);
 		Frames(1, F);
 		Assert.True(flash.enabled && cloud.GetComponent<AudioSource>().isPlaying);
 		Frames(1, F);
@@ -173,7 +174,13 @@ public class EffectsTests : GameTest {
 		Assert.Equal(new[] { 0f, 40f, 40f, 0f, 0f }, new[] { pc.pLeft1, pc.pRight1, pc.pRight2, pc.pBack1, pc.pDown4 }.Select(p => p.emissionRate));
 		ship.transform.position = new Vector3(-2f, 0f, -2f);
 		Frames(1);
-		Assert.Equal(new[] { 0f, 40f, 40f, 40f }, new[] { pc.pLeft2, pc.pRight1, pc.pBack3, pc.pDown1 }.Select(p => p.emissionRate));
+		Assert.Equal(new[] { 0f, 0f, 40f, 40f }, new[] { pc.pLeft2, pc.pRight1, pc.pBack3, pc.pDown1 }.Select(p => p.emissionRate));
+		Frames(1);
+		Assert.Equal(0f, pc.pBack2.emissionRate);
+		ship.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		ship.transform.position = new Vector3(-4f, 0f, -2f);
+		Frames(1);
+		Assert.Equal(40f, pc.pBack4.emissionRate, 3);
 		Assert.Equal(3f, ship.GetComponent<ParticleSystem>().playbackSpeed);
 		Assert.Equal(200, Shader.globalMaximumLOD);
 	}

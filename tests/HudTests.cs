@@ -278,6 +278,10 @@ public class HudTests : GameTest {
 		tut.SetActive(true);
 		Assert.True(g.GetComponent<NGuiGameManager>().aimButton.activeSelf && on(tut.aimIcon, "AimButton"));
 		Assert.False(pads.IsRightTouchPadEnabled || on(tut.shootIcon, "ShootIcon"));
+		tut.SetActive(false);
+		tut.SetActive(true);
+		Frames(10);
+		Assert.True(tut.IsShowingTutorial);
 	}
 
 	static void Mouse(bool left) {
@@ -341,6 +345,7 @@ public class HudTests : GameTest {
 		ch.ChangeCrosshair(WeaponCategory.assault, false);
 		ch.SetInaccurancy(0.5f);
 		Assert.Equal(new Vector3(0, 19, 0), built().GetChild(1).localPosition);
+		ch.ChangeCrosshair(WeaponCategory.shotgun, false);
 		ch.ChangeCrosshair(WeaponCategory.shotgun, false);
 		Assert.True(built().GetChild(2).localPosition.x == 30 && !ch.staticDot.activeSelf);
 		player.onlyMg = true;

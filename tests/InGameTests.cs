@@ -63,7 +63,7 @@ public class InGameTests : GameTest {
 		Assert.Equal(0f, buffs.GetBuffPercentTime(SupportBoxType.accuracy));
 		buffs.StartBuff(SupportBoxType.score, 2, 1);
 		Assert.Equal(2f, buffs.Score);
-		Assert.Equal(-1f, buffs.GetBuffPercentTime(SupportBoxType.score));
+		Assert.Equal(90f, buffs.GetBuffPercentTime(SupportBoxType.score), 3);
 	}
 
 	[Fact]

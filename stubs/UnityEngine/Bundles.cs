@@ -22,6 +22,9 @@ namespace UnityEngine {
 		readonly Dictionary<string, string> m_names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, byte[]> m_entries = new Dictionary<string, byte[]>();
 		readonly Dictionary<string, Object> m_loaded = new Dictionary<string, Object>();
+		/// <summary>The cached files of the bundles that are loaded and not yet unloaded.</summary>
+		internal static readonly HashSet<string> s_open = new HashSet<string>();
+		internal string m_file;
 
 		/// <summary>Null when the bytes are not a zip.</summary>
 		internal static AssetBundle FromZip(byte[] data) {
@@ -78,6 +81,7 @@ namespace UnityEngine {
 			m_loaded.Clear();
 			m_names.Clear();
 			m_entries.Clear();
+			s_open.Remove(m_file);
 		}
 	}
 
@@ -121,7 +125,8 @@ namespace UnityEngine {
 			return Path.Combine(EngineHost.downloadServerPath, path.TrimStart('/'));
 		}
 
-		/// <summary>Takes the bundle from the cache when this version is there, else downloads it and caches it.</summary>
+		/// <summary>Takes the bundle from the cache when this version is there, else downloads it and caches it. While the
+		/// same bundle is still loaded, assetBundle is null with no error, as Unity refuses to load it twice.</summary>
 		public static WWW LoadFromCacheOrDownload(string url, int version) {
 			WWW www = new WWW();
 			string cached = Caching.PathFor(url, version);
@@ -141,6 +146,10 @@ namespace UnityEngine {
 				Directory.CreateDirectory(Path.GetDirectoryName(cached));
 				File.WriteAllBytes(cached, www.m_bytes);
 			}
+			if (!AssetBundle.s_open.Add(cached))
+				www.m_bundle = null;
+			else
+				www.m_bundle.m_file = cached;
 			return www;
 		}
 
