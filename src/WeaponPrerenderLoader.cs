@@ -148,11 +148,13 @@ public class WeaponPrerenderLoader : MonoBehaviour {
 					weaponTextures[i] = wt;
 
 					// Resources assets are released with UnloadAsset, while textures created at
-					// runtime are destroyed.
-					if (weaponTextures[i].isLoadedFromAssets) {
-						Resources.UnloadAsset(weaponTextures[i].texture);
-					} else {
-						Destroy(weaponTextures[i].texture);
+					// runtime are destroyed. The null texture that the Resources path can cache is skipped.
+					if (weaponTextures[i].texture != null) {
+						if (weaponTextures[i].isLoadedFromAssets) {
+							Resources.UnloadAsset(weaponTextures[i].texture);
+						} else {
+							Destroy(weaponTextures[i].texture);
+						}
 					}
 
 					count--;
@@ -171,10 +173,12 @@ public class WeaponPrerenderLoader : MonoBehaviour {
 					wt.isTaggedForDestroy = true;
 					weaponTextures[i] = wt;
 
-					if (weaponTextures[i].isLoadedFromAssets) {
-						Resources.UnloadAsset(weaponTextures[i].texture);
-					} else {
-						Destroy(weaponTextures[i].texture);
+					if (weaponTextures[i].texture != null) {
+						if (weaponTextures[i].isLoadedFromAssets) {
+							Resources.UnloadAsset(weaponTextures[i].texture);
+						} else {
+							Destroy(weaponTextures[i].texture);
+						}
 					}
 				}
 			}
