@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Achievements (issue 5): the list and its save, completion, reward and notice, rank-up reports.</summary>
+/// <summary>Achievements: the list and its save, completion, reward and notice, rank-up reports.</summary>
 public class AchievementTests : GameTest {
 	static AchievementAttributes Att(Achievement.Type type, int count, int reward = 0, Currency currency = Currency.bucks, int xp = 0) {
 		AchievementAttributes a = AchievementAttributes.AchievementAttributesFactory.Get(type);

@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>DLC bundles, texture loading and weapon previews (issue 12).</summary>
+/// <summary>DLC bundles, texture loading and weapon previews.</summary>
 public class ContentTests : GameTest {
 	/// <summary>The head of a PNG of the given size (all an image needs to load in the stand-in).</summary>
 	static byte[] Png(int size) {

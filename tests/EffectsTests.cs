@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Weather, sky and material effects, and the NGUI example scripts (issue 12).</summary>
+/// <summary>Weather, sky and material effects, and the NGUI example scripts.</summary>
 public class EffectsTests : GameTest {
 	const float F = 0.25f;
 

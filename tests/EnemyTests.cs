@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Enemies (issue 9): waves, spawns, targets, drones, turret fire, locators and health bars.
+/// Enemies: waves, spawns, targets, drones, turret fire, locators and health bars.
 /// </summary>
 public class EnemyTests : GameTest {
 	GameManager game;

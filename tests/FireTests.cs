@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The fire pad (issue 17): on the example's level the mouse aims and fires the equipped weapon.
+/// The fire pad: on the example's level the mouse aims and fires the equipped weapon.
 /// </summary>
 public class FireTests : GameTest {
 	GameManager game;

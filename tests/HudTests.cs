@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The in-game HUD (issue 10), built as the scene holds it, through the first commit's HUD code.
+/// The in-game HUD, built as the scene holds it, through the game's own HUD code.
 /// </summary>
 public class HudTests : GameTest {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// In-game systems (issue 8): pause, buffs and their icons, slow motion, camera control.
+/// In-game systems: pause, buffs and their icons, slow motion, camera control.
 /// </summary>
 public class InGameTests : GameTest {
 	GameMaster gm;

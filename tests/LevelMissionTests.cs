@@ -4,7 +4,7 @@ using Xunit;
 using T = LevelSettings.Type;
 using S = LevelSettings.State;
 
-/// <summary>Levels, missions and statistics on the GameSettings object (issue 6).</summary>
+/// <summary>Levels, missions and statistics on the GameSettings object.</summary>
 public class LevelMissionTests : GameTest {
 	LevelPreferences lp;
 	MissionsPreferences mp;
@@ -26,7 +26,7 @@ public class LevelMissionTests : GameTest {
 		pp.playerPrefab = player.transform;
 		pp.settings = new PlayerState { starsCount = stars };
 		pp.dailyBonus = new DailyBonus();
-		pp.enabled = false; // its Start needs the whole game scene (profile issue)
+		pp.enabled = false; // its Start needs the whole game scene
 		go.AddComponent<ArmorPreferences>().armors = new Armor[0];
 		wp = go.AddComponent<WeaponPreferences>();
 		wp.weaponsPrefabs = new[] { weapon };

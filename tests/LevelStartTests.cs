@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start (issue 3): the level the example builds plays as a match.
+/// The start: the level the example builds plays as a match.
 /// </summary>
 public class LevelStartTests : GameTest {
 

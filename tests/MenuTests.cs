@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 11: base-camp screens, level screen, armory tile, scroll pointers, shop values and timers.</summary>
+/// <summary>Base-camp screens, level screen, armory tile, scroll pointers, shop values and timers.</summary>
 public class MenuTests : GameTest {
 	static ArmorAttributes Att(float armor, bool sale = false) {
 		ArmorAttributes a = Add<ArmorAttributes>("Attributes");
@@ -148,7 +148,7 @@ public class MenuTests : GameTest {
 		GameObject model = Go("Model");
 		model.AddComponent<Animator>();
 		model.AddComponent<ArmorAnimationManager>();
-		Material unused = Add<SkinnedMeshRenderer>("Graphics", Go("Transform", model)).material;
+		_ = Add<SkinnedMeshRenderer>("Graphics", Go("Transform", model)).material;
 		EngineHost.MakePrefab(model);
 		armory.armorPrefabs = new[] { model.transform, model.transform };
 		GameObject go = Go("Tile");

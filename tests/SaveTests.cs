@@ -6,7 +6,7 @@ using Cloud;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Saving, the cloud-save conflict, pop-ups, tutorial state and language (issue 7).</summary>
+/// <summary>Saving, the cloud-save conflict, pop-ups, tutorial state and language.</summary>
 public class SaveTests : GameTest {
 	static readonly XmlSerializer xml = new XmlSerializer(typeof(SaveData));
 
