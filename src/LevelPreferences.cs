@@ -442,7 +442,7 @@ public class LevelPreferences : MonoBehaviour {
 			}
 		}
 		if (starsCount != 0){
-			return (float)starsCount/(float)(levelCount*4);
+			return (float)starsCount/(levelCount*4);
 		}
 		else{
 			return 0f;

@@ -30,7 +30,6 @@ public class NGuiBasicPopUp : MonoBehaviour {
         // The children Background and GrayFader must exist, or Find returns null and this line
         // throws.
         background_ta = myTransform.Find("Background").gameObject.GetComponent<TweenAlpha>();
-        Transform foreground = myTransform.Find("Background/Foreground");
         grayFader_ta = myTransform.Find("GrayFader").gameObject.GetComponent<TweenAlpha>();
         // Needs an object tagged NGui that carries an NGuiLoader.
         nguiTouchController = GameObject.FindGameObjectWithTag("NGui").GetComponent<NGuiLoader>().nGuiTouchController;

@@ -68,7 +68,7 @@ public class NGuiBasicWindow : MonoBehaviour {
 		background_ta.PlayReverse();
 
 		// IsActive stays true until the reverse fade finishes.
-		AddAfterDeactivate(new EventDelegate.Callback(AfterBasicDeactivate));
+		AddAfterDeactivate(AfterBasicDeactivate);
 	}
 
 	void AfterBasicDeactivate() {

@@ -34,9 +34,7 @@ public class NGuiChangeWeapon : MonoBehaviour {
 
 	public void ChangeSilhouette(WeaponID weaponID) {
 
-		string t = GetWeaponSilhouetteName(weaponID);
-
-		silhouette.spriteName 			= t;
+		silhouette.spriteName 			= GetWeaponSilhouetteName(weaponID);
 		// The sprite is made pixel-perfect first, so width holds its native size before the scale
 		// check below.
 		silhouette.MakePixelPerfect();

@@ -39,7 +39,7 @@ public class NGuiEnemyGrenadeLocator : MonoBehaviour {
         if (isLoaded) {
             // Width is rebuilt from NGUI's virtual height and the real aspect ratio, so it is in
             // the same units as localPosition.
-            float i_ScreenRatio = (float)Screen.width / (float)Screen.height;
+            float i_ScreenRatio = (float)Screen.width / Screen.height;
             float i_CurrentScreenHeight = root.activeHeight;
             float i_CurrentScreenWidth = i_CurrentScreenHeight * i_ScreenRatio;
 

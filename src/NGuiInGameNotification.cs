@@ -234,7 +234,7 @@ public class NGuiInGameNotification : MonoBehaviour {
 	/// </summary>
 	public void Deactivate(){//kill animation if it's needed
 		notificationTweenScale.PlayReverse();
-		notificationTweenScale.AddOnFinished(new EventDelegate.Callback(AfterDeactivate));
+		notificationTweenScale.AddOnFinished(AfterDeactivate);
 	}
 	
 	void AfterDeactivate(){

@@ -88,7 +88,7 @@ public class NGuiKillsCombo : MonoBehaviour {
 	
 	public void Deactivate() {
 		background.GetComponent<TweenScale>().PlayReverse();
-		background.GetComponent<TweenScale>().AddOnFinished(new EventDelegate.Callback(AfterDeactivate));
+		background.GetComponent<TweenScale>().AddOnFinished(AfterDeactivate);
 		IsMaximized=false;
 	}
 	

@@ -259,13 +259,11 @@ public class PlayerPreferences : MonoBehaviour
 	/// </param>
     public void AddBucks(int c, bool enableTutorial = false)
     {
-		int adjustedValue = (int)c;
-
         // Spending lowers only BucksCount, so TotalBucks keeps everything ever earned and
         // LevelBucks keeps the earnings since ResetLevelBucks.
-        BucksCount += adjustedValue;
-        LevelBucks += adjustedValue;
-        TotalBucks += adjustedValue;
+        BucksCount += c;
+        LevelBucks += c;
+        TotalBucks += c;
 
 		achievementManager.CheckMoney();
     }
@@ -377,9 +375,7 @@ public class PlayerPreferences : MonoBehaviour
             relatorFactorMod = 250f;
         }
         
-        int result = Mathf.RoundToInt((bucks - BucksCount) / relatorFactorMod);
-
-        return result;
+        return Mathf.RoundToInt((bucks - BucksCount) / relatorFactorMod);
     }
 
     public void ResetLevelOM()
@@ -956,7 +952,7 @@ public class PlayerPreferences : MonoBehaviour
         int dayInSeconds = 86400;
 
         int lastTakenPlusOffset = (dailyBonus.lastDayTaken + UtilityFunctionsController.GetLocalTimezoneOffset());
-		int lastTakenDay = ((int)(lastTakenPlusOffset / dayInSeconds));
+		int lastTakenDay = lastTakenPlusOffset / dayInSeconds;
         int currentDay = ((int)((System.DateTime.UtcNow - new System.DateTime(1970, 1, 1).ToLocalTime())).TotalSeconds + UtilityFunctionsController.GetLocalTimezoneOffset()) / dayInSeconds;
 
         // A zero stamp or day means no bonus has been taken, so the streak starts fresh.

@@ -61,7 +61,6 @@ public class RainsplashBox : MonoBehaviour
 				// Once alpha reaches 1, the material is no longer written.
 				if( alpha < 1.0f )
 				{
-					float alpha = mr.material.GetFloat( "_Alpha" );
 					alphaX += Time.deltaTime * 0.1f;
 					// alpha = (0.1·t)²/2, where t is unpaused seconds since the reveal: 5 s gives
 					// 0.125, and 1 is reached after about 14.1 s.

@@ -47,7 +47,7 @@ public class WaitingTimer {
 			isRunning = true;
 			timerStart = DateTime.Now;
 			// waitingTime is in minutes, e.g. 1.5 puts the end 90 seconds after now.
-			timerEnd = DateTime.Now.AddMinutes(Convert.ToDouble(waitingTime));
+			timerEnd = DateTime.Now.AddMinutes(waitingTime);
 		}
 	}
 
@@ -130,7 +130,7 @@ public class WaitingTimer {
 		get {
 			// e.g. a 10 minute timer with 4 minutes left gives 1 - 240/600 = 0.6; the value grows
 			// past 1 after the end.
-			return 1f - (float)((float)RemainingTime.TotalSeconds / (float)(timerEnd - timerStart).TotalSeconds);
+			return 1f - (float)RemainingTime.TotalSeconds / (float)(timerEnd - timerStart).TotalSeconds;
 		}
 	}
 

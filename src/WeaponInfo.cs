@@ -38,21 +38,19 @@ public class WeaponInfo
         // Inaccuracy is 100 minus perk-scaled accuracy, floored at 0 but not capped above. For
         // example, accuracy 80 with multiplier 1.1 gives 100 - 88 = 12, and accuracy 95 with
         // multiplier 1.2 gives -14, which is clamped to 0.
-        float handInaccuracy_ = 100.0f - att.handAccuracy * ((AccuracyPerk)perkPreferences.GetPerk(PerkType.Accuracy)).AccuracyMultiplier;
+        handInaccuracy = 100.0f - att.handAccuracy * ((AccuracyPerk)perkPreferences.GetPerk(PerkType.Accuracy)).AccuracyMultiplier;
 
-        if (handInaccuracy_ < 0.0f)
+        if (handInaccuracy < 0.0f)
         {
-            handInaccuracy_ = 0.0f;
+            handInaccuracy = 0.0f;
         }
-        handInaccuracy = handInaccuracy_;
 
-        float aimInaccuracy_ = 100.0f - att.aimAccuracy * ((AccuracyPerk)perkPreferences.GetPerk(PerkType.Accuracy)).AccuracyMultiplier;
+        aimInaccuracy = 100.0f - att.aimAccuracy * ((AccuracyPerk)perkPreferences.GetPerk(PerkType.Accuracy)).AccuracyMultiplier;
 
-        if (aimInaccuracy_ < 0.0f)
+        if (aimInaccuracy < 0.0f)
         {
-            aimInaccuracy_ = 0.0f;
+            aimInaccuracy = 0.0f;
         }
-        aimInaccuracy = aimInaccuracy_;
 
         recoil = att.recoil;
         handling = att.handling;

@@ -6,7 +6,7 @@ public static class NGUITools {
 	/// Instantiates the prefab under parent, with the parent's layer and an identity local transform.
 	/// </summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab) {
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		GameObject go = Object.Instantiate(prefab);
 		if (go != null && parent != null) {
 			Transform t = go.transform;
 			t.parent = parent.transform;
