@@ -18,7 +18,7 @@ public class EquipItems : MonoBehaviour
 			if (eq == null) eq = gameObject.AddComponent<InvEquipment>();
 
 			// Random quality
-			int qMax = 12;
+			int qMax = (int)InvGameItem.Quality._LastDoNotUse;
 
 			// Equip random items
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)

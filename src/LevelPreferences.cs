@@ -442,7 +442,7 @@ public class LevelPreferences : MonoBehaviour {
 			}
 		}
 		if (starsCount != 0){
-			return (float)starsCount/(levelCount*4);
+			return (float)starsCount/(levelCount*MissionsPreferences.SIZE);
 		}
 		else{
 			return 0f;
@@ -462,7 +462,7 @@ public class LevelPreferences : MonoBehaviour {
 				levelCount++;
 			}
 		}
-		if(starsCount==(levelCount*4)){
+		if(starsCount==(levelCount*MissionsPreferences.SIZE)){
 			return true;
 		}
 		else

@@ -260,7 +260,7 @@ public class NGuiArmor : MonoBehaviour
 
                 // While the tutorial armor state is 1 to 4, the item at index 1 shows the "free"
                 // text instead of its price. The sale badge below still follows the real sale.
-                if ((int)ShopTutorialManager.Instance.ArmorState > 0 && (int)ShopTutorialManager.Instance.ArmorState <= 4 && currentArmorIndex == 1)
+                if (ShopTutorialManager.Instance.ArmorState > ShopTutorialManager.ArmorTutorialState.None && ShopTutorialManager.Instance.ArmorState <= ShopTutorialManager.ArmorTutorialState.Equip && currentArmorIndex == 1)
                 {
                     currencyValue.GetComponent<UILabel>().text = Localization.Get("free");
                 }

@@ -19,7 +19,7 @@ public class WaveManager : MonoBehaviour {
 	/// <summary>
 	/// One cooldown per category, so the category cast to int must be 0 or 1.
 	/// </summary>
-	float[] spawnTimeouts = new float[2];
+	float[] spawnTimeouts = new float[(int)EnemyCategory.count];
 
 	void Start()
 	{
