@@ -58,9 +58,9 @@ public class EnemyLocator : UnityEngine.MonoBehaviour {
             // target, and half the distance left gives 0.25. The clamp caps it at 1 when the enemy
             // is farther away than where it started.
             float distanceStillRemaining = (this.myHead.position - this.targetPosition.position).sqrMagnitude;
-            float ativeColor = distanceStillRemaining / this.distanceTotal;
-            ativeColor = UnityEngine.Mathf.Clamp(ativeColor, 0f, 1f);
-            this.actualTintColor = UnityEngine.Color.Lerp(this.tintReferenceColor, this.tintColor, ativeColor);
+            float tintFactor = distanceStillRemaining / this.distanceTotal;
+            tintFactor = UnityEngine.Mathf.Clamp(tintFactor, 0f, 1f);
+            this.actualTintColor = UnityEngine.Color.Lerp(this.tintReferenceColor, this.tintColor, tintFactor);
         }
     }
 

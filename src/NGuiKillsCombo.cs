@@ -50,15 +50,15 @@ public class NGuiKillsCombo : MonoBehaviour {
 		// An earlier HideKillsCombo timer is stopped, so the replayed banner stays the full showingTime.
 		StopAllCoroutines();
 		IsShowingKillsCombo=IsMaximized=true;
-		TweenScale tweenForegroundScale = background.GetComponent<TweenScale>();
+		TweenScale tweenBackgroundScale = background.GetComponent<TweenScale>();
 		// Same order as the notification pop-up: clear the leftover AfterDeactivate, set the
 		// forward direction, then rewind and play.
-		tweenForegroundScale.onFinished.Clear();
-		tweenForegroundScale.PlayForward();
+		tweenBackgroundScale.onFinished.Clear();
+		tweenBackgroundScale.PlayForward();
 		
 		
-		tweenForegroundScale.ResetToBeginning();
-		tweenForegroundScale.PlayForward();
+		tweenBackgroundScale.ResetToBeginning();
+		tweenBackgroundScale.PlayForward();
 		
 		
 		foreground.GetComponent<TweenScale>().ResetToBeginning();
